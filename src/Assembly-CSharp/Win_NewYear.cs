@@ -1,0 +1,108 @@
+using Backtory.Core.Public;
+using RestSharp;
+using SimpleJSON;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class Win_NewYear : MonoBehaviour
+{
+    public GameObject root;
+    public GameObject root2;
+    public GameObject Obj;
+    private List<player> newplayer = new List<player>();
+    private List<player> retired = new List<player>();
+
+    public void Show()
+    {
+        for (int i = 0; i < root.transform.childCount; i++)
+        {
+            Destroy(root.transform.GetChild(i).gameObject);
+        }
+        for (int i = 0; i < root2.transform.childCount; i++)
+        {
+            Destroy(root2.transform.GetChild(i).gameObject);
+        }
+        for (int i = 0; i < MainMenuCtrl.Ins.user.teamdata.players.Count; i++)
+        {
+            if (MainMenuCtrl.Ins.user.teamdata.players[i].GetAge() >= 36)
+            {
+                this.retired.Add(MainMenuCtrl.Ins.user.teamdata.players[i]);
+            }
+        }
+        for (int i = 0; i < this.retired.Count; i++)
+        {
+            GameObject obj2 = Instantiate<GameObject>(this.Obj, this.root.transform);
+            obj2.transform.SetParent(this.root.transform);
+            obj2.transform.localScale = new Vector3(1f, 1f, 1f);
+            obj2.GetComponent<PlayerCardDraw>().draw(this.retired[i], PlayerCardDraw.UsageType.ForCard, true);
+
+        }
+        if (MainMenuCtrl.Ins.Young_Player_Circulate.BacePlayerList.Count <= 0)
+        {
+            MainMenuCtrl.Ins.Player_Circulate.Full_BacePlayerList(MainMenuCtrl.Ins.BacePlayer.text);
+        }
+        List<string> exl_plr_id = new List<string>();
+        for (int j = 0; j < this.retired.Count; j++)
+        {
+            player item = new player();
+            item.Clone(MainMenuCtrl.Ins.Player_Circulate.GetOnePlayer(exl_plr_id, PlayerPost.None));
+            this.newplayer.Add(item);
+            exl_plr_id.Add(item.id);
+            GameObject obj3 = Instantiate<GameObject>(this.Obj, this.root2.transform);
+            obj3.transform.SetParent(this.root2.transform);
+            obj3.transform.localScale = new Vector3(1f, 1f, 1f);
+            obj3.GetComponent<PlayerCardDraw>().draw(this.newplayer[j], PlayerCardDraw.UsageType.ForCard, true);
+        }
+        base.gameObject.SetActive(true);
+    }
+
+    public void UpdateTeam()
+    {
+        base.gameObject.SetActive(true);
+        WindowsCtrl.Ins.loading.StartLoading();
+        JsonObject param = new JsonObject();
+        JsonArray array = new JsonArray();
+        for (int i = 0; i < this.retired.Count; i++)
+        {
+            array.Add(this.retired[i].id);
+        }
+        JsonObject obj3 = new JsonObject();
+        obj3.Add("s", MainMenuCtrl.Ins.user.arange.s);
+        obj3.Add("lh", MainMenuCtrl.Ins.user.arange.lh);
+        obj3.Add("ch", MainMenuCtrl.Ins.user.arange.ch);
+        obj3.Add("rh", MainMenuCtrl.Ins.user.arange.rh);
+        obj3.Add("oh", MainMenuCtrl.Ins.user.arange.oh);
+        obj3.Add("l", MainMenuCtrl.Ins.user.arange.l);
+        obj3.Add("auotl", MainMenuCtrl.Ins.user.arange.auotl);
+        JsonArray array2 = new JsonArray();
+        for (int j = 0; j < this.newplayer.Count; j++)
+        {
+            array2.Add(this.newplayer[j].ToJson());
+        }
+        param.Add("id", MainMenuCtrl.Ins.user.id);
+        param.Add("retired", array);
+        param.Add("newplayer", array2);
+        param.Add("arange", obj3);
+        WindowsCtrl.Ins.loading.StartLoading();
+        BacktoryCloudcode.RunInBackground<string>("retirement", param, delegate (IBacktoryResponse<string> backtoryResponse)
+        {
+            WindowsCtrl.Ins.loading.End();
+            if (backtoryResponse.Successful)
+            {
+            }
+            else
+            {
+                WindowsCtrl.Ins.msgctrl.ShowMessage(string.Empty, MeldarioMultiLanguage.INS.LanguageCenter.GetKey("msg_networkproblem"), MsgBoxType.warning, base.gameObject, true);
+            }
+        });
+    }
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+
+    }
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+public enum BallState
+{
+	Psrv,
+	InGame,
+	OutGame ,
+	Out ,
+	PithA,
+	PithB
+	
+	
+	
+	}

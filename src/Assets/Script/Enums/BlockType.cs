@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum BlockType
+{ OneMode ,
+	TowMode ,
+    ThereMode,
+	OutBlock
+	
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum CardType
+{
+    Bronze,
+    Silver,
+    Gold,
+    Elite
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum FontStyleName
+{
+    none,
+    small,
+    big,
+    title
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public enum MsgBoxType
+    {
+        info, warning, question
+    };

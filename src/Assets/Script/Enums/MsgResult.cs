@@ -1,0 +1,10 @@
+using Backtory.Core.JSONLib;
+using UnityEngine;
+using SimpleJSON;
+
+    public struct MsgResult
+    {
+        public string Key;
+        public bool Result;
+        public JSONNode Metadata;
+    }

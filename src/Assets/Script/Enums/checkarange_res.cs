@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum checkarange_res
+{
+    none,
+    libropos,
+    stamina,
+    retiredplayer
+}

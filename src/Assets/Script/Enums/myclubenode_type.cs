@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public enum myclubenode_type
+{
+    stadiom,
+    ball,
+    logo,
+    balleffect,
+    kit
+}

@@ -1,0 +1,21 @@
+using System;
+using Backtory.Wrappers.RestSharp;
+using Core.Lib.Utility;
+
+namespace Core.Lib.Ahora
+{
+    [Serializable]
+    public class achievementvalue
+    {
+        public Achievementvar key;
+        public int value;
+        public achievementvalue()
+        {
+        }
+        public achievementvalue(Achievementvar varuse, int v)
+        {
+            key = varuse;
+            value = v;
+        }
+    }
+}

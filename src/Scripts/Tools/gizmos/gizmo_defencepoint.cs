@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class gizmo_defencepoint : MonoBehaviour {
+	
+	
+	public gizmo_defencepoint() { }
+
+
+	void  OnDrawGizmos (){
+	}
+}

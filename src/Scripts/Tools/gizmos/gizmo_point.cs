@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class gizmo_point : MonoBehaviour {
+	
+	
+	public gizmo_point() { }
+
+
+	void  OnDrawGizmos (){
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class gizmp_srv : MonoBehaviour {
+	
+	
+	public gizmp_srv() { }
+
+
+	void  OnDrawGizmos (){
+	}
+}
