@@ -108,6 +108,7 @@ public class TorurmntMatchObj : MonoBehaviour
             if (backtoryResponse.Successful)
             {
                 JSONNode tem = JSONNode.Parse(backtoryResponse.Body);
+                T = new teamdata();
                 T.init_with_json(tem["teamdata"]);
 
                 for (int a = 0; a < tem["players"].Count; a++)

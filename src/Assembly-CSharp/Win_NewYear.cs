@@ -14,6 +14,8 @@ public class Win_NewYear : MonoBehaviour
 
     public void Show()
     {
+        this.retired.Clear();
+        this.newplayer.Clear();
         for (int i = 0; i < root.transform.childCount; i++)
         {
             Destroy(root.transform.GetChild(i).gameObject);
@@ -37,7 +39,7 @@ public class Win_NewYear : MonoBehaviour
             obj2.GetComponent<PlayerCardDraw>().draw(this.retired[i], PlayerCardDraw.UsageType.ForCard, true);
 
         }
-        if (MainMenuCtrl.Ins.Young_Player_Circulate.BacePlayerList.Count <= 0)
+        if (MainMenuCtrl.Ins.Player_Circulate.BacePlayerList.Count <= 0)
         {
             MainMenuCtrl.Ins.Player_Circulate.Full_BacePlayerList(MainMenuCtrl.Ins.BacePlayer.text);
         }
@@ -89,6 +91,9 @@ public class Win_NewYear : MonoBehaviour
             WindowsCtrl.Ins.loading.End();
             if (backtoryResponse.Successful)
             {
+                for (int i = 0; i < this.retired.Count; i++) MainMenuCtrl.Ins.user.teamdata.removePlayer(this.retired[i].id);
+                MainMenuCtrl.Ins.user.teamdata.players.AddRange(this.newplayer);
+                base.gameObject.SetActive(false);
             }
             else
             {

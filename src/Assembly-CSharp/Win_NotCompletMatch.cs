@@ -154,7 +154,7 @@ public class Win_NotCompletMatch : MonoBehaviour
         saveM.sets.Clear();
         saveM.sets.Add(new Set(0,0,Game_handlr.Ins.MaxPoint));
         saveM.sets.Add(new Set(1,0,Game_handlr.Ins.MaxPoint));
-        saveM.sets.Add(new Set(1,0,Game_handlr.Ins.MaxPoint));
+        saveM.sets.Add(new Set(2,0,Game_handlr.Ins.MaxPoint));
         Game_handlr.Ins.CurTorID = CurTorID;
         Game_handlr.Ins.PlayedMatch = new Match();
 

@@ -30,6 +30,7 @@ public class Win_Stadium : MonoBehaviour
         index=0;
         StadiumList = ResourceCtrl.Ins.ArenaIcon;
         StadiumImage.sprite = StadiumList[index];
+        gameObject.SetActive(true);
         LockState();
     }
 

@@ -40,7 +40,7 @@ public class MyClube_Sel_node : MonoBehaviour
         KitTAB.gameObject.SetActive(false);
  
 
-        if (type== myclubenode_type.arena)
+        if (type== myclubenode_type.stadiom)
         {
             SelectList = ResourceCtrl.Ins.ArenaIcon;
             obj        = ArenaObj.gameObject;

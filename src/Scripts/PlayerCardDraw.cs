@@ -63,7 +63,7 @@ public class PlayerCardDraw : MonoBehaviour {
     }
 
 
-    public void draw(player PL,UsageType T,bool ShowStamina)
+    public void draw(player PL,UsageType T,bool ShowStamina = false)
     {
         MyUseType = T;
         P.Clone(PL);

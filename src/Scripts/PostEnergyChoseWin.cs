@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using UnityEngine.Networking;
 using UnityEngine.Analytics;
 using RestSharp;
 using Backtory.Core.Public;

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
-using BackingAPI;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using UnityEngine.XR.WSA;
 
 
 public class OneSignalCtrl : MonoBehaviour

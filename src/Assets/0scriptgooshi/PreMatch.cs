@@ -1,4 +1,3 @@
-using BackingAPI;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;

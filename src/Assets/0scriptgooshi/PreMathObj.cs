@@ -12,7 +12,7 @@ public class PreMathObj : MonoBehaviour
 
     public void Draw()
     {
-        if (type == myclubenode_type.court)
+        if (type == myclubenode_type.stadiom)
         {
 
             this.Arena.sprite = ResourceCtrl.Ins.

@@ -294,7 +294,7 @@ public class Reporter : MonoBehaviour
     public bool CheckCourtA()
     {
         bool CanTalkForHome = false;
-        if (Game_handlr.Ins.HomeTeam.MyTeam.MyCourt == PlayerWho.TeamA)
+        if (Game_handlr.Ins.HomeTeam.MyTeam.MyCourt == PlayCourt.CourtA)
         {
             if (Game_handlr.Ins.LastTouthBallTeam == TeamName.HomeTeam)
             {
@@ -305,7 +305,7 @@ public class Reporter : MonoBehaviour
                 CanTalkForHome = true;
             }
         }
-        else if (Game_handlr.Ins.AwayTeam.MyTeam.MyCourt == PlayerWho.TeamA)
+        else if (Game_handlr.Ins.AwayTeam.MyTeam.MyCourt == PlayCourt.CourtA)
         {
             if (Game_handlr.Ins.LastTouthBallTeam == TeamName.HomeTeam)
             {
@@ -322,7 +322,7 @@ public class Reporter : MonoBehaviour
     public bool CheckCourtB()
     {
         bool CanTalkForAway = false;
-        if (Game_handlr.Ins.HomeTeam.MyTeam.MyCourt == PlayerWho.TeamA)
+        if (Game_handlr.Ins.HomeTeam.MyTeam.MyCourt == PlayCourt.CourtA)
         {
             if (Game_handlr.Ins.LastTouthBallTeam == TeamName.HomeTeam)
             {
@@ -333,7 +333,7 @@ public class Reporter : MonoBehaviour
                 CanTalkForAway = false;
             }
         }
-        else if (Game_handlr.Ins.AwayTeam.MyTeam.MyCourt == PlayerWho.TeamA)
+        else if (Game_handlr.Ins.AwayTeam.MyTeam.MyCourt == PlayCourt.CourtA)
         {
             if (Game_handlr.Ins.LastTouthBallTeam == TeamName.HomeTeam)
             {
@@ -407,12 +407,12 @@ public class Reporter : MonoBehaviour
         MyRep.Vocabulary.Add(new Word("GOD_RSV_0", Situation.Good_RSV));
         MyRep.Vocabulary.Add(new Word("GOD_RSV_1", Situation.Good_RSV));
         MyRep.Vocabulary.Add(new Word("GOD_RSV_2", Situation.Good_RSV));
-        MyRep.Vocabulary.Add(new Word("TRUE_RSV_0 ", Situation.True_RSV));
-        MyRep.Vocabulary.Add(new Word("TRUE_RSV_1 ", Situation.True_RSV));
+        MyRep.Vocabulary.Add(new Word("TRUE_RSV_0", Situation.True_RSV));
+        MyRep.Vocabulary.Add(new Word("TRUE_RSV_1", Situation.True_RSV));
 
-        MyRep.Vocabulary.Add(new Word("GOD_PASS_1 ", Situation.Good_Pass));
-        MyRep.Vocabulary.Add(new Word("GOD_PASS_2 ", Situation.Good_Pass));
-        MyRep.Vocabulary.Add(new Word("GOD_PASS_3 ", Situation.Good_Pass));
+        MyRep.Vocabulary.Add(new Word("GOD_PASS_1", Situation.Good_Pass));
+        MyRep.Vocabulary.Add(new Word("GOD_PASS_2", Situation.Good_Pass));
+        MyRep.Vocabulary.Add(new Word("GOD_PASS_3", Situation.Good_Pass));
         MyRep.Vocabulary.Add(new Word("PASS_0", Situation.Pass));
         MyRep.Vocabulary.Add(new Word("PASS_1", Situation.Pass));
         MyRep.Vocabulary.Add(new Word("PASS_2", Situation.Pass));

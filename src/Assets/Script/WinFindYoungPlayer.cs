@@ -191,7 +191,7 @@ public class WinFindYoungPlayer : MonoBehaviour
 
                 T.ClacRate();
                 int cost = MainMenuCtrl.Ins.CardUpCtrl.GetLevel(T.Rate).DirectByGem;
-                obj.GetComponent<BuyPlayerObj>().Draw(T, Mathf.Clamp(cost, 3, 200000), BuyPlayerObj.EndBuyEffect.findplayer);
+                obj.GetComponent<BuyPlayerObj>().Draw(T, Mathf.Clamp(cost, 3, 200000), BuyPlayerObj.EndBuyEffect.youngfind);
             }
         }
         NullActive.gameObject.SetActive(false);

@@ -28,6 +28,7 @@ public class Win_Ball : MonoBehaviour
         index = 0;
         BallList = ResourceCtrl.Ins.BallIcon;
         BallImage.sprite = BallList[index];
+        gameObject.SetActive(true);
         LockState();
     }
     public void Next()

@@ -46,7 +46,7 @@ public class ResourceCtrl : MonoBehaviour
     }
     public Sprite GetCardBG(CardType P)
     {
-        if (P == CardType.Bronz)
+        if (P == CardType.Bronze)
             return Bronz_BG;
         else if (P == CardType.Silver)
             return Silver_BG;

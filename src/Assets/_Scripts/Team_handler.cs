@@ -834,7 +834,7 @@ public class Team_handler : MonoBehaviour {
 								Trainctrl.INS.NewResult(IsSendAble,Game_handlr.Ins.TrainigKey);
                             }
                             AutoController = true;
-						} else if (Game_handlr.Ins.TrainigKey == TrainLevelKey.PASS_TR) {
+						} else if (Game_handlr.Ins.TrainigKey == TrainLevelKey.PAS_TR) {
                             AutoController = false;
                         }
                     }
@@ -899,7 +899,7 @@ public class Team_handler : MonoBehaviour {
 
                 // Trigrk Next
                 if (Game_handlr.Ins.MatchType == MatchType.training) {
-					if (Game_handlr.Ins.TrainigKey == TrainLevelKey.PASS_TR) {
+					if (Game_handlr.Ins.TrainigKey == TrainLevelKey.PAS_TR) {
                         if (IsSendAble && GetActiveSpack != false) {
                             Trainctrl.INS.NewResult(true,Game_handlr.Ins.TrainigKey);
                         } else {

@@ -3,8 +3,6 @@ using UnityEngine.UI;
 using UnityEngine.Analytics;
 using System.Collections.Generic;
 using System;
-using Backtory.Core.Internal;
-using Core.Lib.Utility;
 
 
 public class ShopItem : MonoBehaviour
@@ -131,6 +129,7 @@ public class ShopItem : MonoBehaviour
 		}
 		else
 		{
+			WindowsCtrl.Ins.loading.End();
 			WindowsCtrl.Ins.msgctrl.ShowMessage(string.Empty, string.Empty, MsgBoxType.warning, this.gameObject, true);
 
 		}

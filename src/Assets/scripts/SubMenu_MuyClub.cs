@@ -25,12 +25,12 @@ public class SubMenu_MuyClub : MonoBehaviour
         Arena.Init(myclubenode_type.stadiom);
         Kit.MainLogoH.sprite = ResourceCtrl.Ins.GetFromAllKit("" + MainMenuCtrl.Ins.user.teamdata.homeshirt);
         Kit.MainLogoA.sprite = ResourceCtrl.Ins.GetFromAllKit("" + MainMenuCtrl.Ins.user.teamdata.awayshirt);
-        KitName.Key = "KitNation" + Kit.MainLogoH.name;
+        KitName.Key = "KitNation" + Kit.MainLogoH.sprite.name;
         KitName.StartSync();
         
         if (KitName.GetComponent<Text>().text == string.Empty)
         {
-            KitName.Key = "KitClub" + Kit.MainLogoH.name;
+            KitName.Key = "KitClub" + Kit.MainLogoH.sprite.name;
         }
         
         KitName.StartSync();

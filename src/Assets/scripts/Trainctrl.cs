@@ -133,7 +133,7 @@ public class Trainctrl : MonoBehaviour
                                             MainMenuCtrl.Ins.user.teamdata,
                                             MatchType.training,
                                             MainMenuCtrl.Ins.server.matchpoint,
-                                            TeamName.HomeTeam, UseFan: true);
+                                            TeamName.HomeTeam, IsHomeIsMy: true);
 
 
 

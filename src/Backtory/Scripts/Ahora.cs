@@ -1,6 +1,4 @@
 using System;
-using Backtory.Wrappers.RestSharp;
-using Core.Lib.Utility;
 
 namespace Core.Lib.Ahora
 {

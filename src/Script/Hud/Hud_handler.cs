@@ -46,7 +46,7 @@ public class Hud_handler : MonoBehaviour {
             PgBar = true;
             PgBar_fill.fillAmount = 0;
             Show_SelectPlayer(t);
-            if (PlayZoneA == PlayCourt.Left_Side) {
+            if (PlayZoneA == PlayCourt.CourtA) {
                 PGBarDiif = new Vector3(-0.75f, 1.5f, 0);
             } else {
                 PGBarDiif = new Vector3(0.75f, 1.5f, 0);

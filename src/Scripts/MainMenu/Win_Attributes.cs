@@ -16,7 +16,7 @@ public class Win_Attributes : MonoBehaviour {
 	public Text noplayerForCraft;
 	public GameObject CarftObj, LevelUpObj, MaxObj;
 	public PlayerCardDraw CraftedCard;
-	public GameObject[] fill = new GameObject[8];
+	public GameObject[] fill = new GameObject[9];
 	public GameObject Root_PlayerCraft;
 	public GameObject PlyaerCarfObj;
 	public Animator InjuriAghrabe;
@@ -77,7 +77,7 @@ public class Win_Attributes : MonoBehaviour {
 		});
 	}
 	public void RequestVedio () {
-		Loading.Ins.StartLoading ();
+		WindowsCtrl.Ins.loading.StartLoading ();
 		TapsellCtrl.ins.ShowAds (false, TapsellCtrl.adstype.statusUp);
 	}
 	public void StatusUpClick () {

@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Backtory.Core.Public;
-using Backtory.AuthenticationServices;
 using RestSharp;
 using SimpleJSON;
-using UnityEngine.SocialPlatforms;
 
 public class WinSetting : MonoBehaviour {
     CafeIntent caf;

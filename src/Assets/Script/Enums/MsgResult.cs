@@ -1,4 +1,3 @@
-using Backtory.Core.JSONLib;
 using UnityEngine;
 using SimpleJSON;
 

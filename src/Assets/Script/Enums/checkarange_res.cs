@@ -3,6 +3,7 @@ using UnityEngine;
 public enum checkarange_res
 {
     none,
+    ok,
     libropos,
     stamina,
     retiredplayer

@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using RestSharp;
 using SimpleJSON;
 using System;
-using Backtory.ClientSdk;
-using Backtory.ClientSdk.Model;
 using UnityEngine.UI;
-using Backtory.ClientSdk.ServiceContracts;
 
 #region Game_Elements
 
@@ -831,8 +828,8 @@ public class PlayerInjuri
 	public RestSharp.JsonObject ToJson()
 	{
 		RestSharp.JsonObject Js = new RestSharp.JsonObject ();
-		Js.Add("bace" , len );
-		Js.Add("Start" , Start ); 
+		Js.Add("len" , len );
+		Js.Add("start" , Start ); 
         Js.Add("type", type);
         Js.Add("IsInjuri" , IsInjuri);
 		return Js ;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Backtory.Core.Net;
 using Backtory.Core.Public;
 using Backtory.Core;
 using RestSharp;
@@ -184,6 +183,7 @@ public class Authorization : MonoBehaviour
                 }
                 else
                 {
+					WindowsCtrl.Ins.loading.End();
 					WindowsCtrl.Ins.msgctrl.ShowMessage("retry", MeldarioMultiLanguage.INS.LanguageCenter.GetKey("msg_networkproblem"), MsgBoxType.warning, this.gameObject);
                 }
             });
@@ -194,9 +194,9 @@ public class Authorization : MonoBehaviour
     {
         if (RegisterUsername.text != string.Empty && RegisterPassword.text != string.Empty && RegisterRe_Password.text != string.Empty)
         {
-			Match match1 = usernameregex.Match(RegisterUsername.text);
-			Match match2 = emailregex.Match(RegisterEmail.text);
-			Match match3 = passwordregex.Match(RegisterPassword.text);
+			System.Text.RegularExpressions.Match match1 = usernameregex.Match(RegisterUsername.text);
+			System.Text.RegularExpressions.Match match2 = emailregex.Match(RegisterEmail.text);
+			System.Text.RegularExpressions.Match match3 = passwordregex.Match(RegisterPassword.text);
 
 			Stars[0].SetActive(!match1.Success);
 
@@ -286,9 +286,9 @@ public class Authorization : MonoBehaviour
 
         if (RegisterUsername.text != string.Empty && RegisterPassword.text != string.Empty && RegisterRe_Password.text != string.Empty)
         {
-            Match match1 = usernameregex.Match(RegisterUsername.text);
-            Match match2 = emailregex.Match(RegisterEmail.text);
-            Match match3 = passwordregex.Match(RegisterPassword.text);
+            System.Text.RegularExpressions.Match match1 = usernameregex.Match(RegisterUsername.text);
+            System.Text.RegularExpressions.Match match2 = emailregex.Match(RegisterEmail.text);
+            System.Text.RegularExpressions.Match match3 = passwordregex.Match(RegisterPassword.text);
 
             Stars[0].SetActive(!match1.Success);
 
@@ -338,6 +338,8 @@ public class Authorization : MonoBehaviour
                                         {"registered",true}
                                     });
                                     PlayerPrefs.DeleteKey("YuungPlayerOffer");
+                                    WindowsCtrl.Ins.GoMenu();
+                                    MainMenuCtrl.Ins.get_user_profile();
                                 }
                                 else if (response.Code == 409)
                                 {
@@ -388,7 +390,7 @@ public class Authorization : MonoBehaviour
         {
             user.Email = newemail;
         }
-        Match match2 = emailregex.Match(newemail);
+        System.Text.RegularExpressions.Match match2 = emailregex.Match(newemail);
         if (match2.Success)
         {
             WindowsCtrl.Ins.loading.StartLoading();

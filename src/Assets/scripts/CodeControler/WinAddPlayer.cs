@@ -33,7 +33,7 @@ public class WinAddPlayer : MonoBehaviour
         {
             Destroy(root.transform.GetChild(i).gameObject);
         }
-        if (MainMenuCtrl.Ins.Young_Player_Circulate.BacePlayerList.Count <= 0)
+        if (MainMenuCtrl.Ins.Player_Circulate.BacePlayerList.Count <= 0)
         {
             MainMenuCtrl.Ins.Player_Circulate.Full_BacePlayerList(MainMenuCtrl.Ins.BacePlayer.text);
         }

@@ -23,6 +23,7 @@ public class WinBallEffect : MonoBehaviour
         index = 0;
         EffectList = ResourceCtrl.Ins.BallEffect;
         BallImage.sprite = EffectList[index];
+        gameObject.SetActive(true);
         LockState();
     }
 

@@ -31,6 +31,12 @@ public class LineUpShow : MonoBehaviour
         catch { }
     }
 
+    public void Draw(List<player> P)
+    {
+        gameObject.SetActive(true);
+        DrawPlayer(P);
+    }
+
 
     public void DrawMatch(string hn, string an ,int hf, int af,int hl,int al)
     {

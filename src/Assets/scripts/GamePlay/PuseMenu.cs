@@ -21,7 +21,7 @@ public class PuseMenu : MonoBehaviour
 
     public void Btn2Click()
     {
-        WindowsCtrl.Ins.msgctrl.ShowMessage(string.Empty, LanguageCenter.INS.GetKey("ComingSoon"), MsgBoxType.info, gameObject, true);
+        WindowsCtrl.Ins.msgctrl.ShowMessage(string.Empty, MeldarioMultiLanguage.INS.LanguageCenter.GetKey("ComingSoon"), MsgBoxType.info, gameObject, true);
     }
 
     public void Btn3Click()
@@ -37,13 +37,13 @@ public class PuseMenu : MonoBehaviour
             {
                 M.sets.Add(new Set(0, 0, Game_handlr.Ins.MaxPoint));
                 M.sets.Add(new Set(1, 0, Game_handlr.Ins.MaxPoint));
-                M.sets.Add(new Set(1, 0, Game_handlr.Ins.MaxPoint));
+                M.sets.Add(new Set(2, 0, Game_handlr.Ins.MaxPoint));
             }
             else
             {
                 M.sets.Add(new Set(0, Game_handlr.Ins.MaxPoint, 0));
                 M.sets.Add(new Set(1, Game_handlr.Ins.MaxPoint, 0));
-                M.sets.Add(new Set(1, Game_handlr.Ins.MaxPoint, 0));
+                M.sets.Add(new Set(2, Game_handlr.Ins.MaxPoint, 0));
             }
 
             M.home = Game_handlr.Ins.PlayedMatch.home;

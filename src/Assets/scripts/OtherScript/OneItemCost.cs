@@ -240,7 +240,7 @@ public class serverdata
         LevelUpMinMax l = new LevelUpMinMax();
         l.min = 0;
         l.max = 10;
-        if (Type == CardType.Diamond)
+        if (Type == CardType.Bronze)
         { 
             if (rate < 51)
             {
@@ -624,7 +624,7 @@ public class profile
 
     public checkarange_res Checkarange()
     {
-        checkarange_res res = checkarange_res.none;
+        checkarange_res res = checkarange_res.ok;
        
         for (int i = 0; i < teamdata.players.Count; i++)
         {

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using UnityEngine.Analytics;
 using RestSharp;
 using Backtory.Core.Public;
-using Backtory.Core.Public.Enums;
 using MeldarioMultiLanguage;
 
 public class MyClubeNode : MonoBehaviour {

@@ -364,6 +364,7 @@ public class NationalLegue_Tor : MonoBehaviour
         else if (TorLevel == 2)
         {
             Debug.Log("Zarbdari");
+            main.draw(zarbdari, Tornoment_TeamData, SubMenu_TornumnetMatch.TorType.NatioalLegue);
         }
     }
 
@@ -415,7 +416,8 @@ public class NationalLegue_Tor : MonoBehaviour
                     if (Level2_G1.ISAllMatchEnd())
                     {
                         Debug.Log("Level2 End");
-                        this.GoZarbdari();
+                        if (json_zarbdari == "Null") this.GoZarbdari();
+                        else { this.zarbdari.init_with_json(JSONNode.Parse(json_zarbdari)); TorLevel = 2; }
                     }      
                 }
             }
@@ -469,18 +471,19 @@ public class NationalLegue_Tor : MonoBehaviour
                 WindowsCtrl.Ins.subMenutornumnetmatch.refresh(Level2_G2);
             }
         }
-        if (TorLevel == 2)
+        else if (TorLevel == 2)
         {
-            for (int i = 0; i < Level1.matchs.Count; i++)
+            for (int i = 0; i < zarbdari.matchs.Count; i++)
             {
-                if (Level1.matchs[i].matchid == m.matchid)
+                if (zarbdari.matchs[i].matchid == m.matchid)
                 {
-                    int a = Level1.matchs[i].torlevel;
-                    Level1.matchs[i].Clone(m);
-                    Level1.matchs[i].torlevel = a;
+                    int a = zarbdari.matchs[i].torlevel;
+                    zarbdari.matchs[i].Clone(m);
+                    zarbdari.matchs[i].torlevel = a;
                 }
             }
-            saveTor();
+            PlayerPrefs.SetString("NationalLeague_zarbdari", zarbdari.ToJson().ToString());
+            WindowsCtrl.Ins.subMenutornumnetmatch.refresh(zarbdari);
         }
         main.gameObject.SetActive(true);
 
@@ -622,7 +625,7 @@ public class NationalLegue_Tor : MonoBehaviour
             {
                 GR_A_1 = WindowsCtrl.Ins.subMenutornumnetmatch.TableCtrl.Table[i].Team;
             }
-            else if(i == 2)
+            else if(i == 1)
             {
                 GR_A_2 = WindowsCtrl.Ins.subMenutornumnetmatch.TableCtrl.Table[i].Team;
             }
@@ -639,7 +642,7 @@ public class NationalLegue_Tor : MonoBehaviour
             {
                 GR_B_1 = WindowsCtrl.Ins.subMenutornumnetmatch.TableCtrl.Table[i].Team;
             }
-            else if (i == 2)
+            else if (i == 1)
             {
                 GR_B_2 = WindowsCtrl.Ins.subMenutornumnetmatch.TableCtrl.Table[i].Team;
             }
@@ -653,11 +656,14 @@ public class NationalLegue_Tor : MonoBehaviour
             zarbdari.Gr_A_2 = GR_A_2;
             zarbdari.Gr_B_1 = GR_B_1;
             zarbdari.Gr_B_2 = GR_B_2;
+            zarbdari.id = "NL_zarbdari";
+            zarbdari.creatoruserid = Level1.creatoruserid;
 
             zarbdari.matchs.Add(new Match(zarbdari.Gr_A_1, zarbdari.Gr_B_2,  1 ,  1));
             zarbdari.matchs.Add(new Match(zarbdari.Gr_B_1, zarbdari.Gr_A_2,  2 , 1));
 
             saveTorLevel2();
+            PlayerPrefs.SetString("NationalLeague_zarbdari", zarbdari.ToJson().ToString());
             Draw();
         }
         else

@@ -65,6 +65,12 @@ public class BackingCtrl : MonoBehaviour {
             WindowsCtrl.Ins.Go_MyClubWine();
             ShowBack(BackPos.Home, null);
         }
+        else if (LastPos == BackPos.playerattrebute)
+        {
+            WindowsCtrl.Ins.Go_PlayerWin();
+            WindowsCtrl.Ins.Attributes.Draw(MainMenuCtrl.Ins.user.teamdata.players.Find(p => p.id == (string)metadata), 1);
+            ShowBack(BackPos.player, null);
+        }
         else if (LastPos == BackPos.Home)
         {
             WindowsCtrl.Ins.GoHome();

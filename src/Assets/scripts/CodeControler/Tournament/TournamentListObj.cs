@@ -4,7 +4,6 @@ using RestSharp;
 using Backtory.Core.Public;
 using SimpleJSON;
 using System.Collections.Generic;
-using ArabicSupport;
 
 public class TournamentListObj : MonoBehaviour
 {
@@ -59,7 +58,7 @@ public class TournamentListObj : MonoBehaviour
                     tem.InitJson(output[i]);
                     Players.Add(tem);
                 }
-                WindowsCtrl.Ins.tournomentinf.draw(tt, Players);
+                WindowsCtrl.Ins.tournomentinf.draw(tt, Players, true);
             }
             else
             {

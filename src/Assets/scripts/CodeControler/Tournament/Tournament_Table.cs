@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using ArabicSupport;
 
 public class Tournament_Table : MonoBehaviour
 {

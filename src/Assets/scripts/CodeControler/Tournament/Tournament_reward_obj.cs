@@ -1,5 +1,4 @@
 using UnityEngine;
-using ArabicSupport;
 using UnityEngine.UI;
 
 public class Tournament_reward_obj : MonoBehaviour

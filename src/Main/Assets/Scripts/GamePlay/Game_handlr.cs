@@ -1,4 +1,3 @@
-using ArabicSupport;
 using RestSharp;
 using System.Collections;
 using System.Collections.Generic;
@@ -382,7 +381,7 @@ public class Game_handlr : MonoBehaviour
         HomeTeam.StopAllCoroutines();
         AwayTeam.StopAllCoroutines();
         HomeTeam.ArangeCtrl.CancelInvoke();
-        HomeTeam.ArangeCtrl.CancelInvoke();
+        AwayTeam.ArangeCtrl.CancelInvoke();
         HomeTeam.CancelInvoke();
         AwayTeam.CancelInvoke();
         if (MatchType != MatchType.training)

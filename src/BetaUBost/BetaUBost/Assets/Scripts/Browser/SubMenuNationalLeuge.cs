@@ -28,6 +28,7 @@ public class SubMenuNationalLeuge : MonoBehaviour {
     public void FullTeam(string txt)
     {
         JSONNode Teams1 = JSONNode.Parse(txt);
+        AllTeam.Clear();
         for (int i = 0; i < Teams1.Count; i++)
         {
 

@@ -61,7 +61,7 @@ public class MsgCtrl : MonoBehaviour
 	}
 
     }
-	public void ShowMessage(String key, String desc ,MsgBoxType type , GameObject s , bool WithClose )
+	public void ShowMessage(String key, String desc ,MsgBoxType type , GameObject s , bool WithClose = true )
     {
       
        this.gameObject.SetActive(true);

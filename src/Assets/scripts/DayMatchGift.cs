@@ -1,0 +1,40 @@
+using System;
+using UnityEngine;
+using SimpleJSON;
+
+public class DayMatchGift : MonoBehaviour
+{
+    [Serializable]
+    public class GiftState
+    {
+        public int cur; // matches left to the gift
+
+        public void AddStar(int s)
+        {
+            cur -= s;
+        }
+    }
+
+    public static DayMatchGift Ins;
+    public GiftState State = new GiftState();
+    public GameObject[] Stars;
+
+    void Awake()
+    {
+        Ins = this;
+    }
+
+    public void Init(JSONNode J)
+    {
+        State.cur = J["Cur"].AsInt;
+        DrawShape();
+    }
+
+    public void DrawShape()
+    {
+        for (int i = 0; i < Stars.Length; i++)
+        {
+            Stars[i].SetActive(i < Stars.Length - State.cur);
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class Loading : MonoBehaviour
+{
+    public void StartLoading()
+    {
+        gameObject.SetActive(true);
+    }
+
+    public void End()
+    {
+        gameObject.SetActive(false);
+    }
+}

@@ -1,0 +1,49 @@
+// Stands in for the Backtory SDK's cloud code and response types: answers each function (callers ask for string bodies) with the text of <Folder>/<fn>.json.
+using System;
+using System.IO;
+
+namespace Backtory.Core.Public
+{
+    public interface IBacktoryResponse<T>
+    {
+        bool Successful { get; }
+        int Code { get; }
+        T Body { get; }
+    }
+
+    public class BacktoryResponse<T> : IBacktoryResponse<T>
+    {
+        public int Code { get; set; }
+        public T Body { get; set; }
+        public bool Successful { get { return Code >= 200 && Code < 300; } }
+        public BacktoryResponse(int code, T body) { Code = code; Body = body; }
+
+        // Hands the answer to the callback on a later frame, like a network reply.
+        internal static void Answer(Action<IBacktoryResponse<T>> callback, int code, T body)
+        {
+            UnityEngine.Engine.Post(() => callback(new BacktoryResponse<T>(code, body)));
+        }
+    }
+
+    public static class BacktoryCloudcode
+    {
+        // Folder of answer files: env VV_CLOUDCODE, else stubs/Plugins/Backtory/cloudcode above the current or program folder.
+        public static string Folder = Environment.GetEnvironmentVariable("VV_CLOUDCODE") ?? FindUp(Path.Combine("stubs", "Plugins", "Backtory", "cloudcode"));
+
+        static string FindUp(string rel)
+        {
+            foreach (var start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
+                for (var d = new DirectoryInfo(start); d != null; d = d.Parent)
+                    if (Directory.Exists(Path.Combine(d.FullName, rel))) return Path.Combine(d.FullName, rel);
+            return rel;
+        }
+
+        public static void RunInBackground<T>(string functionName, object requestBody, Action<IBacktoryResponse<T>> callback)
+        {
+            UnityEngine.Engine.Log("[cloudcode] " + functionName + " " + RestSharp.SimpleJson.SerializeObject(requestBody));
+            string file = Path.Combine(Folder, functionName + ".json");
+            if (!File.Exists(file)) { BacktoryResponse<T>.Answer(callback, 404, default(T)); return; }
+            BacktoryResponse<T>.Answer(callback, 200, (T)(object)File.ReadAllText(file));
+        }
+    }
+}
