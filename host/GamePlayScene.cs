@@ -40,7 +40,6 @@ public static class GamePlayScene
         GameObject Rep = Obj("Reporter", Root.transform);
         Rep.AddComponent<AudioSource>();
         Rep.AddComponent<Reporter>().MyRep.All_Word_Sound = Array.ConvertAll(Words.Split(' '), W => new AudioClip { name = W, length = 0.5f });
-        Obj("MoveCtrl", Root.transform).AddComponent<TouchController>();
 
         GameObject G = new GameObject("Game_handlr");
         G.SetActive(false);
@@ -80,7 +79,7 @@ public static class GamePlayScene
     static ZoneManager Zone(string Name, GameObject Root, int s)
     {
         ZoneManager Z = Obj(Name, Root.transform).AddComponent<ZoneManager>();
-        Transform P(string n, float x, float z, Transform parent = null) => Obj(n, parent ?? Z.transform, -s * x, 0, -s * z).transform;
+        Transform P(string n, float x, float z, Transform parent = null) => Obj(n, parent ?? Z.transform, -s * x, 0, s * z).transform;
         float[,] Srv = { { 6.5f, -3 }, { 2.5f, -3 }, { 2.5f, 0 }, { 2.5f, 3 }, { 6.5f, 3 }, { 6.5f, 0 } };
         float[,] Att = { { 1.2f, -1 }, { 3.5f, -3.8f }, { 3f, 0 }, { 3.5f, 3.8f }, { 7f, -1.5f }, { 6.5f, 1 } };
         for (int i = 0; i < 6; i++)
@@ -189,7 +188,7 @@ public static class GamePlayScene
         BH.Button1 = Obj("Button1", BH.Buttons.transform); BH.Button1.AddComponent<Button>();
         BH.Button2 = Obj("Button2", BH.Buttons.transform); BH.Button2.AddComponent<Button>();
         BH.Button3 = Obj("Button3", BH.Buttons.transform); BH.Button3.AddComponent<Button>();
-        BH.movectrl = GameObject.FindObjectOfType<TouchController>() ?? UnityEngine.Object.FindObjectsOfType<TouchController>()[0];
+        BH.movectrl = Obj("Stick", U.transform).AddComponent<TouchController>();
         GameObject Names = Obj("Static-HUD", U.transform);
         for (int i = 1; i <= 7; i++) Obj("P" + i, Names.transform).AddComponent<Text>();
         BH.ScoreBoard = Add<ScoreBoard>(Obj("ScoreBoard", U.transform));

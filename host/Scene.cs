@@ -7,6 +7,7 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
+using Object = UnityEngine.Object;
 
 public class Scene
 {
@@ -15,12 +16,13 @@ public class Scene
     public static readonly List<GameObject> Windows = new List<GameObject>();
     readonly Dictionary<Type, Component> single = new Dictionary<Type, Component>();
     readonly Queue<Component> todo = new Queue<Component>();
+    readonly bool prefab; // a prefab holds no link to a scene's objects
 
     // A scene: its root stays inactive (nothing wakes) until Activate. A prefab: registered first, so nothing on it runs.
     public Scene(string name, string prefabPath = null)
     {
         Root = new GameObject(name);
-        if (prefabPath != null) Resources.Register(prefabPath, Root);
+        if (prefab = prefabPath != null) Resources.Register(prefabPath, Root);
         else Root.SetActive(false);
     }
 
@@ -44,11 +46,12 @@ public class Scene
     public T Add<T>(GameObject parent = null) where T : Component => (T)Add(typeof(T), parent);
     public Component Add(Type t, GameObject parent = null, string name = null) => Put(Child(parent, name ?? t.Name), t);
 
-    // The scene's one instance of a component type, made (under the scene root) when the scene has none yet.
-    public Component Single(Type t)
+    // The scene's one instance of a component type, made when the scene has none yet: under the scene root,
+    // or inside the window whose field first names it.
+    public Component Single(Type t, GameObject owner = null)
     {
-        if (single.TryGetValue(t, out var c)) return c;
-        c = Add(t);
+        if (single.TryGetValue(t, out var c) || prefab) return c;
+        c = Add(t, owner != null && Windows.Contains(owner) ? owner : null);
         if (!t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Any(f => f.FieldType == t) && !Always.Contains(t.Name))
         {
             c.gameObject.SetActive(false);
@@ -59,14 +62,17 @@ public class Scene
 
     Component Put(GameObject g, Type t)
     {
-        var c = g.GetComponent(t) ?? g.AddComponent(t);
+        var c = Get(g, t) ?? g.AddComponent(t);
         if (!single.ContainsKey(t)) single[t] = c;
         foreach (var k in Tables.Companions.Where(k => k.Key.IsAssignableFrom(t)).SelectMany(k => k.Value))
-            if (g.GetComponent(k) == null) Put(g, k);
+            if (Get(g, k) == null) Put(g, k);
         if (Tables.Shape.TryGetValue(t.Name, out var shape)) shape(this, g);
         if (c is MonoBehaviour) todo.Enqueue(c);
         return c;
     }
+
+    static readonly MethodInfo getComponent = typeof(GameObject).GetMethod("GetComponent", Type.EmptyTypes);
+    public static Component Get(GameObject g, Type t) => (Component)getComponent.MakeGenericMethod(t).Invoke(g, null);
 
     public void Fill()
     {
@@ -130,7 +136,7 @@ public class Scene
         {
             if (t.Assembly == typeof(Object).Assembly || Tables.Widgets.Contains(t.Name))
                 return Put(Shaped(Child(owner, name), key), t);
-            return Single(t);
+            return Single(t, Tables.Popups.Contains(key) ? null : owner);
         }
         if (t == typeof(TextAsset))
             return Tables.Data.TryGetValue(key, out var file) ? Resources.Load<TextAsset>("Data/" + file) : null;

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: math types (Vector2/3, Quaternion, Mathf, Random, Color, Color32) with real math.
+// Stand-in for the Unity engine: math types (Vector3, Quaternion, Mathf, Random, Color, Color32) with real math.
 using System;
 using System.Linq;
 

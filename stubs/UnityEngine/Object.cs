@@ -75,14 +75,14 @@ namespace UnityEngine
             return go;
         }
 
-        // Unity copies the serialized fields: the public ones (all fields of the engine's own components).
+        // Unity copies the serialized fields: public or [SerializeField] ones (all fields of the engine's own components).
         static void CopyFields(object from, object to, Dictionary<Object, Object> map, int depth = 0)
         {
             for (var t = from.GetType(); t != null && t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     bool engine = t.Assembly == typeof(Object).Assembly;
-                    if (f.IsNotSerialized || f.IsInitOnly && !engine || !(engine || f.IsPublic)) continue;
+                    if (f.IsDefined(typeof(NonSerializedAttribute)) || f.IsInitOnly && !engine || !(engine || f.IsPublic || f.IsDefined(typeof(SerializeField)))) continue;
                     var v = CopyValue(f.GetValue(from), map, depth, out bool ok);
                     if (ok) f.SetValue(to, v);
                 }
@@ -121,4 +121,5 @@ namespace UnityEngine
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
     [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
+    [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
 }

@@ -1,19 +1,17 @@
 using UnityEngine;
+using UnityEngine.UI;
 using SimpleJSON;
 
 public class DailyLogin : MonoBehaviour
 {
-    public GameObject[] Days;
+    public Text DayTxt;
 
     public void FromJson(string s)
     {
         JSONNode J = JSONNode.Parse(s);
         if (J["new"].AsBool)
         {
-            for (int i = 0; i < Days.Length; i++)
-            {
-                Days[i].SetActive(i < J["day"].AsInt);
-            }
+            DayTxt.text = J["day"].Value;
             gameObject.SetActive(true);
             WindowsCtrl.Ins.Prize.show(J["coin"].AsInt, J["gem"].AsInt, false);
         }

@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using UnityEngine.UI;
 using SimpleJSON;
 
 public class DayMatchGift : MonoBehaviour
@@ -18,6 +19,7 @@ public class DayMatchGift : MonoBehaviour
     public static DayMatchGift Ins;
     public GiftState State = new GiftState();
     public GameObject[] Stars;
+    public Text CurTxt;
 
     void Awake()
     {
@@ -32,6 +34,7 @@ public class DayMatchGift : MonoBehaviour
 
     public void DrawShape()
     {
+        CurTxt.text = State.cur.ToString();
         for (int i = 0; i < Stars.Length; i++)
         {
             Stars[i].SetActive(i < Stars.Length - State.cur);

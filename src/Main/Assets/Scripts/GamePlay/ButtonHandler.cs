@@ -26,10 +26,15 @@ public class ButtonHandler : MonoBehaviour
     void Update()                   //تا وقتی دکمه نگه داشته شده پر می شود، بازیکن بهتر سریعتر
     {
         float Add = Time.deltaTime * (100 + Speed) * Game_handlr.Ins.GamePlayBalanceCtrl.ButtonPreesSpeed;
-        if (Hold[0]) Button1_press_rate = Mathf.Clamp(Button1_press_rate + Add, 0, 100);
-        if (Hold[1]) Button2_press_rate = Mathf.Clamp(Button2_press_rate + Add, 0, 100);
-        if (Hold[2]) Button3_press_rate = Mathf.Clamp(Button3_press_rate + Add, 0, 100);
-        Hud_handler.INS.PgBar_fill.fillAmount = Mathf.Max(Button1_press_rate, Button2_press_rate, Button3_press_rate) / 100;
+        if (Hold[0]) Button1_press_rate = Fill(Button1_press_rate + Add);
+        if (Hold[1]) Button2_press_rate = Fill(Button2_press_rate + Add);
+        if (Hold[2]) Button3_press_rate = Fill(Button3_press_rate + Add);
+    }
+    float Fill(float Rate)
+    {
+        Rate = Mathf.Clamp(Rate, 0, 100);
+        Hud_handler.INS.PgBar_fill.fillAmount = Rate / 100;
+        return Rate;
     }
     public void Btn_Down(int B)
     {

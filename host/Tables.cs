@@ -1,0 +1,103 @@
+// What the game's scenes hold beyond the generic rule (Scene.cs): data files, art folders, list sizes, templates and shapes.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Tables
+{
+    // TextAsset fields -> src/Assets/Resources/Data/<name>.json
+    public static readonly Dictionary<string, string> Data = new Dictionary<string, string>
+    {
+        ["MainMenuCtrl.BacePlayer"] = "BacePlayer", ["FindPlayer.source"] = "BacePlayer",
+        ["MainMenuCtrl.NationalPlayer"] = "NationalPlayer", ["WinAddPlayer.NationalPlayer"] = "NationalPlayer",
+        ["WinFindYoungPlayer.source"] = "YoungPlayer", ["SubMenuNationalLeuge.txt"] = "NationalTeams",
+        ["MainMenuCtrl.AcList"] = "AcList", ["MainMenuCtrl.BaceLevelUp"] = "BaceLevelUp", ["MainMenuCtrl.ItemCost_txt"] = "ItemCost",
+    };
+
+    // Art lists -> every image of a Resources folder.
+    public static readonly Dictionary<string, string> Art = new Dictionary<string, string>
+    {
+        ["ResourceCtrl.StatusIco"] = "Status", ["ResourceCtrl.logo"] = "Logo", ["ResourceCtrl.fc_Kit"] = "FcKit",
+        ["ResourceCtrl.Color_Kit"] = "ColorKit", ["ResourceCtrl.RandPack"] = "RandPack", ["ResourceCtrl.ShopImage"] = "ShopImage",
+        ["ResourceCtrl.Skin"] = "Skin", ["ResourceCtrl.Shose"] = "Shose", ["ResourceCtrl.Hires"] = "Hire",
+        ["ResourceCtrl.BallIcon"] = "Ball", ["ResourceCtrl.BallTexture"] = "Ball", ["ResourceCtrl.BallEffect"] = "BallEffect",
+        ["ResourceCtrl.ArenaIcon"] = "Arena", ["ResourceCtrl.Packs"] = "Pack",
+    };
+
+    // Arrays and lists a scene fills, sized as the code indexes them.
+    public static readonly Dictionary<string, int> Sizes = new Dictionary<string, int>
+    {
+        ["Authorization.Stars"] = 4, ["Win_Attributes.LevelUpParticalObj"] = 4, ["Obj_LevelUp.BakSp"] = 3, ["Obj_LevelUp.ArrowSp"] = 2,
+        ["MusicMenuCtrl.sounds"] = 2, ["SoundCtrl.Sounds1"] = 1, ["SoundCtrl.Sounds2"] = 1, ["PostEnergyChoseWin.MyPack"] = 4,
+        ["PostEnergyChoseWin.btns"] = 4, ["DayMatchSelTeam.Home_AbitCount"] = 5, ["DayMatchSelTeam.Away_AbitCount"] = 5,
+        ["RankObjDraw.rankback"] = 4, ["LeaderBoard_manager.DayGift"] = 5, ["TrainMenuDraw.Nodes"] = Enum.GetValues(typeof(TrainLevelKey)).Length,
+        ["LineUpShow.Players"] = 7, ["DailyLogin.Days"] = 7, ["DayMatchGift.Stars"] = 5, ["MeldarioTAB.AllActions"] = 4,
+    };
+
+    // Project components that are parts of a window (each field gets its own); any other project component is the scene's one.
+    public static readonly HashSet<string> Widgets = new HashSet<string>
+    {
+        "MeldarioMultiLanguageClient", "PlayerCardDraw", "SoundCtrl", "MeldarioTAB", "MyClubeObj", "MyClubeNode", "PreMathObj",
+        "RandPackObj", "RankObjDraw", "LevelUpCardDraw", "LevelUp_EnergyPack", "LeftMenuButton",
+    };
+
+    // Windows a window's field names that open on their own (not inside that window).
+    public static readonly HashSet<string> Popups = new HashSet<string> { "CoathHelp.Win_AddPlayer" };
+
+    // Components a scene object carries beside the one the code names (read with GetComponent on itself).
+    public static readonly Dictionary<Type, Type[]> Companions = new Dictionary<Type, Type[]>
+    {
+        [typeof(Button)] = new[] { typeof(Image) }, [typeof(MeldarioMultiLanguageClient)] = new[] { typeof(Text) },
+        [typeof(BackingCtrl)] = new[] { typeof(Button) }, [typeof(SoundCtrl)] = new[] { typeof(AudioSource) },
+        [typeof(MusicMenuCtrl)] = new[] { typeof(AudioSource) }, [typeof(RandPackObj)] = new[] { typeof(Image) },
+        [typeof(LevelUp_EnergyPack)] = new[] { typeof(Button) }, [typeof(Win_Attributes)] = new[] { typeof(SoundCtrl) },
+        [typeof(NationNode)] = new[] { typeof(Image) },
+    };
+
+    // Children the code finds by name or index (key: component type, or the field for the object made for it).
+    public static readonly Dictionary<string, Action<Scene, GameObject>> Shape = new Dictionary<string, Action<Scene, GameObject>>
+    {
+        ["DayMatchSelTeam.Home_AbitCount[]"] = Abit, ["DayMatchSelTeam.Away_AbitCount[]"] = Abit,
+        ["TrainMenuDraw.Nodes[]"] = (s, g) => { s.Child(g, "L").AddComponent<Image>(); s.Child(g, "T"); },
+        ["Win_ListTournament.CreateBtn"] = (s, g) => s.Child(g, "inf"),
+    };
+    static void Abit(Scene s, GameObject g)
+    {
+        s.Child(g, "Name");
+        s.Child(g, "Value").AddComponent<Text>();
+        s.Child(s.Child(g, "Bar"), "Fill").AddComponent<Image>();
+    }
+
+    // Fields a scene sets with more than an empty object: list-item templates (the prefab the window copies), and lists of items.
+    public static readonly Dictionary<string, Func<Scene, GameObject, object, object>> Custom = new Dictionary<string, Func<Scene, GameObject, object, object>>
+    {
+        ["MyClube_Sel_node.obj"] = Template<MyClubeObj>(), ["Win_Arnge.Obj"] = Template<PlayerCardDraw>(),
+        ["SubMenu_TornumnetMatch.ObjDraw"] = Template<TorurmntMatchObj>(), ["SubMenu_Tournament.ObjDraw"] = Template<MyTournamentObj>(),
+        ["SubMenu_Table.objdraw"] = Template<Tournament_Table>(), ["NationalLegue_Day.ObjDraw"] = Template<DayMatchObj>(),
+        ["SubMenu_TornumnetReward.objdraw"] = Template<Tournament_reward_obj>(), ["LevelUpObjDraw.Obj"] = Template<Obj_LevelUp>(),
+        ["LeaderBoard_manager.list"] = Template<RankObjDraw>(), ["WinAddPlayer.Obj"] = Template<PlayerCardDraw>(),
+        ["Tournament_ResultsCtrl.objDraw"] = Template<ResultsObj>(), ["FindPlayer.Obj"] = Template<BuyPlayerObj>(),
+        ["SubMenu_Player.Obj"] = Template<PlayerCardDraw>(), ["PreMatch.HomeR_Obj"] = Template<PreMatchSubObj>(),
+        ["PreMatch.HomeG_Obj"] = Template<PreMatchSubObj>(), ["PreMatch.AwayR_Obj"] = Template<PreMatchSubObj>(),
+        ["PreMatch.AwayG_Obj"] = Template<PreMatchSubObj>(), ["Win_ListTournament.Obj"] = Template<TournamentListObj>(),
+        ["WinFindYoungPlayer.Obj"] = Template<BuyPlayerObj>(), ["Win_GameHistory.Obj"] = Template<GameHistoryObj>(),
+        ["Win_Attributes.PlyaerCarfObj"] = Template<PlayerCardDraw>(), ["Win_NewYear.Obj"] = Template<PlayerCardDraw>(),
+        ["Win_TournamentInf.Obj"] = Template<InInfoListObj>(),
+        // set by LoadToMain from the AddedPrefabs it makes
+        ["WindowsCtrl.loading"] = None, ["WindowsCtrl.msgctrl"] = None, ["MainMenuCtrl.Last_Version_Ctrl"] = None, ["MainMenuCtrl.BanObj"] = None,
+        // one shop item per SKU, one flag per nation, one energy pack per card type
+        ["SubMenu_Shop.AllItem"] = (s, g, v) => Enum.GetValues<ShopSKU>().Select(k => { var i = s.Add<ShopItem>(g); i.name = k.ToString(); i.SKU = k; return i; }).ToList(),
+        ["FindPlayer.AllNationNode"] = (s, g, v) => Directory.GetFiles(Path.Combine(Engine.ResourcesRoot, "Nation-big")).Select(Path.GetFileNameWithoutExtension)
+            .OrderBy(n => n, StringComparer.Ordinal).Select(n => { var c = s.Add<NationNode>(g); c.name = n; return c; }).ToList(),
+        ["PostEnergyChoseWin.Packs"] = (s, g, v) => Enum.GetValues<CardType>().Select(t => { var p = s.Add<LevelUp_EnergyPack>(g); p.name = "Pack" + t; p.Type = t; return p; }).ToList(),
+    };
+
+    static object None(Scene s, GameObject g, object v) => null;
+    static readonly Dictionary<Type, GameObject> templates = new Dictionary<Type, GameObject>();
+    public static void Clear() => templates.Clear();
+    static Func<Scene, GameObject, object, object> Template<T>() where T : Component => (s, g, v) =>
+        templates.TryGetValue(typeof(T), out var p) ? p : templates[typeof(T)] = Scene.Prefab("host/" + typeof(T).Name, typeof(T));
+}
