@@ -100,7 +100,6 @@ public static class Game
             {
                 case "wait": Frames((int)Math.Round(float.Parse(rest, CultureInfo.InvariantCulture) / Dt)); return "";
                 case "show": output = Show(); break;
-                case "tree": output = string.Join("\n", All().Select(g => (g.activeInHierarchy ? "+ " : "- ") + Path(g.transform))) + "\n"; break;
                 case "quit": Application.Quit(); return "";
                 case "key": Input.Press((KeyCode)Enum.Parse(typeof(KeyCode), rest, true)); break;
                 case "stick":
@@ -112,7 +111,7 @@ public static class Game
                 default: Engine.Log("[host] unknown command: " + line); return "";
             }
         }
-        catch (Exception e) when (!(e is TargetInvocationException))
+        catch (Exception e)
         {
             Engine.Log("[host] " + line + ": " + e.Message);
         }
@@ -141,7 +140,9 @@ public static class Game
         int sp = rest.IndexOf(' ');
         var (c, field) = Target(sp < 0 ? rest : rest.Substring(0, sp));
         var f = c.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) ?? throw new ArgumentException("no field " + field);
-        ((InputField)f.GetValue(c)).text = sp < 0 ? "" : rest.Substring(sp + 1);
+        string text = sp < 0 ? "" : rest.Substring(sp + 1);
+        if (f.GetValue(c) is Slider slider) slider.value = float.Parse(text, CultureInfo.InvariantCulture);
+        else ((InputField)f.GetValue(c)).text = text;
     }
 
     static void Press(string rest)
@@ -149,20 +150,26 @@ public static class Game
         int sp = rest.IndexOf(' ');
         var (c, name) = Target(sp < 0 ? rest : rest.Substring(0, sp));
         string arg = sp < 0 ? null : rest.Substring(sp + 1);
+        // a button may call the component or its GameObject (SetActive: a window's close button)
+        object target = c;
+        var m = Method(c.GetType(), name, arg) ?? Method(typeof(GameObject), name, arg) ?? throw new ArgumentException("no method " + name);
+        if (m.DeclaringType == typeof(GameObject)) target = c.gameObject;
         // a button on a closed window: the menu button that opens it comes first
-        if (!c.gameObject.activeInHierarchy)
+        else if (!c.gameObject.activeInHierarchy)
         {
             Engine.Log("[host] open " + c.name);
             var chain = new List<GameObject>();
             for (var t = c.transform; t != null; t = t.parent) chain.Insert(0, t.gameObject);
             chain.ForEach(g => g.SetActive(true));
+            Frames(1);
         }
-        var m = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
-            .Where(x => x.Name == name && x.GetParameters().Length == (arg == null ? 0 : 1)).FirstOrDefault() ?? throw new ArgumentException("no method " + name);
         object[] args = arg == null ? null : new[] { Parse(arg, m.GetParameters()[0].ParameterType) };
-        try { m.Invoke(c, args); }
+        try { m.Invoke(target, args); }
         catch (TargetInvocationException e) { Engine.Log("[exception] " + e.InnerException); }
     }
+
+    static MethodInfo Method(System.Type t, string name, string arg) =>
+        t.GetMethods(BindingFlags.Instance | BindingFlags.Public).FirstOrDefault(x => x.Name == name && x.GetParameters().Length == (arg == null ? 0 : 1));
 
     static object Parse(string s, System.Type t)
     {
@@ -189,7 +196,7 @@ public static class Game
     {
         var sb = new StringBuilder();
         var screens = Scene.Windows.Where(g => g != null && g.activeInHierarchy).Select(g => g.name).ToList();
-        sb.AppendLine("[screen] " + string.Join(", ", screens));
+        if (screens.Count > 0) sb.AppendLine("[screen] " + string.Join(", ", screens));
         foreach (var g in All().Where(g => g.activeInHierarchy))
         {
             var text = g.GetComponent<Text>()?.text ?? g.GetComponent<InputField>()?.text;

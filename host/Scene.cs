@@ -158,9 +158,10 @@ public class Scene
     GameObject Shaped(GameObject g, string key)
     {
         if (Tables.Shape.TryGetValue(key, out var shape)) shape(this, g);
+        if (Tables.Hidden.Contains(key)) g.SetActive(false);
         return g;
     }
 
     // Managers without a static instance that still run from the start.
-    static readonly HashSet<string> Always = new HashSet<string> { "LoadToMain", "CafeIntent", "GoogleAnalyticsV4", "TouchController" };
+    static readonly HashSet<string> Always = new HashSet<string> { "LoadToMain", "CafeIntent", "GoogleAnalyticsV4", "TouchController", "Local_offer" };
 }

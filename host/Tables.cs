@@ -44,6 +44,9 @@ public static class Tables
         "RandPackObj", "RankObjDraw", "LevelUpCardDraw", "LevelUp_EnergyPack", "LeftMenuButton",
     };
 
+    // Parts that start hidden until the code shows them.
+    public static readonly HashSet<string> Hidden = new HashSet<string> { "Local_offer.OfferRoot" };
+
     // Windows a window's field names that open on their own (not inside that window).
     public static readonly HashSet<string> Popups = new HashSet<string> { "CoathHelp.Win_AddPlayer" };
 

@@ -101,7 +101,7 @@ public class SubMenu_TornumnetMatch : MonoBehaviour
                 {
                     WindowsCtrl.Ins.SubMenu_NationalLeuge.National_Tor_Ctrl.GoLevel2();
                 }
-                if (mytor.id == "NL_Level2")
+                else if (mytor.id == "NL_Level2")
                 {
                     WindowsCtrl.Ins.SubMenu_NationalLeuge.National_Tor_Ctrl.GoZarbdari();
 

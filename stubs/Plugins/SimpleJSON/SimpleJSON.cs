@@ -59,7 +59,7 @@ namespace SimpleJSON
             sb.Append('"');
         }
 
-        // Empty or null text gives the missing node (== null); malformed text throws FormatException.
+        // Empty or null text gives the missing node (== null); a bare word a string node; other malformed text throws FormatException.
         public static JSONNode Parse(string text)
         {
             if (string.IsNullOrWhiteSpace(text)) return new JSONNode(Kind.Missing, "");
@@ -119,6 +119,7 @@ namespace SimpleJSON
             if (word == "true" || word == "false") return new JSONNode(Kind.Bool, word);
             if (word == "null") return new JSONNode(Kind.Null, "");
             if (double.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out d)) return new JSONNode(Kind.Number, word);
+            if (word.Length > 0) return new JSONNode(Kind.String, word); // a bare word, as the server's plain answers ("notvalid")
             throw Bad(s, start);
         }
 
