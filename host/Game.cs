@@ -120,15 +120,18 @@ public static class Game
     }
 
     // "Component.member" or "Component[i].member": the i-th active instance (an inactive one if none is active).
+    // Instead of a component, an object's path as show prints it (or its end, e.g. "SubMenu_Player/S"): its component with that member.
     static (Component c, string member) Target(string spec)
     {
-        int dot = spec.IndexOf('.');
+        int dot = spec.LastIndexOf('.');
         string name = spec.Substring(0, dot), member = spec.Substring(dot + 1);
-        int index = 0, br = name.IndexOf('[');
-        if (br >= 0) { index = int.Parse(name.Substring(br + 1).TrimEnd(']')); name = name.Substring(0, br); }
-        var t = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(name)).FirstOrDefault(x => x != null && typeof(Component).IsAssignableFrom(x))
-            ?? throw new ArgumentException("no component " + name);
-        var all = All().Select(g => Scene.Get(g, t)).Where(x => x != null).ToList();
+        int index = 0, br = name.LastIndexOf('[');
+        if (br >= 0 && name.EndsWith("]")) { index = int.Parse(name.Substring(br + 1).TrimEnd(']')); name = name.Substring(0, br); }
+        var t = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(name)).FirstOrDefault(x => x != null && typeof(Component).IsAssignableFrom(x));
+        var all = (t != null ? All().Select(g => Scene.Get(g, t)) : All().Where(g => ("/" + Path(g.transform)).EndsWith("/" + name))
+            .Select(g => g.GetComponentsInChildren<Component>(true).Where(c => c.gameObject == g).OrderBy(c => c.GetType().GetMember(member).Length == 0).First()))
+            .Where(x => x != null).ToList();
+        if (all.Count == 0) throw new ArgumentException("no " + name);
         var active = all.Where(c => c.gameObject.activeInHierarchy).ToList();
         if (active.Count == 0) active = all;
         if (index >= active.Count) throw new ArgumentException("no " + name + "[" + index + "]");

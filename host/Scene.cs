@@ -85,7 +85,7 @@ public class Scene
         for (var t = target.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
             foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
             {
-                if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsNotSerialized || f.IsInitOnly || f.IsDefined(typeof(HideInInspector))) continue;
+                if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsDefined(typeof(NonSerializedAttribute)) || f.IsInitOnly || f.IsDefined(typeof(HideInInspector))) continue;
                 string key = t.Name + "." + f.Name;
                 object v = f.GetValue(target);
                 if (Tables.Custom.TryGetValue(key, out var custom)) { f.SetValue(target, custom(this, owner, v)); continue; }
