@@ -77,6 +77,10 @@ public static class Game
         var tr = (SubMenuTransfer)s.Single(typeof(SubMenuTransfer));
         Tab(tr.Mytab, 0, tr.Young.gameObject, tr.findplayer.gameObject);
         Tab(tr.Mytab, 1, tr.findplayer.gameObject, tr.Young.gameObject);
+        // the leaderboard's two panels: the total list, and today's list with its gifts and my rank
+        var lb = (LeaderBoard_manager)s.Single(typeof(LeaderBoard_manager));
+        lb.root.transform.SetParent(lb.mainLeaderBoard.transform, false);
+        foreach (var p in lb.DayGift.Select(t => t.transform).Concat(new[] { lb.root_dayLeaderboadr.transform, lb.MyTodayRank.transform })) p.SetParent(lb.DayLeaderBoard.transform, false);
     }
     static void Tab(MeldarioTAB tab, int i, GameObject on, GameObject off)
     {
@@ -157,12 +161,14 @@ public static class Game
         object target = c;
         var m = Method(c.GetType(), name, arg) ?? Method(typeof(GameObject), name, arg) ?? throw new ArgumentException("no method " + name);
         if (m.DeclaringType == typeof(GameObject)) target = c.gameObject;
-        // a button on a closed window: the menu button that opens it comes first
+        // a button on a closed window: the menu button that opens it comes first (only the code opens anything else)
         else if (!c.gameObject.activeInHierarchy)
         {
-            Engine.Log("[host] open " + c.name);
             var chain = new List<GameObject>();
             for (var t = c.transform; t != null; t = t.parent) chain.Insert(0, t.gameObject);
+            if (chain.Any(g => !g.activeInHierarchy && !Scene.Windows.Contains(g) && (g.transform.parent == null || g.transform.parent.gameObject.activeInHierarchy)))
+                throw new ArgumentException(c.name + " is not on screen");
+            Engine.Log("[host] open " + c.name);
             chain.ForEach(g => g.SetActive(true));
             Frames(1);
         }
@@ -194,7 +200,7 @@ public static class Game
         return roots.SelectMany(r => r.GetComponentsInChildren<Transform>(true)).Select(t => t.gameObject).Distinct();
     }
 
-    // The texts on screen (each active Text and filled InputField with its path) and any open message box.
+    // The texts on screen (each active Text and filled InputField with its path), the spinner and any open message box.
     public static string Show()
     {
         var sb = new StringBuilder();
@@ -205,6 +211,7 @@ public static class Game
             var text = g.GetComponent<Text>()?.text ?? g.GetComponent<InputField>()?.text;
             if (!string.IsNullOrWhiteSpace(text)) sb.AppendLine(Path(g.transform) + ": " + text.Replace("\n", " / ").Replace("\r", ""));
         }
+        if (Object.FindObjectsOfType<Loading>().Length > 0) sb.AppendLine("[loading]");
         foreach (var msg in Object.FindObjectsOfType<MsgCtrl>())
         {
             var buttons = new[] { ("ok", msg.btnok), ("cancel", msg.btncancel), ("close", msg.Closebtn) }.Where(b => b.Item2.gameObject.activeInHierarchy).Select(b => "[" + b.Item1 + "]");

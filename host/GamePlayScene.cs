@@ -10,7 +10,7 @@ public static class GamePlayScene
     static readonly (string Name, float Y, float Len)[] Techniques =
     {
         ("JumpSRV", 3.2f, 1f), ("WaveSrv", 2.6f, 0.8f), ("Rsv_Middle", 0.9f, 0.3f), ("Rsv_Down", 0.5f, 0.3f), ("Rsv_Up", 1.6f, 0.3f),
-        ("RSV_Middle_FW", 0.9f, 0.4f), ("Pass_Down", 2f, 0.3f), ("Pass_Up", 2.6f, 0.4f), ("Spk_Up", 2.8f, 0.4f), ("Spk_Jump", 3.2f, 0.7f), ("Block", 3f, 0.7f)
+        ("RSV_Middle_FW", 0.9f, 0.4f), ("Pass_Down", 1.5f, 0.3f), ("Pass_Up", 2.2f, 0.4f), ("Spk_Up", 2.8f, 0.4f), ("Spk_Jump", 3.2f, 0.7f), ("Block", 3f, 0.7f)
     };
     const string Words = "start_1 start_2 start_3_1 start_5 start_55 start_4_1 start_13 start_10 start_8 start_7 OUT_SRV_0 OUT_SRV_1 OUT_SRV_3 OUT_SRV_4 " +
         "OUT_SRV_5 OUT_SRV_6 OUT_SRV_7 P_SRV_0 P_SRV_1 Point_SRV_0 Point_SRV_1 Point_SRV_2 Point_SRV_3 Point_SRV_4 Point_SRV_5 Point_SRV_6 Point_SRV_7 " +

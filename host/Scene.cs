@@ -119,12 +119,18 @@ public class Scene
     // Blank art of a Resources folder, by name (the engine's Resources.Load gives a blank Sprite/Texture2D per file).
     static IList Art(Type ft, Type et, string folder)
     {
-        var dir = Path.Combine(Engine.ResourcesRoot, folder);
-        var items = (Directory.Exists(dir) ? Directory.GetFiles(dir) : new string[0]).Select(Path.GetFileNameWithoutExtension)
-            .OrderBy(s => s, StringComparer.Ordinal).Select(s => Resources.Load(folder + "/" + s, et)).ToList();
+        var items = Files(folder).Select(s => Resources.Load(folder + "/" + s, et)).ToList();
         IList list = ft.IsArray ? Array.CreateInstance(et, items.Count) : (IList)Activator.CreateInstance(ft);
         for (int i = 0; i < items.Count; i++) if (ft.IsArray) list[i] = items[i]; else list.Add(items[i]);
         return list;
+    }
+
+    // The names of the files in a Resources folder, in the order the scene lists them.
+    public static IEnumerable<string> Files(string folder)
+    {
+        var dir = Path.Combine(Engine.ResourcesRoot, folder);
+        return (Directory.Exists(dir) ? Directory.GetFiles(dir) : new string[0]).Select(Path.GetFileNameWithoutExtension)
+            .OrderBy(s => Tables.ArtOrder.TryGetValue(folder, out var order) ? order(s) : s, StringComparer.Ordinal);
     }
 
     object Make(Type t, string name, GameObject owner, string key, int depth)
@@ -158,7 +164,7 @@ public class Scene
     GameObject Shaped(GameObject g, string key)
     {
         if (Tables.Shape.TryGetValue(key, out var shape)) shape(this, g);
-        if (Tables.Hidden.Contains(key)) g.SetActive(false);
+        if (Tables.Hidden.Contains(key)) { g.SetActive(false); Windows.Add(g); }
         return g;
     }
 

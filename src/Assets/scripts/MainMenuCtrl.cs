@@ -145,7 +145,7 @@ public class MainMenuCtrl : MonoBehaviour
                     AddPlayer();
                 }
                 Trainctrl.INS.InitTrainginState();
-                MyAchievment.check();
+                CheckAchivmenIco();
                 setMainData();
                 if (user.teamdata.players.Count > 0)
                 {
