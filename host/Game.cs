@@ -73,13 +73,15 @@ public static class Game
     static void Layout(Scene s)
     {
         var train = (TrainMenuDraw)s.Single(typeof(TrainMenuDraw));
-        for (int i = 0; i < train.Nodes.Length; i++) train.Nodes[i].gameObject.AddComponent<TrainigDrawNode>().Key = (TrainLevelKey)i;
+        // the training steps in the order Trainctrl follows them, the reward last
+        var steps = new[] { TrainLevelKey.SRV_TR, TrainLevelKey.RSV_TR, TrainLevelKey.PAS_TR, TrainLevelKey.SPK_TR, TrainLevelKey.BLK_TR, TrainLevelKey.END_TRAINING };
+        for (int i = 0; i < train.Nodes.Length; i++) train.Nodes[i].gameObject.AddComponent<TrainigDrawNode>().Key = steps[i];
         var tr = (SubMenuTransfer)s.Single(typeof(SubMenuTransfer));
         Tab(tr.Mytab, 0, tr.Young.gameObject, tr.findplayer.gameObject);
         Tab(tr.Mytab, 1, tr.findplayer.gameObject, tr.Young.gameObject);
         // the leaderboard's two panels: the total list, and today's list with its gifts and my rank
         var lb = (LeaderBoard_manager)s.Single(typeof(LeaderBoard_manager));
-        lb.root.transform.SetParent(lb.mainLeaderBoard.transform, false);
+        foreach (var p in new[] { lb.title.transform, lb.root.transform }) p.SetParent(lb.mainLeaderBoard.transform, false);
         foreach (var p in lb.DayGift.Select(t => t.transform).Concat(new[] { lb.root_dayLeaderboadr.transform, lb.MyTodayRank.transform })) p.SetParent(lb.DayLeaderBoard.transform, false);
     }
     static void Tab(MeldarioTAB tab, int i, GameObject on, GameObject off)

@@ -94,7 +94,11 @@ public class Scene
                 else if (v == null || v is Object o && o == null) f.SetValue(target, Make(ft, f.Name, owner, key, depth));
                 else if (Serialized(ft) && depth < 7) Fill(v, owner, depth + 1);
             }
+        foreach (var e in Tables.Inside.Where(e => e.Key.StartsWith(target.GetType().Name + ".")))
+            foreach (var part in e.Value) Part(target, part).transform.SetParent(Part(target, e.Key.Split('.')[1]).transform, false);
     }
+
+    static GameObject Part(object target, string field) => target.GetType().GetField(field).GetValue(target) is GameObject g ? g : ((Component)target.GetType().GetField(field).GetValue(target)).gameObject;
 
     static bool IsList(Type t) => t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>);
     static bool Serialized(Type t) => t.IsClass && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Object).IsAssignableFrom(t)

@@ -40,7 +40,7 @@ public static class Tables
         ["Authorization.Stars"] = 4, ["Win_Attributes.LevelUpParticalObj"] = 4, ["Obj_LevelUp.BakSp"] = 3, ["Obj_LevelUp.ArrowSp"] = 2,
         ["MusicMenuCtrl.sounds"] = 2, ["SoundCtrl.Sounds1"] = 1, ["SoundCtrl.Sounds2"] = 1,
         ["PostEnergyChoseWin.btns"] = 4, ["DayMatchSelTeam.Home_AbitCount"] = 5, ["DayMatchSelTeam.Away_AbitCount"] = 5,
-        ["RankObjDraw.rankback"] = 4, ["LeaderBoard_manager.DayGift"] = 5, ["TrainMenuDraw.Nodes"] = Enum.GetValues(typeof(TrainLevelKey)).Length,
+        ["RankObjDraw.rankback"] = 4, ["LeaderBoard_manager.DayGift"] = 5, ["TrainMenuDraw.Nodes"] = 6,
         ["LineUpShow.Players"] = 7, ["DailyLogin.Days"] = 7, ["DayMatchGift.Stars"] = 5, ["MeldarioTAB.AllActions"] = 4,
     };
 
@@ -53,6 +53,14 @@ public static class Tables
 
     // Parts that start hidden until the code shows them (panels: listed as screens when shown).
     public static readonly HashSet<string> Hidden = new HashSet<string> { "Local_offer.OfferRoot", "BuyCtrl.msgnotapp" };
+
+    // Parts a window keeps inside another of its parts (shown and hidden with it): the part's field -> the fields inside it.
+    public static readonly Dictionary<string, string[]> Inside = new Dictionary<string, string[]>
+    {
+        ["Win_Attributes.InjuriWin"] = new[] { "InjuriLeftTime", "InjuriCost" }, ["Win_Attributes.RecoveryStmainaWin"] = new[] { "FillCoin" },
+        ["Win_Attributes.CarftObj"] = new[] { "noplayerForCraft", "Root_PlayerCraft", "CraftedCard" },
+        ["Win_Attributes.LevelUpObj"] = new[] { "ApplayTxt", "NowLevel", "NextLevel", "LevelUpCost", "Pack" }, ["RandPackObj.Card"] = new[] { "cunttxt" },
+    };
 
     // Windows a window's field names that open on their own (not inside that window).
     public static readonly HashSet<string> Popups = new HashSet<string> { "CoathHelp.Win_AddPlayer" };

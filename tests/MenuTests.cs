@@ -12,6 +12,9 @@ public class MenuTests
 {
     const string En = "{\"Language\": \"en\"", Trained = ", \"IsLogin\": 1, \"CurTrainig_Key\": \"TAKE_REWARD_TRAINING\"";
 
+    // a local offer that started: logo 1000 and kit BAY_H with player b050 for 30 gems
+    const string Offer = En + Trained + ", \"LocalOffer\": \"{\\\"player_id\\\":\\\"b050\\\",\\\"logo_id\\\":\\\"1000\\\",\\\"kit_h_id\\\":\\\"BAY_H\\\",\\\"cost\\\":30,\\\"startunix\\\":1529990000,\\\"len\\\":-1,\\\"type\\\":0}\"}";
+
     static TestGame Registered(string name = "ali_1")
     {
         var g = new TestGame(En + "}");
@@ -151,8 +154,7 @@ public class MenuTests
     [Fact]
     public void LocalOfferShowsAndIsBoughtWithGems()
     {
-        string offer = "{\\\"player_id\\\":\\\"b050\\\",\\\"logo_id\\\":\\\"1000\\\",\\\"kit_h_id\\\":\\\"BAY_H\\\",\\\"kit_a_id\\\":\\\"BAY_A\\\",\\\"cost\\\":30,\\\"startunix\\\":1529990000,\\\"len\\\":-1,\\\"type\\\":0}";
-        var g = new TestGame(En + Trained + ", \"LocalOffer\": \"" + offer + "\"}");
+        var g = new TestGame(Offer);
         string s = g.Show();
         Assert.Contains("/Cost_txt: 30", s);
         Assert.Contains("/PCD/Name: Ivanov", s);
@@ -275,8 +277,7 @@ public class MenuTests
     [Fact]
     public void EarlyGiftAndMissingGemsChangeNothing()
     {
-        string offer = "{\\\"player_id\\\":\\\"b050\\\",\\\"logo_id\\\":\\\"1000\\\",\\\"kit_h_id\\\":\\\"BAY_H\\\",\\\"cost\\\":30,\\\"startunix\\\":1529990000,\\\"len\\\":-1,\\\"type\\\":0}";
-        var g = new TestGame(En + Trained + ", \"LocalOffer\": \"" + offer + "\"}", new Dictionary<string, string> { { "open_time_gift", "early" }, { "buy_local_offer", "gemneeded" } });
+        var g = new TestGame(Offer, new Dictionary<string, string> { { "open_time_gift", "early" }, { "buy_local_offer", "gemneeded" } });
         g.Do("press TimeGift.open_gift", "wait 1");
         Assert.Contains("[msg] The gift is not ready yet", g.Show());
         g.Do("press MsgCtrl.ok", "press Local_offer.Buy", "wait 1");

@@ -39,6 +39,9 @@ public class TestGame
     // A signed-in player whose profile the stand-in serves.
     public static TestGame SignedIn(Dictionary<string, string> answers = null) => new TestGame("{\"IsLogin\": 1}", answers);
 
+    // The default folder's answer of a cloud function (to build a test's own from it).
+    public static string Answer(string fn) => File.ReadAllText(Path.Combine(Answers, fn + ".json"));
+
     public string Do(params string[] lines) => string.Concat(lines.Select(Game.Do));
     public string Show() => Game.Do("show");
     public string[] Calls(string fn) => Log.Where(l => l.StartsWith("[cloudcode] " + fn + " ")).ToArray();
