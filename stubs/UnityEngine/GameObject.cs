@@ -59,7 +59,11 @@ namespace UnityEngine
             bool got = false;
             if (activeInHierarchy)
                 foreach (var m in components.OfType<MonoBehaviour>().ToList())
-                    got |= m.Call(methodName, value != null ? 1 : -1, value).found;
+                {
+                    var r = m.Call(methodName, value != null ? 1 : -1, value);
+                    got |= r.found;
+                    if (r.result is System.Collections.IEnumerator e) m.StartCoroutine(e); // a message may be a coroutine, as in Unity
+                }
             if (!got && options == SendMessageOptions.RequireReceiver) Engine.Log("[error] SendMessage " + methodName + " has no receiver! (" + name + ")");
         }
 
