@@ -11,7 +11,7 @@ namespace UnityEngine
         float endsAt;
         // Plays for the clip's length in real time.
         public bool isPlaying => Time.realtimeSinceStartup < endsAt;
-        public void Play() => endsAt = Time.realtimeSinceStartup + (clip == null ? 0 : clip.length);
+        public void Play() { endsAt = Time.realtimeSinceStartup + (clip == null ? 0 : clip.length); if (clip != null) Engine.Log("[audio] " + clip.name); }
     }
 
     public class AudioListener : Behaviour { public static float volume = 1f; }
