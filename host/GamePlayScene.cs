@@ -146,6 +146,11 @@ public static class GamePlayScene
                 if (t.Name != "Block") A.AddStateEvent(t.Name, "Endtechnique", t.Len + 0.35f);
             }
             A.AddStateEvent("NotSpk", "Endtechnique", 0.5f);
+            foreach (string S in new[] { "Idle", "Happy", "Angry", "IDL_RSV_SRV" })    //out of an action the hands and the block are off
+            {
+                A.AddStateEvent(S, "Hand_Collide_State", 0, 0);
+                A.AddStateEvent(S, "Block_Collide_State", 0, 0);
+            }
             A.AddStateEvent("Happy", "LookBall", 1.5f);
             A.AddStateEvent("Angry", "LookBall", 1.5f);
             Player_Handler PH = Add<Player_Handler>(P);
@@ -196,6 +201,7 @@ public static class GamePlayScene
         BH.LineUpCtrl.Players = new PlayerCardDraw[7];
         for (int i = 0; i < 7; i++) BH.LineUpCtrl.Players[i] = Add<PlayerCardDraw>(Obj("Card" + i, BH.LineUpCtrl.PlayRoot.transform));
         BH.Puse_Menu = Obj("PuseMenu", U.transform).AddComponent<PuseMenu>();
+        foreach (var (B, T) in new[] { ("Btn1", "ادامه"), ("Btn2", "تنظیمات"), ("Btn3", "ترک بازی") }) Obj(B, BH.Puse_Menu.transform).AddComponent<Text>().text = T;
         BH.Puse_Menu.gameObject.SetActive(false);
         BH.EndSet = Add<EndSet>(Obj("EndSet", U.transform));
         BH.EndSet.gameObject.SetActive(false);

@@ -160,6 +160,8 @@ public class Game_handlr : MonoBehaviour
        
         yield return null;
 
+        HomeTeam.gameObject.SetActive(true);
+        AwayTeam.gameObject.SetActive(true);
         HomeTeam.Initilize_Team(TeamName.HomeTeam);
         AwayTeam.Initilize_Team(TeamName.AwayTeam);
         ButtonHandler.INS.ScoreBoard.init();
@@ -173,6 +175,9 @@ public class Game_handlr : MonoBehaviour
         GamePlayLoading.enabled = false;
         if (MatchType != MatchType.training)
         {
+            ButtonHandler.INS.ScoreBoard.gameObject.SetActive(true);
+            ButtonHandler.INS.PuseBtn.gameObject.SetActive(true);
+            ButtonHandler.INS.ResultShow.gameObject.SetActive(false);
             StartCoroutine(StartingWindowsFlow());
         }
         else
