@@ -86,4 +86,20 @@ public class GameplayTests
         Assert.Contains("[screen] MenuRoot", g.Show());
         Assert.Empty(g.Errors());
     }
+
+    [Fact]
+    public void EscapeOpensThePauseMenuWhichResumesOrForfeitsZeroThree()
+    {
+        var g = Friendly(TestGame.SignedIn());
+        g.Do("key Escape");
+        Assert.True(ButtonHandler.INS.Puse_Menu.gameObject.activeInHierarchy);
+        Assert.Equal(0f, Time.timeScale);
+        g.Do("press PuseMenu.Btn1Click");
+        Assert.Equal(1f, Time.timeScale);
+        Assert.False(ButtonHandler.INS.Puse_Menu.gameObject.activeInHierarchy);
+        g.Do("key Escape", "press PuseMenu.Btn3Click", "wait 2");
+        Assert.Contains("\"setWIN\":0,\"SetLoss\":3", g.Calls("endmatch_V2").Single());
+        Assert.False(H.GamePlayRoot.activeInHierarchy);
+        Assert.Empty(g.Errors());
+    }
 }

@@ -65,7 +65,7 @@ namespace UnityEngine
             foreach (var g in objects) { g.destroyed = true; g.components.ForEach(c => c.destroyed = true); }
             objects.Clear(); destroys.Clear(); coroutines.Clear(); invokes.Clear(); posted.Clear();
             Resources.Clear(); SceneManagement.SceneManager.builders.Clear(); Input.NextFrame(); Input.NextFrame();
-            Time.Reset(); PlayerPrefs.prefs = null; Physics.Reset(); QuitRequested = false;
+            Time.Reset(); PlayerPrefs.prefs = null; Physics.Reset(); QuitRequested = false; Random.rng = new System.Random(0);
         }
 
         static List<MonoBehaviour> Live() => objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
