@@ -18,6 +18,8 @@ public class Player_Move : MonoBehaviour
     {
         Player_Handler P = GetComponent<Player_Handler>();
         Target = new Vector3(Pos.x, transform.position.y, Pos.z);
+        float Side = transform.position.x < 0 ? -1 : 1;
+        if (Target.x * Side < 0.6f) Target.x = Side * 0.6f;         //تور بازیکن را در زمین خودش نگه می دارد
         Type = T;
         InMove = true;
         if (RunAnim && !P.Play_data.doing_IsAction())

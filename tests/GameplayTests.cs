@@ -25,10 +25,14 @@ public class GameplayTests
         return done();
     }
 
-    // Starts a friendly from the pre-match screen and waits out the intro and the line-ups.
-    static TestGame Friendly(TestGame g)
+    // What the reporter says when a point is scored.
+    const string Said = @"^\[audio\] (IN|OUT|OUT_SRV|Fail|Point_SRV)_\d+$";
+
+    // Starts a friendly from the pre-match screen and waits out the intro and the line-ups (auto: the player's side plays itself).
+    static TestGame Friendly(TestGame g, bool auto = false)
     {
         g.Do("press WindowsCtrl.Go_FrendlyWin", "press SubMenu_FrMatc.Click", "wait 2", "press PreMatch.StartMatch", "wait 2");
+        H.HomeTeam.AutoController |= auto;
         return OnCourt(g);
     }
     static TestGame OnCourt(TestGame g)
@@ -84,6 +88,7 @@ public class GameplayTests
         Sent(g, sets);
         Assert.True(sets.Sum(s => s[0]) > 0 && sets.Sum(s => s[1]) > 0);
         Assert.Contains("[screen] MenuRoot", g.Show());
+        Assert.DoesNotContain(g.Log, l => Regex.IsMatch(l, Said));      // the reporter is sold in the shop
         Assert.Empty(g.Errors());
     }
 
@@ -101,5 +106,127 @@ public class GameplayTests
         Assert.Contains("\"setWIN\":0,\"SetLoss\":3", g.Calls("endmatch_V2").Single());
         Assert.False(H.GamePlayRoot.activeInHierarchy);
         Assert.Empty(g.Errors());
+    }
+
+    [Fact]
+    public void EscapeInARallyHoldsTheBallAndTheScoreTillThePlayResumes()
+    {
+        var g = Friendly(TestGame.SignedIn(), auto: true);
+        Assert.True(Until(() => H.LastBallSate == BallState.InGame && Ball.Ins.transform.position.y > 1, 10));
+        g.Do("key Escape");
+        Assert.True(ButtonHandler.INS.Puse_Menu.gameObject.activeInHierarchy);
+        var ball = Ball.Ins.transform.position;
+        int p = Points;
+        g.Do("wait 10");
+        Assert.Equal((ball, p), (Ball.Ins.transform.position, Points));
+        g.Do("press PuseMenu.Btn1Click");
+        Assert.True(Until(() => Points > p, 30));
+    }
+
+    [Fact]
+    public void UnfinishedMatchResumesAtItsScoreAndIsPlayedToItsEnd()
+    {
+        string state = "{\"PlayedMatch\": {\"home\": \"5b0f1c2e9a7d4e0001\", \"away\": \"5b2a1d3f8e4c7a0002\", \"sets\": [{\"setNUM\": 0, \"homeScore\": 5, \"awayScore\": 3}, "
+            + "{\"setNUM\": 1, \"homeScore\": 6, \"awayScore\": 8}, {\"setNUM\": 2, \"homeScore\": 4, \"awayScore\": 1}]}, \"MatchType\": \"Franly\", \"CurTorID\": \"-1\", \"LastScoredTeam\": \"HomeTeam\"}";
+        var g = new TestGame("{\"IsLogin\": 1, \"LastGameState\": " + JsonSerializer.Serialize(state) + "}");
+        g.Do("press Win_NotCompletMatch.Contenu", "press PreMatch.StartMatch", "wait 2");
+        H.HomeTeam.AutoController = true;
+        OnCourt(g);
+        Assert.Equal("4-1", ButtonHandler.INS.ScoreBoard.CurPoint.text);
+        var sets = PlayToTheEnd(g);
+        Assert.Equal(new[] { new[] { 5, 3 }, new[] { 6, 8 } }, sets.Take(2));
+        Sent(g, sets);
+        Assert.Equal("NULL", PlayerPrefs.GetString("LastGameState", "NULL"));
+    }
+
+    [Fact]
+    public void EachTrainingDrillIsATrainingMatchThatCountsItsResultsThenGoesBackToTheMenu()
+    {
+        var g = TestGame.SignedIn();
+        var keys = new[] { TrainLevelKey.SRV_TR, TrainLevelKey.RSV_TR, TrainLevelKey.PAS_TR, TrainLevelKey.SPK_TR, TrainLevelKey.BLK_TR, TrainLevelKey.END_TRAINING };
+        for (int i = 0; i < 5; i++)
+        {
+            g.Do($"press TrainigDrawNode[{i}].StartTrain", "wait 1", "press TrainigMsg.Click_Node", "press TrainigMsg.Click_Node");
+            Assert.Equal((MatchType.training, keys[i]), (H.MatchType, H.TrainigKey));
+            // the player presses button 1 and lets go at 80% of the bar, about every second and a half
+            for (int k = 0; k < 200 && H.GamePlayRoot.activeInHierarchy; k++)
+            {
+                g.Do("press ButtonHandler.Btn_Down 1");
+                Until(() => ButtonHandler.INS.Button1_press_rate >= 80, 0.6f);
+                g.Do("press ButtonHandler.Btn_Up 1", "wait 1");
+            }
+            Assert.Equal(i == 4 ? "1/1" : "3/3", ButtonHandler.INS.ResultShow.Txt.text);
+            Assert.Equal(keys[i + 1].ToString(), PlayerPrefs.GetString("CurTrainig_Key"));
+        }
+        Assert.Contains("[screen] MenuRoot", g.Show());
+        // left as the code has them: a serve into the net (no side to defend it) and the serve started after the drill has left the court
+        Assert.All(g.Errors(), e => Assert.Matches("Rest_Point_Post|Coroutine couldn't be started", e));
+    }
+
+    [Fact]
+    public void TheBoughtReporterCommentsOnEveryPoint()
+    {
+        var profile = JsonNode.Parse(TestGame.Answer("get_user_profile_V2"));
+        profile["profile"]["buy_goods"] = new JsonArray(new JsonObject { ["Sku"] = "REP" });
+        var g = Friendly(TestGame.SignedIn(new Dictionary<string, string> { ["get_user_profile_V2"] = profile.ToJsonString() }), auto: true);
+        for (int p = 1; p <= 3; p++)
+        {
+            int from = g.Log.Count;
+            Assert.True(Until(() => { if (Points < p) from = g.Log.Count; return Points == p; }, 60));
+            g.Do("wait 1.5");
+            Assert.Contains(g.Log.Skip(from), l => Regex.IsMatch(l, Said));
+        }
+    }
+
+    // Between points the ball is thrown by hand: where it comes down, and for an out ball who touched it last, give the point (home plays on court A, x < 0).
+    [Fact]
+    public void APointGoesByWhereTheBallComesDownAndWhoTouchedItLast()
+    {
+        var g = Friendly(TestGame.SignedIn());
+        var cases = new (Vector3 from, Vector3 to, float alpha, TeamName last, int[] score)[]
+        {
+            (new Vector3(-3, 3, 0), new Vector3(4, 0.1f, 2), 30, TeamName.HomeTeam, new[] { 1, 0 }),          // in, on B's side
+            (new Vector3(-3, 3, 0), new Vector3(-8, 0.1f, -4), 30, TeamName.HomeTeam, new[] { 1, 1 }),        // in, on A's own side
+            (new Vector3(-3, 3, 0), new Vector3(9.6f, 0.1f, 0), 30, TeamName.HomeTeam, new[] { 1, 2 }),       // out past B's end line
+            (new Vector3(3, 3, 0), new Vector3(-4, 0.1f, 5.2f), 30, TeamName.AwayTeam, new[] { 2, 2 }),       // out past the side line
+            (new Vector3(-1.5f, 0.5f, 2), new Vector3(2, 0.1f, 2), 5, TeamName.HomeTeam, new[] { 2, 3 }),     // under the net, though it comes down in B
+        };
+        foreach (var c in cases)
+        {
+            H.CancelInvoke();
+            Ball.Ins.OffFlow();
+            Ball.Ins.transform.position = c.from;
+            (H.LastTouthBallTeam, H.LastBallSate) = (c.last, BallState.InGame);
+            Ball.Ins.SendToPos(c.to, c.alpha, -9.8f);
+            Assert.True(Until(() => H.LastBallSate != BallState.InGame, 5));
+            Assert.Equal(c.score, Sets[0]);
+        }
+        // a block: the blocker's side touched it last and it comes back down on the attacker's side
+        H.CancelInvoke();
+        var blocker = H.AwayTeam.MyTeam.TeamPlayer[2];
+        blocker.transform.position = new Vector3(0.7f, 0, 0);
+        blocker.Play_data.Physics_ctrl.ActiveBlack();
+        Ball.Ins.transform.position = new Vector3(-2, 2.9f, 0);
+        (H.LastTouthBallTeam, H.LastBallSate) = (TeamName.HomeTeam, BallState.InGame);
+        Ball.Ins.SendToPos(new Vector3(6, 0.1f, 0), 2, -9.8f);
+        Assert.True(Until(() => H.LastTouthBallTeam == TeamName.AwayTeam, 1));
+        Assert.True(Ball.Ins.LastBallWay.fallpos.x < 0);
+    }
+
+    // A set goes on past match point till one side leads by two; then the set's result shows and the next set swaps the courts.
+    [Fact]
+    public void ASetGoesOnPastMatchPointTillOneSideLeadsByTwo()
+    {
+        var g = Friendly(TestGame.SignedIn(), auto: true);
+        string points = "HHHHAAAAHAHH";                 // 4-4, then 5-4, 5-5, 6-5, 7-5
+        for (int i = 0; i < points.Length; i++)
+        {
+            H.TakePoint(points[i] == 'H' ? TeamName.HomeTeam : TeamName.AwayTeam);
+            g.Do("wait 2.5");
+            Assert.Equal(i == points.Length - 1, ButtonHandler.INS.EndSet.gameObject.activeInHierarchy);
+        }
+        Assert.Equal("7-5", ButtonHandler.INS.EndSet.Sets.text.Trim());
+        g.Do("press EndSet.Continue");
+        Assert.Equal((PlayCourt.CourtB, "1", "0-0"), (H.HomeTeam.MyTeam.MyCourt, ButtonHandler.INS.ScoreBoard.HSet.text, ButtonHandler.INS.ScoreBoard.CurPoint.text));
     }
 }

@@ -411,7 +411,7 @@ public class Ball : MonoBehaviour
         {
             UnderToor = true;
         }
-        else if (other.tag == "Hand")
+        else if (other.tag == "Hand" && Game_handlr.Ins.LastBallSate == BallState.InGame)
         {
             Game_handlr.Ins.Arena_Chenger.enabled = true;
             Player_Handler otherPlayerController = other.transform.parent.GetComponent<Player_Handler>();
