@@ -93,13 +93,7 @@ public class SubMenu_FrMatc : MonoBehaviour
                     string username = jsonresponse["username"].Value;
                     id = jsonresponse["id"].Value;
                     Pro = new Game_Profile();
-                    Pro.Won = jsonresponse["Won"].AsInt;
-                    Pro.Lose = jsonresponse["Lose"].AsInt;
-                    Pro.logoid = jsonresponse["logoid"].AsInt;
-                    Pro.ClubeRate = jsonresponse["ClubeRate"].AsInt;
-                    Pro.teamname = jsonresponse["teamname"].Value;
-                    Pro.TeamSlogan = jsonresponse["slogan"].Value;
-                    Pro.Fans = jsonresponse["fan"].AsInt;
+                    Pro.init_with_json(jsonresponse);
 
                     StartMatch();
                 }

@@ -1309,6 +1309,16 @@ public class Game_Profile
     {
         
     }
+    public void init_with_json(JSONNode J)
+    {
+        teamname = J["teamname"].Value;
+        TeamSlogan = J["slogan"].Value;
+        logoid = J["logoid"].AsInt;
+        ClubeRate = J["ClubeRate"].AsInt;
+        Won = J["Won"].AsInt;
+        Lose = J["Lose"].AsInt;
+        Fans = J["fan"].AsInt;
+    }
 }
 
 [Serializable]

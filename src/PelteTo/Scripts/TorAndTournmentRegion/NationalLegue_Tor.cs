@@ -482,7 +482,7 @@ public class NationalLegue_Tor : MonoBehaviour
                     zarbdari.matchs[i].torlevel = a;
                 }
             }
-            PlayerPrefs.SetString("NationalLeague_zarbdari", zarbdari.ToJson().ToString());
+            saveZarbdari();
             WindowsCtrl.Ins.subMenutornumnetmatch.refresh(zarbdari);
         }
         main.gameObject.SetActive(true);
@@ -663,7 +663,7 @@ public class NationalLegue_Tor : MonoBehaviour
             zarbdari.matchs.Add(new Match(zarbdari.Gr_B_1, zarbdari.Gr_A_2,  2 , 1));
 
             saveTorLevel2();
-            PlayerPrefs.SetString("NationalLeague_zarbdari", zarbdari.ToJson().ToString());
+            saveZarbdari();
             Draw();
         }
         else
@@ -692,6 +692,10 @@ public class NationalLegue_Tor : MonoBehaviour
     {
         PlayerPrefs.SetString("NationalLeague_Level2_G1", Level2_G1.ToJson().ToString());
         PlayerPrefs.SetString("NationalLeague_Level2_G2", Level2_G2.ToJson().ToString());
+    }
+    public void saveZarbdari()
+    {
+        PlayerPrefs.SetString("NationalLeague_zarbdari", zarbdari.ToJson().ToString());
     }
     // Update is called once per frame
     void Update()

@@ -184,12 +184,7 @@ public class WindowsCtrl : MonoBehaviour
             {
                 JSONNode J = JSONNode.Parse(backtoryResponse.Body);
                 Game_Profile Pro = new Game_Profile();
-                Pro.teamname = J["teamname"].Value;
-                Pro.TeamSlogan = J["slogan"].Value;
-                Pro.logoid = J["logoid"].AsInt;
-                Pro.ClubeRate = J["ClubeRate"].AsInt;
-                Pro.Won = J["Won"].AsInt;
-                Pro.Lose = J["Lose"].AsInt;
+                Pro.init_with_json(J);
                 OppTeamProfile.show(Pro);
             }
             else

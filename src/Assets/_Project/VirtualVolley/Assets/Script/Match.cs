@@ -51,7 +51,7 @@ public class Match
         {
             R.HomePointWins += sets[i].homeScore;
             R.AwayPointWins += sets[i].awayScore;
-            if (maxpoint > 0 && ((sets[i].homeScore < maxpoint && sets[i].awayScore < maxpoint) || Mathf.Abs(sets[i].homeScore - sets[i].awayScore) < 2))
+            if (maxpoint > 0 && !sets[i].Ended(maxpoint))
                 continue;
             if (sets[i].homeScore > sets[i].awayScore) R.HomeSetWins++;
             else if (sets[i].awayScore > sets[i].homeScore) R.AwaySetWins++;
@@ -111,7 +111,7 @@ public class Match
         while (HomeWin < 3 && AwayWin < 3)
         {
             Set s = new Set(sets.Count, 0, 0);
-            while ((s.homeScore < maxpoint && s.awayScore < maxpoint) || Mathf.Abs(s.homeScore - s.awayScore) < 2)
+            while (!s.Ended(maxpoint))
             {
                 if (UnityEngine.Random.Range(0, HRate + ARate) < HRate) s.homeScore++;
                 else s.awayScore++;
@@ -138,5 +138,11 @@ public class Set
         this.setNUM = setNUM;
         this.homeScore = homeScore;
         this.awayScore = awayScore;
+    }
+
+    // a set ends when one side has reached maxpoint with 2 points lead
+    public bool Ended(int maxpoint)
+    {
+        return (homeScore >= maxpoint || awayScore >= maxpoint) && Mathf.Abs(homeScore - awayScore) >= 2;
     }
 }
