@@ -48,7 +48,7 @@ public static class Game
                 typeof(Win_Logo), typeof(Win_Stadium), typeof(WinBallEffect), typeof(Win_Ball), typeof(Win_ColorKit), typeof(Win_GameHistory),
                 typeof(Win_CreateTournament), typeof(LeaderBoard_manager), typeof(WinSetting), typeof(SubMenu_MatchOnline) }
             .Concat(typeof(MainMenuCtrl).Assembly.GetTypes().Where(t => typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract && !GamePlay.Contains(t.Name)
-                && t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Any(f => f.FieldType == t)).OrderBy(t => t.Name)))
+                && Scene.HasStaticInstance(t)).OrderBy(t => t.Name)))
             s.Single(t);
         s.Fill();
         // Windows and the menu's own parts are under MenuRoot; the sign-in screen under LoginRoot.
@@ -134,7 +134,7 @@ public static class Game
         int index = 0, br = name.LastIndexOf('[');
         if (br >= 0 && name.EndsWith("]")) { index = int.Parse(name.Substring(br + 1).TrimEnd(']')); name = name.Substring(0, br); }
         var t = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(name)).FirstOrDefault(x => x != null && typeof(Component).IsAssignableFrom(x));
-        var all = (t != null ? All().Select(g => Scene.Get(g, t)) : All().Where(g => ("/" + Path(g.transform)).EndsWith("/" + name))
+        var all = (t != null ? All().Select(g => g.GetComponent(t)) : All().Where(g => ("/" + Path(g.transform)).EndsWith("/" + name))
             .Select(g => g.GetComponentsInChildren<Component>(true).Where(c => c.gameObject == g).OrderBy(c => c.GetType().GetMember(member).Length == 0).First()))
             .Where(x => x != null).ToList();
         if (all.Count == 0) throw new ArgumentException("no " + name);

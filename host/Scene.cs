@@ -52,7 +52,7 @@ public class Scene
     {
         if (single.TryGetValue(t, out var c) || prefab) return c;
         c = Add(t, owner != null && Windows.Contains(owner) ? owner : null);
-        if (!t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Any(f => f.FieldType == t) && !Always.Contains(t.Name))
+        if (!HasStaticInstance(t) && !Always.Contains(t.Name))
         {
             c.gameObject.SetActive(false);
             Windows.Add(c.gameObject);
@@ -62,17 +62,16 @@ public class Scene
 
     Component Put(GameObject g, Type t)
     {
-        var c = Get(g, t) ?? g.AddComponent(t);
+        var c = g.GetComponent(t) ?? g.AddComponent(t);
         if (!single.ContainsKey(t)) single[t] = c;
         foreach (var k in Tables.Companions.Where(k => k.Key.IsAssignableFrom(t)).SelectMany(k => k.Value))
-            if (Get(g, k) == null) Put(g, k);
-        if (Tables.Shape.TryGetValue(t.Name, out var shape)) shape(this, g);
+            if (g.GetComponent(k) == null) Put(g, k);
         if (c is MonoBehaviour) todo.Enqueue(c);
         return c;
     }
 
-    static readonly MethodInfo getComponent = typeof(GameObject).GetMethod("GetComponent", Type.EmptyTypes);
-    public static Component Get(GameObject g, Type t) => (Component)getComponent.MakeGenericMethod(t).Invoke(g, null);
+    // A manager the code reaches through a static field of its own type (Ins, INS, ...).
+    public static bool HasStaticInstance(Type t) => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Any(f => f.FieldType == t);
 
     public void Fill()
     {

@@ -75,7 +75,7 @@ public static class Tables
         [typeof(NationNode)] = new[] { typeof(Image) },
     };
 
-    // Children the code finds by name or index (key: component type, or the field for the object made for it).
+    // Children the code finds by name or index (key: the field for the object made for it).
     public static readonly Dictionary<string, Action<Scene, GameObject>> Shape = new Dictionary<string, Action<Scene, GameObject>>
     {
         ["DayMatchSelTeam.Home_AbitCount[]"] = Abit, ["DayMatchSelTeam.Away_AbitCount[]"] = Abit, ["Win_Attributes.fill[]"] = Abit,

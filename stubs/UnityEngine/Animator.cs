@@ -20,8 +20,6 @@ namespace UnityEngine
         public void AddStateEvent(string state, string method, float delay, object arg = null) =>
             events.Add(new StateEvent { state = state, method = method, delay = delay, arg = arg });
 
-        public string CurrentState => state;
-
         public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
         {
             state = stateName; stateTime = 0; next = 0;

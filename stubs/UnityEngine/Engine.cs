@@ -25,10 +25,16 @@ namespace UnityEngine
         {
             var env = Environment.GetEnvironmentVariable("VV_RESOURCES");
             if (!string.IsNullOrEmpty(env)) return env;
+            return FindUp(Path.Combine("src", "Assets", "Resources"));
+        }
+
+        // The folder rel under the nearest ancestor of the working or program folder that has it; rel itself if none has.
+        public static string FindUp(string rel)
+        {
             foreach (var start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
                 for (var d = new DirectoryInfo(start); d != null; d = d.Parent)
-                    if (Directory.Exists(Path.Combine(d.FullName, "src", "Assets", "Resources"))) return Path.Combine(d.FullName, "src", "Assets", "Resources");
-            return Path.Combine("src", "Assets", "Resources");
+                    if (Directory.Exists(Path.Combine(d.FullName, rel))) return Path.Combine(d.FullName, rel);
+            return rel;
         }
 
         public static void Post(Action a) => posted.Add(a);
@@ -50,14 +56,9 @@ namespace UnityEngine
             }
             if (Time.deltaTime > 0) { Each("FixedUpdate"); Physics.Step(Time.deltaTime); }
             Each("LateUpdate");
-            foreach (var a in objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Animator>()).ToList()) a.Step();
+            foreach (var a in Object.FindObjectsOfType<Animator>()) a.Step();
             RunCoroutines(true);
             foreach (var d in destroys.ToList()) { destroys.Remove(d); DestroyNow(d); }
-        }
-
-        public static void Run(float seconds, float dt = 0.02f)
-        {
-            for (float t = 0; t < seconds - 1e-4f; t += dt) Frame(dt);
         }
 
         public static void Reset()
@@ -68,7 +69,7 @@ namespace UnityEngine
             Time.Reset(); PlayerPrefs.prefs = null; Physics.Reset(); QuitRequested = false; Random.rng = new System.Random(0);
         }
 
-        static List<MonoBehaviour> Live() => objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
+        static MonoBehaviour[] Live() => Object.FindObjectsOfType<MonoBehaviour>();
         static void Each(string method)
         {
             foreach (var m in Live()) if (m.started && m.isActiveAndEnabled) m.Call(method);
@@ -140,7 +141,6 @@ namespace UnityEngine
         public static void Press(KeyCode k) => queued.Add(k);
         internal static void NextFrame() { now = queued; queued = new HashSet<KeyCode>(); }
         public static bool GetKey(KeyCode k) => now.Contains(k);
-        public static bool GetKeyDown(KeyCode k) => now.Contains(k);
         public static bool GetKeyUp(KeyCode k) => now.Contains(k);
     }
 }

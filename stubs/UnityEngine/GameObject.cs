@@ -12,13 +12,12 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         public Transform transform { get; }
 
-        public GameObject(string name = "New Game Object", params Type[] components)
+        public GameObject(string name = "New Game Object")
         {
             this.name = name;
             transform = new RectTransform { gameObject = this };
             this.components.Add(transform);
             Engine.objects.Add(this);
-            foreach (var t in components) AddComponent(t);
         }
 
         public GameObject gameObject => this;

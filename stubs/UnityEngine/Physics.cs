@@ -16,11 +16,11 @@ namespace UnityEngine
         // meeting a solid: it is stopped at the surface) on the body's behaviours.
         internal static void Step(float dt)
         {
-            var all = Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled).ToList();
+            var all = Object.FindObjectsOfType<Collider>().Where(c => c.enabled).ToList();
+            var body = all.ToDictionary(c => c, c => c.attachedRigidbody);
             var now = new HashSet<(Collider, Collider)>();
-            foreach (var rb in Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Rigidbody>()).ToList())
+            foreach (var rb in Object.FindObjectsOfType<Rigidbody>())
             {
-                if (rb.destroyed) continue;
                 var t = rb.transform;
                 Vector3 from = t.position;
                 if (!rb.isKinematic)
@@ -29,10 +29,11 @@ namespace UnityEngine
                     t.position += rb.velocity * dt;
                 }
                 Vector3 move = t.position - from;
-                foreach (var own in all.Where(c => c.attachedRigidbody == rb).ToList())
-                    foreach (var other in all.Where(c => c.attachedRigidbody != rb).ToList())
+                var others = all.Where(c => body[c] != rb).ToList();
+                foreach (var own in all.Where(c => body[c] == rb).ToList())
+                    foreach (var other in others)
                     {
-                        if (!own.enabled || !other.enabled || rb.destroyed) continue;
+                        if (!own.enabled || !other.enabled) continue;
                         own.Box(out var oc, out var oh); other.Box(out var c, out var h);
                         var start = oc - move;
                         if (!Sweep(start, oc, c - h - oh, c + h + oh, out float at, out var normal)) continue;

@@ -28,15 +28,7 @@ namespace Backtory.Core.Public
     public static class BacktoryCloudcode
     {
         // Folder of answer files: env VV_CLOUDCODE, else stubs/Plugins/Backtory/cloudcode above the current or program folder.
-        public static string Folder = Environment.GetEnvironmentVariable("VV_CLOUDCODE") ?? FindUp(Path.Combine("stubs", "Plugins", "Backtory", "cloudcode"));
-
-        static string FindUp(string rel)
-        {
-            foreach (var start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
-                for (var d = new DirectoryInfo(start); d != null; d = d.Parent)
-                    if (Directory.Exists(Path.Combine(d.FullName, rel))) return Path.Combine(d.FullName, rel);
-            return rel;
-        }
+        public static string Folder = Environment.GetEnvironmentVariable("VV_CLOUDCODE") ?? UnityEngine.Engine.FindUp(Path.Combine("stubs", "Plugins", "Backtory", "cloudcode"));
 
         public static void RunInBackground<T>(string functionName, object requestBody, Action<IBacktoryResponse<T>> callback)
         {
