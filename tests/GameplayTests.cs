@@ -29,9 +29,10 @@ public class GameplayTests
     const string Said = @"^\[audio\] (IN|OUT|OUT_SRV|Fail|Point_SRV)_\d+$";
 
     // Starts a friendly from the pre-match screen and waits out the intro and the line-ups (auto: the player's side plays itself).
+    static readonly string[] ToLineUp = { "press WindowsCtrl.Go_FrendlyWin", "press SubMenu_FrMatc.Click", "wait 2", "press PreMatch.StartMatch", "wait 2" };
     static TestGame Friendly(TestGame g, bool auto = false)
     {
-        g.Do("press WindowsCtrl.Go_FrendlyWin", "press SubMenu_FrMatc.Click", "wait 2", "press PreMatch.StartMatch", "wait 2");
+        g.Do(ToLineUp);
         H.HomeTeam.AutoController |= auto;
         return OnCourt(g);
     }
@@ -62,7 +63,7 @@ public class GameplayTests
     // The result sent to the server agrees with the sets: each ended at match point with a 2-point lead, and one side won 3.
     static void Sent(TestGame g, List<int[]> sets)
     {
-        var sent = JsonNode.Parse(g.Calls("endmatch_V2").Single().Substring("[cloudcode] endmatch_V2 ".Length));
+        var sent = g.Sent("endmatch_V2");
         int won = sets.Count(s => s[0] > s[1]);
         Assert.Equal(won, (int)sent["setWIN"]);
         Assert.Equal(sets.Count - won, (int)sent["SetLoss"]);
@@ -74,7 +75,7 @@ public class GameplayTests
     public void FriendlyIsPlayedToItsEndAndItsResultSent()
     {
         var g = TestGame.SignedIn();
-        g.Do("press WindowsCtrl.Go_FrendlyWin", "press SubMenu_FrMatc.Click", "wait 2", "press PreMatch.StartMatch", "wait 2");
+        g.Do(ToLineUp);
         Assert.Contains("LineUp/AwayName: طوفان خزر", g.Show());
         OnCourt(g);
         // the player's server: a jump serve let go at 80% of the bar, aimed with the stick
@@ -166,9 +167,7 @@ public class GameplayTests
     [Fact]
     public void TheBoughtReporterCommentsOnEveryPoint()
     {
-        var profile = JsonNode.Parse(TestGame.Answer("get_user_profile_V2"));
-        profile["profile"]["buy_goods"] = new JsonArray(new JsonObject { ["Sku"] = "REP" });
-        var g = Friendly(TestGame.SignedIn(new Dictionary<string, string> { ["get_user_profile_V2"] = profile.ToJsonString() }), auto: true);
+        var g = Friendly(TestGame.SignedIn(TestGame.Profile(n => n["profile"]["buy_goods"] = new JsonArray(new JsonObject { ["Sku"] = "REP" }))), auto: true);
         for (int p = 1; p <= 3; p++)
         {
             int from = g.Log.Count;

@@ -22,15 +22,6 @@ public class MenuTests
         return g;
     }
 
-    // Changes a cloud answer of this game's folder.
-    static void Answer(TestGame g, string fn, Action<JsonNode> edit)
-    {
-        string f = Path.Combine(g.Dir, "cloudcode", fn + ".json");
-        var n = JsonNode.Parse(File.ReadAllText(f));
-        edit(n);
-        File.WriteAllText(f, n.ToJsonString());
-    }
-
     static string Unfinished(string type) => En + Trained + ", \"LastGameState\": " + System.Text.Json.JsonSerializer.Serialize(
         "{\"PlayedMatch\": {\"home\": \"u-ali\", \"away\": \"5b1f0c2e9a7d4e02\", \"sets\": [{\"setNUM\": 0, \"homeScore\": 25, \"awayScore\": 20}, {\"setNUM\": 1, \"homeScore\": 10, \"awayScore\": 12}]}, "
         + "\"MatchType\": \"" + type + "\", \"CurTorID\": \"t1\", \"LastScoredTeam\": \"HomeTeam\"}") + "}";
@@ -119,26 +110,6 @@ public class MenuTests
     }
 
     [Fact]
-    public void NewTeamGoesFromTheCoachToTheTeamNameThenNinePlayers()
-    {
-        var g = new TestGame(En + "}");
-        Answer(g, "get_user_profile_V2", n => { n["newteam"] = true; n["profile"]["players"] = new JsonArray(); n["profile"]["arange"] = new JsonObject(); });
-        g.Do("press Authorization.LoginAsGuest", "wait 1");
-        Assert.Contains("CoathHelp/Desc: سلام مربی", g.Show());
-        g.Do("press CoathHelp.Next", "press CoathHelp.Next", "press CoathHelp.Next");
-        Assert.Contains("Win_Club/TeamName: شاهین تهران", g.Show());
-        g.Do("type Win_Club.TeamName Persepolis", "press Win_Club.setData", "wait 1");
-        Assert.Contains("\"teamname\":\"Persepolis\"", g.Calls("set_team_data").Single());
-        Assert.Contains("CoathHelp/Desc: چندتا بازیکن برات پیدا کردم", g.Show());
-        g.Do("press CoathHelp.Next");
-        Assert.Equal(9, g.Show().Split('\n').Count(l => l.Contains("WinAddPlayer/") && l.Contains("/Name: ")));
-        g.Do("press WinAddPlayer.UpdateTeam", "wait 1");
-        Assert.Equal(9, JsonNode.Parse(g.Calls("AddPlayer").Single().Substring("[cloudcode] AddPlayer ".Length))["players"].AsArray().Count);
-        Assert.Contains("CoathHelp/Desc: خوبه, تیمت آمادست", g.Show());
-        Assert.Empty(g.Errors());
-    }
-
-    [Fact]
     public void HourlyGiftPaysAndRestartsTheClock()
     {
         var g = new TestGame(En + Trained + "}");
@@ -184,8 +155,7 @@ public class MenuTests
     [Fact]
     public void AchievementProgressAndBadgeFollowApplayAchievement()
     {
-        var g = new TestGame(En + "}");
-        Answer(g, "get_user_profile_V2", n => n["profile"]["achievement_complet"]["takegift"] = 2);
+        var g = new TestGame(En + "}", TestGame.Profile(n => n["profile"]["achievement_complet"]["takegift"] = 2));
         g.Do("press Authorization.LoginAsGuest", "wait 1");
         Assert.Equal(14, MainMenuCtrl.Ins.MyAchievment.AcList.Count);
         Assert.False(MainMenuCtrl.Ins.AchivmentInf.gameObject.activeInHierarchy);

@@ -15,16 +15,6 @@ public class PlayersTests
     static int Count(string screen, string part) => Regex.Matches(screen, Regex.Escape(part)).Count;
     static JsonNode Player(JsonNode n, string id) => n["profile"]["players"].AsArray().First(p => (string)p["id"] == id);
 
-    // The default profile answer changed by edit, with other answers beside it.
-    static Dictionary<string, string> Profile(Action<JsonNode> edit, Dictionary<string, string> answers = null)
-    {
-        var n = JsonNode.Parse(TestGame.Answer("get_user_profile_V2"));
-        edit(n);
-        answers ??= new Dictionary<string, string>();
-        answers["get_user_profile_V2"] = n.ToJsonString();
-        return answers;
-    }
-
     // Bench cards of the squad window: 7 court cards first, then b008 Gomez, b010 Lopez, b011, b012, b016 (injured).
     const string Squad = "press SubMenu_Player.show";
     static string[] Open(int card, int tab) => new[] { Squad, "press PlayerCardDraw[" + card + "].onClick", "press SubMenu_Player.ChoseMenuBtn" + (tab == 0 ? 3 : 2) };
@@ -87,7 +77,7 @@ public class PlayersTests
     [Fact]
     public void CraftAsksForASecondCardThenMergesTwoSilversIntoAGold()
     {
-        var g = TestGame.SignedIn(Profile(n => { foreach (var k in new[] { "speed", "pass", "resive", "servicepower", "serviceaccuracy" }) Player(n, "b008")[k] = 75; }));
+        var g = TestGame.SignedIn(TestGame.Profile(n => { foreach (var k in new[] { "speed", "pass", "resive", "servicepower", "serviceaccuracy" }) Player(n, "b008")[k] = 75; }));
         g.Do(Open(7, 1));
         g.Do("press Win_Attributes.CraftPlayer");
         Assert.Contains("[msg] " + Key("msg_noplayerselforcraft"), g.Show());
@@ -103,7 +93,7 @@ public class PlayersTests
     [Fact]
     public void AZeroEnergyCardOffersAVideoForAnotherFreeCard()
     {
-        var g = TestGame.SignedIn(Profile(n => n["serverdata"]["PackData"][0]["packs"] = new JsonArray(0, 0, 0, 0)));
+        var g = TestGame.SignedIn(TestGame.Profile(n => n["serverdata"]["PackData"][0]["packs"] = new JsonArray(0, 0, 0, 0)));
         g.Do("press PostEnergyChoseWin.DRAW", "press PostEnergyChoseWin.GoBronze", "press RandPackObj[0].Click");
         Assert.Contains("\"type\":\"Bronze\",\"count\":0,\"cost\":-500", Assert.Single(g.Calls("open_post_energy_pack")));
         Assert.Contains("PostEnergyChoseWin/help: با دیدن ویدیو", g.Show());
@@ -141,7 +131,7 @@ public class PlayersTests
         Assert.Contains("FindTargetTimeTxt: 11:59", g.Show());
         // the next day: 13 hours later
         var later = new TestGame(File.ReadAllText(Path.Combine(g.Dir, "prefs.json")),
-            Profile(n => { n["serverdata"]["now_unix"] = (int)n["serverdata"]["now_unix"] + 13 * 3600; n["profile"]["gem"] = 1000; }));
+            TestGame.Profile(n => { n["serverdata"]["now_unix"] = (int)n["serverdata"]["now_unix"] + 13 * 3600; n["profile"]["gem"] = 1000; }));
         later.Do("press SubMenuTransfer.Show");
         Assert.Equal(5, Count(later.Show(), "WinFindYoungPlayer/root/BuyPlayerObj(Clone)/Cost"));
         later.Do("press BuyPlayerObj[0].StartBuy");
@@ -178,7 +168,7 @@ public class PlayersTests
     [Fact]
     public void MyClubBuysAndSetsAStadiumSetsALogoBuysTheCommentatorAndTheOldPickersWork()
     {
-        var g = TestGame.SignedIn(Profile(n => n["profile"]["gem"] = 1000));
+        var g = TestGame.SignedIn(TestGame.Profile(n => n["profile"]["gem"] = 1000));
         g.Do("press WindowsCtrl.Go_MyClubWine", "press MyClubeNode[3].Click", "press MyClubeObj[1].Click", "press MsgCtrl.ok", "press MyClubeObj[1].Click",
             "press MyClubeNode[1].Click", "press MyClubeObj[0].Click", "press MyClubeRep.Click", "press MsgCtrl.ok");
         var buys = g.Calls("Buyed_One_Item");
@@ -198,11 +188,17 @@ public class PlayersTests
     [Fact]
     public void NewClubNamesTheTeamThenGetsASquadWithItsBestArange()
     {
-        var g = TestGame.SignedIn(Profile(n => { n["newteam"] = true; n["profile"]["players"] = new JsonArray(); }));
-        g.Do("press CoathHelp.Next", "press CoathHelp.Next", "press CoathHelp.Next", "type Win_Club.TeamName Persepolis", "type Win_Club.Sologan Forward",
-            "press Win_Club.setData", "press CoathHelp.Next", "press WinAddPlayer.UpdateTeam");
+        var g = TestGame.SignedIn(TestGame.Profile(n => { n["newteam"] = true; n["profile"]["players"] = new JsonArray(); }));
+        Assert.Contains("CoathHelp/Desc: سلام مربی", g.Show());
+        g.Do("press CoathHelp.Next", "press CoathHelp.Next", "press CoathHelp.Next");
+        Assert.Contains("Win_Club/TeamName: شاهین تهران", g.Show());
+        g.Do("type Win_Club.TeamName Persepolis", "type Win_Club.Sologan Forward", "press Win_Club.setData", "wait 1");
         Assert.Contains("\"teamname\":\"Persepolis\",\"slogan\":\"Forward\"", Assert.Single(g.Calls("set_team_data")));
-        var sent = JsonNode.Parse(Assert.Single(g.Calls("AddPlayer")).Substring("[cloudcode] AddPlayer ".Length));
+        Assert.Contains("CoathHelp/Desc: چندتا بازیکن برات پیدا کردم", g.Show());
+        g.Do("press CoathHelp.Next");
+        Assert.Equal(9, g.Show().Split('\n').Count(l => l.Contains("WinAddPlayer/") && l.Contains("/Name: ")));
+        g.Do("press WinAddPlayer.UpdateTeam", "wait 1");
+        var sent = g.Sent("AddPlayer");
         var post = sent["players"].AsArray().ToDictionary(p => (string)p["id"], p => (string)p["post"]);
         var arange = sent["arange"].AsObject().ToDictionary(a => a.Key, a => (string)a.Value);
         Assert.Equal(9, post.Count);
@@ -210,13 +206,14 @@ public class PlayersTests
         // the random squad's setter and libero, when it has them, play in their posts
         Assert.True(!post.ContainsValue("S") || post[arange["s"]] == "S");
         Assert.True(!post.ContainsValue("L") || post[arange["l"]] == "L");
+        Assert.Contains("CoathHelp/Desc: خوبه, تیمت آمادست", g.Show());
         Assert.Empty(g.Errors());
     }
 
     [Fact]
     public void NewYearRetiresPlayersAged36AndBringsReplacements()
     {
-        var g = TestGame.SignedIn(Profile(n => { n["profile"]["dayofstart"] = 363; Player(n, "b010")["birth"] = 1983; }));
+        var g = TestGame.SignedIn(TestGame.Profile(n => { n["profile"]["dayofstart"] = 363; Player(n, "b010")["birth"] = 1983; }));
         g.Do("press SubMenu_FrMatc.Click", "wait 2", "press PreMatch.StartMatch", "wait 3", "key Escape", "press PuseMenu.Btn3Click", "wait 4");
         Assert.Single(g.Calls("endmatch_V2"));
         string s = g.Show();

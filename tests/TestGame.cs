@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
+using System.Text.Json.Nodes;
 using Backtory.Core.Public;
 using UnityEngine;
 using Xunit;
@@ -42,8 +43,20 @@ public class TestGame
     // The default folder's answer of a cloud function (to build a test's own from it).
     public static string Answer(string fn) => File.ReadAllText(Path.Combine(Answers, fn + ".json"));
 
+    // The default profile answer changed by edit, with other answers beside it.
+    public static Dictionary<string, string> Profile(Action<JsonNode> edit, Dictionary<string, string> answers = null)
+    {
+        var n = JsonNode.Parse(Answer("get_user_profile_V2"));
+        edit(n);
+        answers ??= new Dictionary<string, string>();
+        answers["get_user_profile_V2"] = n.ToJsonString();
+        return answers;
+    }
+
     public string Do(params string[] lines) => string.Concat(lines.Select(Game.Do));
     public string Show() => Game.Do("show");
     public string[] Calls(string fn) => Log.Where(l => l.StartsWith("[cloudcode] " + fn + " ")).ToArray();
+    // The JSON a cloud function was called with, the one call made to it.
+    public JsonNode Sent(string fn) => JsonNode.Parse(Assert.Single(Calls(fn)).Substring(("[cloudcode] " + fn + " ").Length));
     public string[] Errors() => Log.Where(l => l.StartsWith("[exception]") || l.StartsWith("[error]")).ToArray();
 }
