@@ -41,7 +41,7 @@ public static class Tables
         ["MusicMenuCtrl.sounds"] = 2, ["SoundCtrl.Sounds1"] = 1, ["SoundCtrl.Sounds2"] = 1,
         ["PostEnergyChoseWin.btns"] = 4, ["DayMatchSelTeam.Home_AbitCount"] = 5, ["DayMatchSelTeam.Away_AbitCount"] = 5,
         ["RankObjDraw.rankback"] = 4, ["LeaderBoard_manager.DayGift"] = 5, ["TrainMenuDraw.Nodes"] = 6,
-        ["LineUpShow.Players"] = 7, ["DailyLogin.Days"] = 7, ["DayMatchGift.Stars"] = 5, ["MeldarioTAB.AllActions"] = 4,
+        ["LineUpShow.Players"] = 7, ["DayMatchGift.Stars"] = 5, ["MeldarioTAB.AllActions"] = 4,
     };
 
     // Project components that are parts of a window (each field gets its own); any other project component is the scene's one.

@@ -1,6 +1,4 @@
 // Stands in for Backtory's in-app billing (Cafe Bazaar): no store here, so every purchase answers unpaid.
-using System.Collections.Generic;
-
 namespace Backtory.InAppPurchase.Public
 {
     public class IapResult
@@ -30,7 +28,6 @@ namespace Backtory.InAppPurchase.Public
         public static bool PaidForTest;
 
         const int Ok = 0, Unpaid = 1;
-        static readonly HashSet<string> tokens = new HashSet<string>();
         readonly IBacktoryIapListener listener;
 
         public BacktoryIap(string publicKey, IBacktoryIapListener listener, string appMarketPackage)
@@ -41,17 +38,16 @@ namespace Backtory.InAppPurchase.Public
         public void SecurePurchase(string sku, string developerPayload, string webhookMetadata)
         {
             string token = PaidForTest ? System.Guid.NewGuid().ToString("N") : null;
-            if (token != null) tokens.Add(token);
             UnityEngine.Engine.Log("[iap] purchase " + sku + " -> " + (token != null ? "paid" : "unpaid"));
             UnityEngine.Engine.Post(() => listener.OnPurchaseFinished(new IapResult { ResultCode = token != null ? Ok : Unpaid }, new Purchase { ProductId = sku, PurchaseToken = token }, null));
         }
 
-        // Consumes a token a paid purchase gave; any other token fails.
+        // Consumes what a paid purchase gave (it has a token).
         public void SecureConsume(string sku, string purchaseToken, string webhookMetadata)
         {
-            bool known = purchaseToken != null && tokens.Remove(purchaseToken);
-            UnityEngine.Engine.Log("[iap] consume " + sku + " -> " + (known ? "consumed" : "unknown token"));
-            UnityEngine.Engine.Post(() => listener.OnConsumptionFinished(new IapResult { ResultCode = known ? Ok : Unpaid }, sku, purchaseToken, null));
+            bool paid = purchaseToken != null;
+            UnityEngine.Engine.Log("[iap] consume " + sku + " -> " + (paid ? "consumed" : "no token"));
+            UnityEngine.Engine.Post(() => listener.OnConsumptionFinished(new IapResult { ResultCode = paid ? Ok : Unpaid }, sku, purchaseToken, null));
         }
     }
 }

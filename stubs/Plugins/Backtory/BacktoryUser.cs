@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
-using System.Text.Json.Serialization;
 
 namespace Backtory.Core.Public
 {
@@ -16,8 +15,7 @@ namespace Backtory.Core.Public
         public string Username { get; set; }
         public string Email { get; set; }
         public bool Guest { get; set; }
-        [JsonIgnore] public string Password { get; set; }
-        [JsonInclude] internal string PasswordHash { get; set; }
+        public string Password { get; set; }
 
         public class GuestCompletionParam
         {
@@ -36,7 +34,6 @@ namespace Backtory.Core.Public
 
         static Accounts Load() { return File.Exists(AccountsFile) ? JsonSerializer.Deserialize<Accounts>(File.ReadAllText(AccountsFile)) : new Accounts(); }
         static void Save(Accounts a) { File.WriteAllText(AccountsFile, JsonSerializer.Serialize(a, new JsonSerializerOptions { WriteIndented = true })); }
-        static string Hash(string password) { return Convert.ToHexString(System.Security.Cryptography.SHA256.HashData(System.Text.Encoding.UTF8.GetBytes(password ?? ""))); }
 
         // Runs a request against the accounts file on a later frame; the step returns the answer code and saves the file when it changed something.
         static void Request(string what, Action<IBacktoryResponse<BacktoryUser>> callback, Func<Accounts, int> step)
@@ -58,7 +55,7 @@ namespace Backtory.Core.Public
             Request("login " + username, callback, a =>
             {
                 BacktoryUser u = a.Named(username);
-                if (u == null || u.PasswordHash != Hash(password)) return 401;
+                if (u == null || u.Password != password) return 401;
                 a.Current = u.UserId;
                 return 200;
             });
@@ -69,7 +66,7 @@ namespace Backtory.Core.Public
             Request("guest login", callback, a =>
             {
                 string id = Guid.NewGuid().ToString("N");
-                a.Users.Add(new BacktoryUser { UserId = id, Username = "guest_" + id.Substring(0, 8), Guest = true, PasswordHash = Hash(id) });
+                a.Users.Add(new BacktoryUser { UserId = id, Username = "guest_" + id.Substring(0, 8), Guest = true, Password = id });
                 a.Current = id;
                 return 200;
             });
@@ -97,7 +94,7 @@ namespace Backtory.Core.Public
             Request("register " + Username, callback, a =>
             {
                 if (a.Named(Username) != null) return 409;
-                a.Users.Add(new BacktoryUser { UserId = Guid.NewGuid().ToString("N"), Username = Username, Email = Email, PasswordHash = Hash(Password) });
+                a.Users.Add(new BacktoryUser { UserId = Guid.NewGuid().ToString("N"), Username = Username, Email = Email, Password = Password });
                 a.Current = a.Named(Username).UserId;
                 return 200;
             });
@@ -122,8 +119,8 @@ namespace Backtory.Core.Public
             {
                 BacktoryUser u = a.ById(UserId);
                 if (u == null) return 404;
-                if (u.PasswordHash != Hash(oldPassword)) return 403;
-                u.PasswordHash = Hash(newPassword);
+                if (u.Password != oldPassword) return 403;
+                u.Password = newPassword;
                 return 200;
             });
         }
@@ -137,7 +134,7 @@ namespace Backtory.Core.Public
                 if (u == null || !u.Guest) return 400;
                 if (a.Named(param.NewUsername) != null) return 409;
                 u.Username = param.NewUsername;
-                u.PasswordHash = Hash(param.NewPassword);
+                u.Password = param.NewPassword;
                 u.Email = param.Email;
                 u.Guest = false;
                 return 200;

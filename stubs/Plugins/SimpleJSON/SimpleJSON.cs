@@ -24,7 +24,6 @@ namespace SimpleJSON
         public virtual int Count { get { return 0; } }
         public virtual string Value { get { return text; } }
         public int AsInt { get { double d; return double.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out d) ? (int)d : 0; } }
-        public float AsFloat { get { float f; return float.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out f) ? f : 0f; } }
         public bool AsBool { get { bool b; return bool.TryParse(Value, out b) ? b : AsInt != 0; } }
         public JSONClass AsObject { get { return this as JSONClass; } }
 

@@ -38,8 +38,20 @@ public class WindowsCtrl : MonoBehaviour
     public Sprite LeftMenu_SelectSprite;
     public Sprite LeftMenu_DeselectSprite;
 
-    public FindPlayer findPlayer { get { return subMenuTransfer.findplayer; } }
-    public WinFindYoungPlayer winFindYoungPlayer { get { return subMenuTransfer.Young; } }
+    public FindPlayer findPlayer
+    {
+        get
+        {
+            return subMenuTransfer.findplayer;
+        }
+    }
+    public WinFindYoungPlayer winFindYoungPlayer
+    {
+        get
+        {
+            return subMenuTransfer.Young;
+        }
+    }
 
     public GameObject LoginRoot;
     public GameObject MenuRoot;
@@ -134,10 +146,22 @@ public class WindowsCtrl : MonoBehaviour
         sunmenushop.MyTab.SellNumBtn(tab);
     }
 
-    public void GoShopGem() { GoShop(0); }
-    public void GoShopCOIN() { GoShop(1); }
-    public void GoShopPack() { GoShop(2); }
-    public void GoShopUtility() { GoShop(3); }
+    public void GoShopGem()
+    {
+        GoShop(0);
+    }
+    public void GoShopCOIN()
+    {
+        GoShop(1);
+    }
+    public void GoShopPack()
+    {
+        GoShop(2);
+    }
+    public void GoShopUtility()
+    {
+        GoShop(3);
+    }
 
     public void DeselectAll()
     {

@@ -53,11 +53,26 @@ public class ButtonHandler : MonoBehaviour
         Button1_press_rate = Button2_press_rate = Button3_press_rate = 0;
         Hold = new bool[3];
     }
-    public void Srvice_State() { Show(true, true, false); }
-    public void State_rsv() { Show(true, false, false); }
-    public void State_pass() { Show(true, false, false); }
-    public void State_spk() { Show(true, true, false); }
-    public void State_blk() { Show(true, true, true); }
+    public void Srvice_State()
+    {
+        Show(true, true, false);
+    }
+    public void State_rsv()
+    {
+        Show(true, false, false);
+    }
+    public void State_pass()
+    {
+        Show(true, false, false);
+    }
+    public void State_spk()
+    {
+        Show(true, true, false);
+    }
+    public void State_blk()
+    {
+        Show(true, true, true);
+    }
     void Show(bool B1, bool B2, bool B3)
     {
         Button1.SetActive(B1);

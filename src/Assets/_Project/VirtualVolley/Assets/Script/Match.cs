@@ -116,7 +116,8 @@ public class Match
                 if (UnityEngine.Random.Range(0, HRate + ARate) < HRate) s.homeScore++;
                 else s.awayScore++;
             }
-            if (s.homeScore > s.awayScore) HomeWin++; else AwayWin++;
+            if (s.homeScore > s.awayScore) HomeWin++;
+            else AwayWin++;
             sets.Add(s);
         }
     }
