@@ -88,6 +88,10 @@ public class SubMenu_TornumnetMatch : MonoBehaviour
                 Tem.transform.SetParent(Root);
                 Tem.transform.localScale = new Vector3(1, 1, 1);
                 int index = GetIndex(AllMyMatch[a].away);
+                if (MyType == TorType.NatioalLegue && AllMyMatch[a].away == T.creatoruserid)
+                {
+                    index = GetIndex(AllMyMatch[a].home);
+                }
                 Debug.Log(AllMyMatch[a].away + "    " + index);
                 Tem.GetComponent<TorurmntMatchObj>().Draw(T.id, AllMyMatch[a], AllTeamData[index], MyType);
             }

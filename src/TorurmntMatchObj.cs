@@ -28,7 +28,8 @@ public class TorurmntMatchObj : MonoBehaviour
         MatchResult m = s.MatchResultState();
         if (m.HomeSetWins > 0 || m.AwaySetWins > 0)
         {
-            if (m.HomeSetWins > m.AwaySetWins)
+            bool IsHomeIsMy = my_Typ == SubMenu_TornumnetMatch.TorType.Usertournament || s.home == WindowsCtrl.Ins.subMenutornumnetmatch.mytor.creatoruserid;
+            if ((m.HomeSetWins > m.AwaySetWins) == IsHomeIsMy)
             {
                 state.text = "win";
             }
@@ -70,7 +71,7 @@ public class TorurmntMatchObj : MonoBehaviour
 
                 WindowsCtrl.Ins.SubMenu_NationalLeuge.National_Tor_Ctrl.main.gameObject.SetActive(false);
                 WindowsCtrl.Ins.SubMenu_NationalLeuge.MyTab.gameObject.SetActive(false);
-                MainMenuCtrl.Ins.Pre_Match.Init(T1, T2, MatchType.nationallegue, true);
+                MainMenuCtrl.Ins.Pre_Match.Init(T1, T2, MatchType.nationallegue, match.home == WindowsCtrl.Ins.subMenutornumnetmatch.mytor.creatoruserid);
             }
             else
             {

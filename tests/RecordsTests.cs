@@ -96,6 +96,19 @@ public class RecordsTests
         g.Do(Forfeit);
         Assert.Equal(new[] { "0-3", "Play Game", "Play Game" }, Values(g.Show(), "TorurmntMatchObj(Clone)/result"));
         Assert.Equal(3, Saved("NationalLeague_Level1").matchs.Single(m => m.sets.Count > 0 && m.home == "IRI" && m.away == "ARG").sets.Count);
+        // the last round opens with AUS-IRI: the player is Iran away, and its forfeit is Iran's loss
+        var nl = WindowsCtrl.Ins.SubMenu_NationalLeuge.National_Tor_Ctrl;
+        nl.Level1.matchs.Where(m => m.matchid < 97 && m.sets.Count == 0).ToList().ForEach(Won);
+        nl.saveTor();
+        g.Do("press SubMenuNationalLeuge.DrawTournoment", "press TorurmntMatchObj[0].Click");
+        string s = g.Show();
+        Assert.Equal(new[] { "استرالیا", "ایران" }, Values(s, "PreMatch/HomeNam").Concat(Values(s, "PreMatch/AwayNam")));
+        g.Do(Forfeit);
+        s = g.Show();
+        Assert.Equal(new[] { "استرالیا", "فرانسه", "روسیه" }, Values(s, "TorurmntMatchObj(Clone)/username"));
+        Assert.Equal(new[] { "loss" }, Values(s, "TorurmntMatchObj(Clone)/state"));
+        var r = Saved("NationalLeague_Level1").matchs.Single(m => m.matchid == 97).MatchResultState();
+        Assert.Equal(("AUS", 3, 0), (nl.Level1.matchs[96].home, r.HomeSetWins, r.AwaySetWins));
         Assert.Empty(g.Errors());
     }
 
