@@ -101,12 +101,17 @@ public class MenuTests
     }
 
     [Fact]
-    public void ProfileFillsTheMainMenu()
+    public void ProfileFillsTheMainMenuAndTheOnlineMatchWindow()
     {
-        string s = new TestGame(En + ", \"IsLogin\": 1}").Show();
+        var g = new TestGame(En + ", \"IsLogin\": 1}", TestGame.Profile(n => n["serverdata"]["matchonline_reward"] = new JsonObject { ["reward"] = 250, ["fan"] = 40, ["xp"] = 30 }));
+        string s = g.Show();
         foreach (var t in new[] { "fanstext: 1.2K", "gemstxt: 40", "coinstxt: 5,000", "leveltxt: 3", "gamexp: 500 / 120", "year: 2018", "yearday:  365 / 141", "TimeGiftText: Open" })
             Assert.Contains("MenuRoot/" + t, s);
         Assert.DoesNotContain("[loading]", s);
+        g.Do("press SubMenu_MatchOnline.show");
+        s = g.Show();
+        foreach (var t in new[] { "reward: 250", "fans: 40", "xp: 30", "level: 3" })
+            Assert.Contains("SubMenu_MatchOnline/" + t, s);
     }
 
     [Fact]
