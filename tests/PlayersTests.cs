@@ -14,6 +14,7 @@ public class PlayersTests
     static string Key(string k) => MeldarioMultiLanguage.INS.LanguageCenter.GetKey(k);
     static int Count(string screen, string part) => Regex.Matches(screen, Regex.Escape(part)).Count;
     static JsonNode Player(JsonNode n, string id) => n["profile"]["players"].AsArray().First(p => (string)p["id"] == id);
+    static string[] Names(string screen, string window) => screen.Split('\n').Where(l => l.Contains(window) && l.Contains("/Name: ")).Select(l => l.Substring(l.IndexOf("/Name: ") + 7).Trim()).OrderBy(n => n).ToArray();
 
     // Bench cards of the squad window: 7 court cards first, then b008 Gomez, b010 Lopez, b011, b012, b016 (injured).
     const string Squad = "press SubMenu_Player.show";
@@ -36,7 +37,7 @@ public class PlayersTests
     [Fact]
     public void AttributesHealAnInjuryRefillStaminaAndSellABenchPlayer()
     {
-        var g = TestGame.SignedIn();
+        var g = TestGame.SignedIn(TestGame.Profile(n => n["profile"]["gem"] = 15));
         g.Do(Open(11, 0));
         g.Do("press Win_Attributes.RecoverInjuri", "press Win_Attributes.RequestVedio");
         Assert.Contains("\"idplayer\":\"b016\",\"cost\":-76", Assert.Single(g.Calls("recovery_Injuri")));
@@ -50,9 +51,14 @@ public class PlayersTests
         Assert.Contains("\"cost\":-10,\"idplayer\":\"b008\"", g.Calls("StatusUp")[1]);
         Assert.Contains("\"cost\":8278,\"idplayer\":\"b008\"", Assert.Single(g.Calls("SelPlayer")));
         s = g.Show();
-        Assert.Contains("gemstxt: 30", s);
+        Assert.Contains("gemstxt: 5", s);
         Assert.Contains("coinstxt: 13,278", s);
         Assert.DoesNotContain("گومز", s);
+        // 5 gems are too few for a silver's refill (10): the game refuses, nothing is sent
+        g.Do(Open(7, 0));
+        g.Do("press Win_Attributes.StatusUpClick");
+        Assert.Contains("[msg] " + Key("msg_gem_nedded") + " [ok] [cancel]", g.Show());
+        Assert.Equal(2, g.Calls("StatusUp").Length);
         Assert.Empty(g.Errors());
     }
 
@@ -116,10 +122,13 @@ public class PlayersTests
         Assert.Equal(7, Count(s, "BuyPlayerObj(Clone)/Cost"));
         Assert.DoesNotContain("کریمی", s);
         g.Do("press BuyPlayerObj[0].StartBuy");
-        Assert.Contains("\"nation\":\"CHI\"", Assert.Single(g.Calls("BuyLocalPlayer")));
+        var bought = g.Sent("BuyLocalPlayer")["player"];
+        Assert.Equal("CHI", (string)bought["nation"]);
         s = g.Show();
         Assert.Contains("[msg] " + Key("msg_buyplayercomplet"), s);
         Assert.Equal(6, Count(s, "BuyPlayerObj(Clone)/Cost"));
+        g.Do("press MsgCtrl.ok", "press FindPlayer.SetActive False", Squad);
+        Assert.Contains("SubMenu_Player/Root/PlayerCardDraw(Clone)/Name: " + (string)bought["fr_nikname"], g.Show());
         Assert.Empty(g.Errors());
     }
 
@@ -182,6 +191,15 @@ public class PlayersTests
             "press Win_ColorKit.Show", "press Win_ColorKit.SelHome 2", "press Win_ColorKit.ChangeLogo");
         var sets = g.Calls("set_team_data");
         Assert.Equal(new[] { "\"stadiumid\":\"2\"", "\"logoid\":\"1\"", "\"stadiumid\":\"2\"", "\"homeshirt\":\"K\"" }, sets.Select(l => Regex.Match(l, "\"(stadiumid|logoid|homeshirt)\":\"\\w+\"").Value));
+        // every kit (13 clubs, 18 nations) has a name and a price; the one bought (C1) is unlocked, the others stay locked
+        g.Do("press SubMenu_MuyClub.ShowKit");
+        s = g.Show();
+        Assert.Equal(31, Count(s, "MyClubeObj(Clone)/ItemName: "));
+        Assert.Equal(31, Count(s, "MyClubeObj(Clone)/Cost: "));
+        Assert.DoesNotContain("MyClubeObj(Clone)/Cost: 0", s);
+        g.Do("press MyClubeObj[2].Click", "press MsgCtrl.ok");
+        Assert.Contains("\"item\":{\"sku\":\"KitClub\",\"id\":\"C1_H\"},\"gem\":-10", g.Calls("Buyed_One_Item")[2]);
+        Assert.Equal(30, Count(g.Show(), "MyClubeObj(Clone)/Cost: "));
         Assert.Empty(g.Errors());
     }
 
@@ -196,7 +214,8 @@ public class PlayersTests
         Assert.Contains("\"teamname\":\"Persepolis\",\"slogan\":\"Forward\"", Assert.Single(g.Calls("set_team_data")));
         Assert.Contains("CoathHelp/Desc: چندتا بازیکن برات پیدا کردم", g.Show());
         g.Do("press CoathHelp.Next");
-        Assert.Equal(9, g.Show().Split('\n').Count(l => l.Contains("WinAddPlayer/") && l.Contains("/Name: ")));
+        var offered = Names(g.Show(), "WinAddPlayer/");
+        Assert.Equal(9, offered.Length);
         g.Do("press WinAddPlayer.UpdateTeam", "wait 1");
         var sent = g.Sent("AddPlayer");
         var post = sent["players"].AsArray().ToDictionary(p => (string)p["id"], p => (string)p["post"]);
@@ -207,6 +226,11 @@ public class PlayersTests
         Assert.True(!post.ContainsValue("S") || post[arange["s"]] == "S");
         Assert.True(!post.ContainsValue("L") || post[arange["l"]] == "L");
         Assert.Contains("CoathHelp/Desc: خوبه, تیمت آمادست", g.Show());
+        // the squad is the nine offered, seven of them on court
+        g.Do(Squad);
+        string s = g.Show();
+        Assert.Equal(offered, Names(s, "SubMenu_Player/"));
+        Assert.Equal(2, Count(s, "SubMenu_Player/Root/PlayerCardDraw(Clone)/Name: "));
         Assert.Empty(g.Errors());
     }
 

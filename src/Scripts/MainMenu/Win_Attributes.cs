@@ -99,7 +99,7 @@ public class Win_Attributes : MonoBehaviour {
 		if (FromVedio) {
 			cost = 0;
 		}
-		if (MainMenuCtrl.Ins.user.gem >= cost) {
+		if (MainMenuCtrl.Ins.user.gem >= -cost) {
 			WindowsCtrl.Ins.loading.StartLoading ();
 			JsonObject jsonedata = new JsonObject ();
 			jsonedata.Add ("id", MainMenuCtrl.Ins.user.id);

@@ -1,4 +1,5 @@
-// Stands in for the Backtory SDK's cloud code and response types: answers each function (callers ask for string bodies) with the text of <Folder>/<fn>.json.
+// Stands in for the Backtory SDK's cloud code and response types: answers each function (callers ask for string bodies) with the text of <Folder>/<fn>.json,
+// where "$<field>" stands for the JSON of that field of the request (the server's answer holds what was sent).
 using System;
 using System.IO;
 
@@ -35,7 +36,10 @@ namespace Backtory.Core.Public
             UnityEngine.Engine.Log("[cloudcode] " + functionName + " " + RestSharp.SimpleJson.SerializeObject(requestBody));
             string file = Path.Combine(Folder, functionName + ".json");
             if (!File.Exists(file)) { BacktoryResponse<T>.Answer(callback, 404, default(T)); return; }
-            BacktoryResponse<T>.Answer(callback, 200, (T)(object)File.ReadAllText(file));
+            string body = File.ReadAllText(file).Trim();
+            if (requestBody is System.Collections.Generic.IDictionary<string, object> fields)
+                foreach (var f in fields) body = body.Replace("\"$" + f.Key + "\"", RestSharp.SimpleJson.SerializeObject(f.Value));
+            BacktoryResponse<T>.Answer(callback, 200, (T)(object)body);
         }
     }
 }
