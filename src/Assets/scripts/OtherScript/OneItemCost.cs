@@ -759,7 +759,6 @@ public class profile
             }
         }
 
-        if (Myans.Count == 0) for (int i = 0; i < P.Count; i++) if (!ignoreList.Contains(P[i].id)) Myans.Add(i);
         return Myans[UnityEngine.Random.Range(0,Myans.Count)];
     }
 }
