@@ -21,11 +21,15 @@ public static class Game
         "Game_handlr", "Ball", "Hud_handler", "ButtonHandler", "CameraControll", "BallSoundCtrl", "SuporterController", "TechniqueController",
     };
 
+    // Managers on top whose parts were moved to screens (their own object holds none): manager -> those screens, where their buttons are.
+    static readonly Dictionary<GameObject, GameObject[]> Screens = new Dictionary<GameObject, GameObject[]>();
+
     public static void Start()
     {
         Engine.Reset();
         Scene.Windows.Clear();
         Tables.Clear();
+        Screens.Clear();
         Scene.Prefab("AddedPrefabs/Ban").SetActive(false);
         Scene.Prefab("AddedPrefabs/Loading", typeof(Loading)).SetActive(false);
         Scene.Prefab("AddedPrefabs/MSG", typeof(MsgCtrl)).SetActive(false);
@@ -60,11 +64,15 @@ public static class Game
         // the managers stay on top; what they show is part of the menu
         foreach (var m in s.Root.GetComponentsInChildren<MonoBehaviour>(true).Where(c => c.transform.parent == s.Root.transform
                 && !(c is WindowsCtrl || c is Authorization || c is LoadToMain) && !Scene.Windows.Contains(c.gameObject)).Select(c => c.transform).ToList())
+        {
+            Screens[m.gameObject] = new[] { menu.gameObject };
             while (m.childCount > 0) m.GetChild(0).SetParent(menu, false);
+        }
         var a = (Authorization)s.Single(typeof(Authorization));
         var set = s.Single(typeof(WinSetting)).transform;
         foreach (var f in new Component[] { a.UpdateUserText, a.ChengPass_OldPass, a.ChengPass_NewPassword, a.ChengPass_Re_Password }) f.transform.SetParent(set, false);
         while (a.transform.childCount > 0) a.transform.GetChild(0).SetParent(w.LoginRoot.transform, false);
+        Screens[a.gameObject] = new[] { w.LoginRoot, set.gameObject };
         Layout(s);
         s.Activate();
     }
@@ -163,8 +171,9 @@ public static class Game
         object target = c;
         var m = Method(c.GetType(), name, arg) ?? Method(typeof(GameObject), name, arg) ?? throw new ArgumentException("no method " + name);
         if (m.DeclaringType == typeof(GameObject)) target = c.gameObject;
-        // a button on a closed window: the menu button that opens it comes first (only the code opens anything else)
-        else if (!c.gameObject.activeInHierarchy)
+        // a button on a closed window: the menu button that opens it comes first (only the code opens anything else);
+        // a manager the code switched off still answers the buttons of its screen, as in Unity
+        else if (!c.gameObject.activeInHierarchy && !(Screens.TryGetValue(c.gameObject, out var screens) && screens.Any(g => g.activeInHierarchy)))
         {
             var chain = new List<GameObject>();
             for (var t = c.transform; t != null; t = t.parent) chain.Insert(0, t.gameObject);

@@ -52,7 +52,7 @@ public static class Tables
     };
 
     // Parts that start hidden until the code shows them (panels: listed as screens when shown).
-    public static readonly HashSet<string> Hidden = new HashSet<string> { "Local_offer.OfferRoot", "BuyCtrl.msgnotapp" };
+    public static readonly HashSet<string> Hidden = new HashSet<string> { "Local_offer.OfferRoot", "BuyCtrl.msgnotapp", "Authorization.Stars[]", "MainMenuCtrl.AchivmentInf" };
 
     // Parts a window keeps inside another of its parts (shown and hidden with it): the part's field -> the fields inside it.
     public static readonly Dictionary<string, string[]> Inside = new Dictionary<string, string[]>
@@ -60,6 +60,7 @@ public static class Tables
         ["Win_Attributes.InjuriWin"] = new[] { "InjuriLeftTime", "InjuriCost" }, ["Win_Attributes.RecoveryStmainaWin"] = new[] { "FillCoin" },
         ["Win_Attributes.CarftObj"] = new[] { "noplayerForCraft", "Root_PlayerCraft", "CraftedCard" },
         ["Win_Attributes.LevelUpObj"] = new[] { "ApplayTxt", "NowLevel", "NextLevel", "LevelUpCost", "Pack" }, ["RandPackObj.Card"] = new[] { "cunttxt" },
+        ["Local_offer.OfferRoot"] = new[] { "Offer1", "Offer2", "PCD", "Cost_txt", "OfferTime" }, ["Local_offer.IcoRoot"] = new[] { "IcoTime" },
     };
 
     // Windows a window's field names that open on their own (not inside that window).

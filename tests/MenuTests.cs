@@ -58,10 +58,11 @@ public class MenuTests
     {
         var g = new TestGame(En + "}");
         g.Do("type Authorization.RegisterUsername _a", "type Authorization.RegisterEmail bad@", "type Authorization.RegisterPassword pass12", "type Authorization.RegisterRe_Password pass13", "press Authorization.Register");
-        Assert.Equal(new[] { true, true, false, true }, Authorization.INS.Stars.Select(s => s.activeInHierarchy));
-        Assert.Contains("[msg] اطلاعات وارد شده مشکل دارد", g.Show());
-        g.Do("press MsgCtrl.ok", "type Authorization.RegisterUsername ali_1", "type Authorization.RegisterEmail ali@mail.com", "type Authorization.RegisterRe_Password pass12", "press Authorization.Register", "wait 1");
         string s = g.Show();
+        Assert.StartsWith("[screen] LoginRoot, Stars0, Stars1, Stars3\n", s.Replace("\r", ""));
+        Assert.Contains("[msg] اطلاعات وارد شده مشکل دارد", s);
+        g.Do("press MsgCtrl.ok", "type Authorization.RegisterUsername ali_1", "type Authorization.RegisterEmail ali@mail.com", "type Authorization.RegisterRe_Password pass12", "press Authorization.Register", "wait 1");
+        s = g.Show();
         Assert.Contains("[screen] MenuRoot", s);
         Assert.DoesNotContain("[loading]", s);
         Assert.Equal("ali@mail.com", BacktoryUser.CurrentUser.Email);
@@ -98,6 +99,10 @@ public class MenuTests
             "type Authorization.UpdateUserText ali@mail.com", "press Authorization.UpdtaeUser", "wait 1");
         Assert.Contains("[msg] Your e-mail has been saved", g.Show());
         Assert.Equal("ali@mail.com", BacktoryUser.CurrentUser.Email);
+        // the update switched the sign-in manager off; its login button still signs in
+        g.Do("press MsgCtrl.ok", "press WinSetting.Exit", "press MsgCtrl.ok", "type Authorization.LoginUsername ali_1", "type Authorization.LoginPassword new12", "press Authorization.Login", "wait 1");
+        Assert.StartsWith("[screen] MenuRoot", g.Show());
+        Assert.Empty(g.Errors());
     }
 
     [Fact]
@@ -132,8 +137,9 @@ public class MenuTests
         Assert.Contains("/IcoTime: 23:59:5", s);
         g.Do("press Local_offer.Buy", "wait 2");
         Assert.Contains("\"cost\":-30", g.Calls("buy_local_offer").Single());
-        Assert.Contains("gemstxt: 10", g.Show());
-        Assert.False(MainMenuCtrl.Ins.Localoffer.OfferRoot.activeInHierarchy);
+        s = g.Show();
+        Assert.Contains("gemstxt: 10", s);
+        foreach (var part in new[] { "OfferRoot", "Ivanov", "Cost_txt", "IcoTime" }) Assert.DoesNotContain(part, s);
         Assert.Equal("Null", PlayerPrefs.GetString("LocalOffer", "Null"));
     }
 
@@ -158,11 +164,11 @@ public class MenuTests
         var g = new TestGame(En + "}", TestGame.Profile(n => n["profile"]["achievement_complet"]["takegift"] = 2));
         g.Do("press Authorization.LoginAsGuest", "wait 1");
         Assert.Equal(14, MainMenuCtrl.Ins.MyAchievment.AcList.Count);
-        Assert.False(MainMenuCtrl.Ins.AchivmentInf.gameObject.activeInHierarchy);
+        Assert.DoesNotContain("AchivmentInf", g.Show());
         LevelUpFirstPlayer(g);
         Assert.Contains("\"varable\":[{\"key\":\"levelup\",\"value\":1}]", g.Calls("applay_achievement").Single());
         Assert.Equal(3, MainMenuCtrl.Ins.MyAchievment.check().Completecounter);
-        Assert.True(MainMenuCtrl.Ins.AchivmentInf.gameObject.activeInHierarchy);
+        Assert.Contains("AchivmentInf", g.Show().Split('\n')[0]);
     }
 
     [Fact]
