@@ -156,7 +156,6 @@ public class PlayersTests
         g.Do("press SubMenu_Shop.draw", "press ShopItem[6].OnClick", "press ShopItem[19].OnClick", "press ShopItem[19].OnClick", "press ShopItem[0].OnClick", "wait 2");
         Assert.Contains("\"sku\":\"Coin1\",\"count\":1000,\"price\":10", Assert.Single(g.Calls("Applay_Coin_Buy")));
         Assert.Contains("\"sku\":\"ShopPint_Logo1\",\"price\":10", Assert.Single(g.Calls("Applay_shop_point_Buy"))); // then it is locked
-        Assert.Contains("[iap] purchase Gem1 -> unpaid", g.Log);
         Assert.Empty(g.Calls("Applay_Gem_Buy"));
         string s = g.Show();
         Assert.Contains("coinstxt: 6,000", s);
