@@ -160,7 +160,7 @@ public static class GamePlayScene
             PH.Play_data.Appearance_ctrl.Hires = new Renderer[] { Obj("Hire1", P.transform).AddComponent<MeshRenderer>(), Obj("Hire2", P.transform).AddComponent<MeshRenderer>(), Obj("Hire3", P.transform).AddComponent<MeshRenderer>() };
             P.AddComponent<Player_Move>();
             P.AddComponent<Player_Anim_ctrl>().anim = A;
-            BoxCollider Hand = Box("Hand", P, 0, 1.9f, 0, 0.6f, 3.4f, 0.6f);
+            BoxCollider Hand = Box("Hand", P, 0, 1.9f, 0, 0.6f, 0.8f, 0.6f);
             Hand.isTrigger = true;
             Hand.enabled = false;
             Box("BLK", P, 0, 2.9f, 0.45f, 1.2f, 1f, 0.3f).enabled = false;

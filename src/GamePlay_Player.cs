@@ -25,7 +25,13 @@ public class Physics_ctrl
     public Rigidbody MyRig;
     public CapsuleCollider BodyCollider;
 
-    public void ActiveHand() { Switch("Hand", true); }
+    public void ActiveHand()
+    {
+        Technique T = MyRig.GetComponent<Player_Handler>().Play_data.doing_technique;
+        foreach (BoxCollider C in MyRig.GetComponentsInChildren<BoxCollider>())
+            if (C.tag == "Hand" && T != null) C.center = new Vector3(C.center.x, T.ActionPoint.localPosition.y, C.center.z);    //دست ها در ارتفاع نقطه اثر تکنیک
+        Switch("Hand", true);
+    }
     public void DeActiveHand() { Switch("Hand", false); }
     public void ActiveBlack() { Switch("BLK", true); }
     public void DeActiveBlack() { Switch("BLK", false); }

@@ -200,6 +200,17 @@ public class GameplayTests
             Assert.True(Until(() => H.LastBallSate != BallState.InGame, 5));
             Assert.Equal(c.score, Sets[0]);
         }
+        // a player's hands are up for a spike: a ball dropping past his chest comes down on his side
+        H.CancelInvoke();
+        var hitter = H.HomeTeam.MyTeam.TeamPlayer[1];
+        hitter.moveCtrl.JumpToPos(H.ZoneA.Attack[2]);
+        hitter.Play_data.next_technique = H.HomeTeam.Tctrl.GetTechnique("Spk_Up");
+        hitter.RunAction();
+        Ball.Ins.transform.position = hitter.transform.position + new Vector3(0, 1.8f, 0);
+        (H.LastTouthBallTeam, H.LastBallSate, Ball.Ins.UnderToor) = (TeamName.AwayTeam, BallState.InGame, false);
+        Ball.Ins.SendToPos(hitter.transform.position + new Vector3(-0.3f, 0.1f, 0), 5, -9.8f);
+        Assert.True(Until(() => H.LastBallSate != BallState.InGame, 5));
+        Assert.Equal(new[] { 2, 4 }, Sets[0]);
         // a block: the blocker's side touched it last and it comes back down on the attacker's side
         H.CancelInvoke();
         var blocker = H.AwayTeam.MyTeam.TeamPlayer[2];
