@@ -133,7 +133,7 @@ public class GameplayTests
         g.Do("press Win_NotCompletMatch.Contenu", "press PreMatch.StartMatch", "wait 2");
         H.HomeTeam.AutoController = true;
         OnCourt(g);
-        Assert.Equal("4-1", ButtonHandler.INS.ScoreBoard.CurPoint.text);
+        Assert.Equal(("4-1", "1", "1"), (ButtonHandler.INS.ScoreBoard.CurPoint.text, ButtonHandler.INS.ScoreBoard.HSet.text, ButtonHandler.INS.ScoreBoard.ASet.text));
         var sets = PlayToTheEnd(g);
         Assert.Equal(new[] { new[] { 5, 3 }, new[] { 6, 8 } }, sets.Take(2));
         Sent(g, sets);

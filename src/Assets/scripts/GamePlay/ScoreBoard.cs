@@ -28,7 +28,8 @@ public class ScoreBoard : MonoBehaviour
         Hname.text = Game_handlr.Ins.HomeTeam.TeamData.teamname;
         Aname.text = Game_handlr.Ins.AwayTeam.TeamData.teamname;
 
-        NewSet(0, 0);
+        MatchResult R = Game_handlr.Ins.PlayedMatch.MatchResultState(Game_handlr.Ins.MaxPoint);
+        NewSet(R.HomeSetWins, R.AwaySetWins);
         
         HService.gameObject.SetActive(false);
         AService.gameObject.SetActive(false);
