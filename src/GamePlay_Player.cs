@@ -29,16 +29,35 @@ public class Physics_ctrl
     {
         Technique T = MyRig.GetComponent<Player_Handler>().Play_data.doing_technique;
         foreach (BoxCollider C in MyRig.GetComponentsInChildren<BoxCollider>())
-            if (C.tag == "Hand" && T != null) C.center = new Vector3(C.center.x, T.ActionPoint.localPosition.y, C.center.z);    //دست ها در ارتفاع نقطه اثر تکنیک
+        {
+            if (C.tag == "Hand" && T != null)
+            {
+                C.center = new Vector3(C.center.x, T.ActionPoint.localPosition.y, C.center.z);    //دست ها در ارتفاع نقطه اثر تکنیک
+            }
+        }
         Switch("Hand", true);
     }
-    public void DeActiveHand() { Switch("Hand", false); }
-    public void ActiveBlack() { Switch("BLK", true); }
-    public void DeActiveBlack() { Switch("BLK", false); }
+    public void DeActiveHand()
+    {
+        Switch("Hand", false);
+    }
+    public void ActiveBlack()
+    {
+        Switch("BLK", true);
+    }
+    public void DeActiveBlack()
+    {
+        Switch("BLK", false);
+    }
     void Switch(string Tag, bool On)            //برخورد دست ها و دفاع روی تور بازیکن
     {
         foreach (Collider C in MyRig.GetComponentsInChildren<Collider>())
-            if (C.tag == Tag) C.enabled = On;
+        {
+            if (C.tag == Tag)
+            {
+                C.enabled = On;
+            }
+        }
     }
 }
 

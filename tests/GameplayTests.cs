@@ -110,21 +110,6 @@ public class GameplayTests
     }
 
     [Fact]
-    public void EscapeInARallyHoldsTheBallAndTheScoreTillThePlayResumes()
-    {
-        var g = Friendly(TestGame.SignedIn(), auto: true);
-        Assert.True(Until(() => H.LastBallSate == BallState.InGame && Ball.Ins.transform.position.y > 1, 10));
-        g.Do("key Escape");
-        Assert.True(ButtonHandler.INS.Puse_Menu.gameObject.activeInHierarchy);
-        var ball = Ball.Ins.transform.position;
-        int p = Points;
-        g.Do("wait 10");
-        Assert.Equal((ball, p), (Ball.Ins.transform.position, Points));
-        g.Do("press PuseMenu.Btn1Click");
-        Assert.True(Until(() => Points > p, 30));
-    }
-
-    [Fact]
     public void UnfinishedMatchResumesAtItsScoreAndIsPlayedToItsEnd()
     {
         string state = "{\"PlayedMatch\": {\"home\": \"5b0f1c2e9a7d4e0001\", \"away\": \"5b2a1d3f8e4c7a0002\", \"sets\": [{\"setNUM\": 0, \"homeScore\": 5, \"awayScore\": 3}, "

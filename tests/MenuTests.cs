@@ -1,5 +1,4 @@
 // Issue 3's jobs (menu core) played as a player would, then the mistakes their code checks for.
-using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -40,19 +39,6 @@ public class MenuTests
     }
 
     [Fact]
-    public void SignInByNameAndPasswordOpensTheMenu()
-    {
-        var g = Registered();
-        g.Do("press WinSetting.Exit", "press MsgCtrl.ok", "type Authorization.LoginUsername ali_1", "type Authorization.LoginPassword pass12", "press Authorization.Login", "wait 1");
-        string s = g.Show();
-        Assert.Contains("[screen] MenuRoot", s);
-        Assert.Contains("coinstxt: 5,000", s);
-        Assert.Equal(2, g.Calls("get_user_profile_V2").Length);
-        Assert.DoesNotContain("[loading]", s);
-        Assert.Empty(g.Errors());
-    }
-
-    [Fact]
     public void RegisterMarksTheBadFieldsThenSignsTheNewNameIn()
     {
         var g = new TestGame(En + "}");
@@ -84,7 +70,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void ForgotAndChangePasswordUpdateEmailAndSignOut()
+    public void ForgotAndChangePasswordUpdateEmailThenSignOutAndInByName()
     {
         var g = Registered();
         g.Do("type Authorization.LoginUsername ali_1", "press Authorization.forgotpassword", "wait 1");
@@ -95,7 +81,11 @@ public class MenuTests
         Assert.Equal("ali@mail.com", BacktoryUser.CurrentUser.Email);
         // the update switched the sign-in manager off; its login button still signs in, with the new password
         g.Do("press MsgCtrl.ok", "press WinSetting.Exit", "press MsgCtrl.ok", "type Authorization.LoginUsername ali_1", "type Authorization.LoginPassword new12", "press Authorization.Login", "wait 1");
-        Assert.StartsWith("[screen] MenuRoot", g.Show());
+        string s = g.Show();
+        Assert.StartsWith("[screen] MenuRoot", s);
+        Assert.Contains("coinstxt: 5,000", s);
+        Assert.Equal(2, g.Calls("get_user_profile_V2").Length);
+        Assert.DoesNotContain("[loading]", s);
         Assert.Empty(g.Errors());
     }
 
@@ -188,7 +178,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void UnfinishedMatchIsShownThenConceded()
+    public void UnfinishedMatchIsShownThenConcededAsAFriendlyOrATournamentMatch()
     {
         var g = new TestGame(Unfinished("Franly"));
         string s = g.Show();
@@ -202,6 +192,12 @@ public class MenuTests
         Assert.DoesNotContain("[loading]", s);
         Assert.Equal("NULL", PlayerPrefs.GetString("LastGameState", "NULL"));
         Assert.Empty(g.Errors());
+        g = new TestGame(Unfinished("Tornoment"));
+        g.Do("press Win_NotCompletMatch.LossMe", "wait 1");
+        string call = g.Calls("set_tornoment_result_V2").Single();
+        Assert.Contains("{\"setNUM\":1,\"homeScore\":0", call);
+        Assert.Contains("{\"setNUM\":2,\"homeScore\":0", call);
+        Assert.Contains("\"setWIN\":0,\"setLoss\":3", call);
     }
 
     [Fact]
@@ -275,14 +271,4 @@ public class MenuTests
         Assert.Contains("coinstxt: 5,000", g.Show());
     }
 
-    [Fact]
-    public void ConcededTournamentMatchSendsSetsZeroOneTwo()
-    {
-        var g = new TestGame(Unfinished("Tornoment"));
-        g.Do("press Win_NotCompletMatch.LossMe", "wait 1");
-        string call = g.Calls("set_tornoment_result_V2").Single();
-        Assert.Contains("{\"setNUM\":1,\"homeScore\":0", call);
-        Assert.Contains("{\"setNUM\":2,\"homeScore\":0", call);
-        Assert.Contains("\"setWIN\":0,\"setLoss\":3", call);
-    }
 }

@@ -1,7 +1,5 @@
 // Issue 6's jobs (squad, attributes, level-up, craft, energy packs, transfers, young players, shop, my club, team name, new year, training)
 // played through the host as a player would, then the mistakes their code checks for.
-using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;

@@ -40,13 +40,10 @@ public class TestGame
     // A signed-in player whose profile the stand-in serves.
     public static TestGame SignedIn(Dictionary<string, string> answers = null) => new TestGame("{\"IsLogin\": 1}", answers);
 
-    // The default folder's answer of a cloud function (to build a test's own from it).
-    public static string Answer(string fn) => File.ReadAllText(Path.Combine(Answers, fn + ".json"));
-
     // The default profile answer changed by edit, with other answers beside it.
     public static Dictionary<string, string> Profile(Action<JsonNode> edit, Dictionary<string, string> answers = null)
     {
-        var n = JsonNode.Parse(Answer("get_user_profile_V2"));
+        var n = JsonNode.Parse(File.ReadAllText(Path.Combine(Answers, "get_user_profile_V2.json")));
         edit(n);
         answers ??= new Dictionary<string, string>();
         answers["get_user_profile_V2"] = n.ToJsonString();
