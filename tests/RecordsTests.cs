@@ -82,6 +82,17 @@ public class RecordsTests
     }
 
     [Fact]
+    public void HoldingTheAKeyInTheCreateWindowAsksTheServerOnce()
+    {
+        var g = TestGame.SignedIn(new Dictionary<string, string> { ["create_tornoment"] = "ManyOpenTor" });
+        g.Do("press WindowsCtrl.Go_TouarnamentWin", "press Win_CreateTournament.SHOW", "type Win_CreateTournament.nametext جام شاهین");
+        for (int i = 0; i < 5; i++) { Input.Press(KeyCode.A); Game.Frames(1); }
+        g.Do("wait 1");
+        Assert.Single(g.Calls("create_tornoment"));
+        Assert.Empty(g.Errors());
+    }
+
+    [Fact]
     public void NationalLeagueCreatesARoundRobinOfSixteenNationsAndKeepsAPlayedMatch()
     {
         var g = TestGame.SignedIn();

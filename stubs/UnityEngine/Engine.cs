@@ -136,11 +136,11 @@ namespace UnityEngine
 
     public static class Input
     {
-        static HashSet<KeyCode> queued = new HashSet<KeyCode>(), now = new HashSet<KeyCode>();
-        // A press is a tap: during the next frame the key is down, held and released.
+        static HashSet<KeyCode> queued = new HashSet<KeyCode>(), now = new HashSet<KeyCode>(), before = new HashSet<KeyCode>();
+        // A press holds the key down during the next frame (pressed before each frame, it stays held); it is released in the frame after.
         public static void Press(KeyCode k) => queued.Add(k);
-        internal static void NextFrame() { now = queued; queued = new HashSet<KeyCode>(); }
+        internal static void NextFrame() { before = now; now = queued; queued = new HashSet<KeyCode>(); }
         public static bool GetKey(KeyCode k) => now.Contains(k);
-        public static bool GetKeyUp(KeyCode k) => now.Contains(k);
+        public static bool GetKeyUp(KeyCode k) => before.Contains(k) && !now.Contains(k);
     }
 }

@@ -130,7 +130,7 @@ public class Win_CreateTournament : MonoBehaviour {
     }
 
     void Update() {
-        if (Input.GetKey(KeyCode.A))
+        if (Input.GetKeyUp(KeyCode.A))
         {
             create();
         }
