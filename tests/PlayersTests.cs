@@ -232,6 +232,22 @@ public class PlayersTests
     }
 
     [Fact]
+    public void AFailedAddPlayerLeavesTheSquadEmptyAndTheRetryAddsTheNine()
+    {
+        var g = TestGame.SignedIn(TestGame.Profile(n => { n["newteam"] = true; n["profile"]["players"] = new JsonArray(); }));
+        g.Do("press CoathHelp.Next", "press CoathHelp.Next", "press CoathHelp.Next", "press Win_Club.setData", "wait 1", "press CoathHelp.Next");
+        string add = Path.Combine(g.Dir, "cloudcode", "AddPlayer.json"), body = File.ReadAllText(add);
+        File.Delete(add);
+        g.Do("press WinAddPlayer.UpdateTeam", "wait 1");
+        Assert.Contains("[msg] " + Key("msg_networkproblem"), g.Show());
+        Assert.Empty(MainMenuCtrl.Ins.user.teamdata.players);
+        File.WriteAllText(add, body);
+        g.Do("press MsgCtrl.ok", "press WinAddPlayer.UpdateTeam", "wait 1");
+        Assert.Equal(9, MainMenuCtrl.Ins.user.teamdata.players.Count);
+        Assert.Empty(g.Errors());
+    }
+
+    [Fact]
     public void NewYearRetiresPlayersAged36AndBringsReplacements()
     {
         var g = TestGame.SignedIn(TestGame.Profile(n => { n["profile"]["dayofstart"] = 363; Player(n, "b010")["birth"] = 1983; }));

@@ -111,6 +111,7 @@ public class WinAddPlayer : MonoBehaviour
             arr.Add(newplayer[i].ToJson());
             MainMenuCtrl.Ins.user.teamdata.players.Add(newplayer[i]);
         }
+        arange OldArange = MainMenuCtrl.Ins.user.arange;
         MainMenuCtrl.Ins.user.arange = MainMenuCtrl.Ins.user.BestArange();
         RestSharp.JsonObject param2 = new RestSharp.JsonObject();
         param2.Add("s", MainMenuCtrl.Ins.user.arange.s);
@@ -151,6 +152,11 @@ public class WinAddPlayer : MonoBehaviour
             }
             else
             {
+                for (int i = 0; i < newplayer.Count; i++)
+                {
+                    MainMenuCtrl.Ins.user.teamdata.players.Remove(newplayer[i]);
+                }
+                MainMenuCtrl.Ins.user.arange = OldArange;
                 WindowsCtrl.Ins.msgctrl.ShowMessage(string.Empty, MeldarioMultiLanguage.INS.LanguageCenter.GetKey("msg_networkproblem"), MsgBoxType.warning, this.gameObject);
             }
         });
