@@ -157,6 +157,25 @@ public class RecordsTests
     }
 
     [Fact]
+    public void ALeagueLostInTheFirstStageOffersANewOne()
+    {
+        var g = TestGame.SignedIn();
+        g.Do("press SubMenuNationalLeuge.Show", "press SubMenuNationalLeuge.DrawTournoment", "press NationalLegue_Tor.Create");
+        var nl = WindowsCtrl.Ins.SubMenu_NationalLeuge.National_Tor_Ctrl;
+        // Iran loses every match, the last one (its first, IRI-ARG) left to play
+        foreach (var m in nl.Level1.matchs.Skip(1))
+            for (int i = 0; i < 3; i++) m.sets.Add(new Set(i, m.home == "IRI" ? 1 : 5, m.home == "IRI" ? 5 : 1));
+        nl.saveTor();
+        g.Do("press SubMenuNationalLeuge.DrawTournoment", "press TorurmntMatchObj[0].Click");
+        g.Do(Forfeit);
+        Assert.Equal("Null", PlayerPrefs.GetString("NationalLeague_Level1", "Null"));
+        Assert.True(nl.CreateRoot.activeInHierarchy);
+        g.Do("press NationalLegue_Tor.Create");
+        Assert.Equal(new[] { "Play Game", "Play Game", "Play Game" }, Values(g.Show(), "TorurmntMatchObj(Clone)/result"));
+        Assert.Empty(g.Errors());
+    }
+
+    [Fact]
     public void DailyLeagueListsTodaysMatchesPlaysOneSideAndOffersRevengeAfterAVideo()
     {
         var g = TestGame.SignedIn();

@@ -681,6 +681,9 @@ public class NationalLegue_Tor : MonoBehaviour
         this.Level1 = new tornoment();
         this.Level2_G1 = new tornoment();
         Level2_G2 = new tornoment();
+        this.zarbdari = new zarbdari();
+        TorLevel = 0;
+        CreateRoot.gameObject.SetActive(true);
         Debug.Log("TorEnd");
     }
 
