@@ -82,6 +82,21 @@ public class RecordsTests
     }
 
     [Fact]
+    public void AWaitingTournamentRefreshedOnceItsMatchesAreMadeShowsThem()
+    {
+        var g = TestGame.SignedIn();
+        string f = Path.Combine(g.Dir, "cloudcode", "get_tornoment.json"), full = File.ReadAllText(f);
+        // the server has not drawn its matches yet, then has
+        File.WriteAllText(f, full.Replace("\"matchs\"", "\"matchs\": [], \"old\""));
+        g.Do("press WindowsCtrl.Go_TouarnamentWin", "press MyTournamentObj[0].Click", "wait 1");
+        Assert.Equal(new[] { "جام بهار" }, Values(g.Show(), "Win_TournamentInf/tournamentName"));
+        File.WriteAllText(f, full);
+        g.Do("press Win_TournamentInf.get_user_profile", "wait 1");
+        Assert.Equal(new[] { "Play Game", "3-2", "Play Game" }, Values(g.Show(), "TorurmntMatchObj(Clone)/result"));
+        Assert.Empty(g.Errors());
+    }
+
+    [Fact]
     public void HoldingTheAKeyInTheCreateWindowAsksTheServerOnce()
     {
         var g = TestGame.SignedIn(new Dictionary<string, string> { ["create_tornoment"] = "ManyOpenTor" });

@@ -99,7 +99,7 @@ public class Win_TournamentInf : MonoBehaviour
                 {
                     
 
-                        if (T.matchs.Count <= 0)
+                        if (toritem.matchs.Count <= 0)
                         {
                             WindowsCtrl.Ins.subtournament.Refresh();
                             WindowsCtrl.Ins.tournomentinf.draw(toritem, newTeamdata, ForInfo);
