@@ -136,7 +136,7 @@ public class MyClube_Sel_node : MonoBehaviour
         }
         if (mytype == myclubenode_type.kit)
         {
-            if (scroll.horizontalNormalizedPosition < 0.55f)
+            if (scroll.horizontalNormalizedPosition < 0.50f)
                 KitTAB.Btn1Sel();
 
             else

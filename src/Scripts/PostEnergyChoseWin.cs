@@ -110,7 +110,7 @@ public class PostEnergyChoseWin : MonoBehaviour {
 
         // چک کردن میزان موجودی کاربر برای دریافت افزایش داده شده
 
-        if (MainMenuCtrl.Ins.user.coin > PackData.cost)
+        if (MainMenuCtrl.Ins.user.coin >= PackData.cost)
         {
             cost = PackData.cost;
             shopPoint = PackData.ShopPoint;

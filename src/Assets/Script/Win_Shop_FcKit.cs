@@ -278,6 +278,10 @@ public class Win_FcKit : MonoBehaviour {
 
                 MainMenuCtrl.Ins.AddTimingGEM(item.cost * -1);
             }
+            else
+            {
+                WindowsCtrl.Ins.msgctrl.ShowMessage(string.Empty, MeldarioMultiLanguage.INS.LanguageCenter.GetKey("msg_networkproblem"), MsgBoxType.warning, gameObject, true);
+            }
         });
     }
 

@@ -95,6 +95,8 @@ public class Trainctrl : MonoBehaviour
         {
             ButtonHandler.INS.AllTrain[i].gameObject.SetActive(ButtonHandler.INS.AllTrain[i].Key == Key);
             ButtonHandler.INS.AllTrain[i].Cur = 0;
+            if (ButtonHandler.INS.AllTrain[i].Key == Key)
+                ButtonHandler.INS.AllTrain[i].ShowIndex(0);
         }
     }
 
@@ -180,6 +182,10 @@ public class Trainctrl : MonoBehaviour
                 {
                     WindowsCtrl.Ins.msgctrl.ShowMessage(string.Empty, "شما یک بار جایزه تمرین را دریافت کردید", MsgBoxType.warning, gameObject, true);
                 }
+            }
+            else
+            {
+                WindowsCtrl.Ins.msgctrl.ShowMessage(string.Empty, MeldarioMultiLanguage.INS.LanguageCenter.GetKey("msg_networkproblem"), MsgBoxType.warning, gameObject, true);
             }
         });
     }

@@ -178,7 +178,7 @@ public class LeaderBoard_manager : MonoBehaviour
              }
              else
              {
-                 WindowsCtrl.Ins.msgctrl.ShowMessage(string.Empty, string.Empty, MsgBoxType.info, this.gameObject, true);
+                 WindowsCtrl.Ins.msgctrl.ShowMessage(string.Empty, MeldarioMultiLanguage.INS.LanguageCenter.GetKey("msg_networkproblem"), MsgBoxType.info, this.gameObject, true);
              }
          });
     }
@@ -202,12 +202,13 @@ public class LeaderBoard_manager : MonoBehaviour
              if (backtoryResponse.Successful)
              {
                  JSONNode J = JSONNode.Parse(backtoryResponse.Body.ToString());
+                 StopAllCoroutines();
                  StartCoroutine(InsertPrevDay(J["PrevTop"]));
 
              }
              else
              {
-                 WindowsCtrl.Ins.msgctrl.ShowMessage(string.Empty, string.Empty, MsgBoxType.info, this.gameObject, true);
+                 WindowsCtrl.Ins.msgctrl.ShowMessage(string.Empty, MeldarioMultiLanguage.INS.LanguageCenter.GetKey("msg_networkproblem"), MsgBoxType.info, this.gameObject, true);
              }
          });
     }
@@ -215,6 +216,7 @@ public class LeaderBoard_manager : MonoBehaviour
     {
         for (int i = 0; i < R.transform.childCount; i++)
             Destroy(R.transform.GetChild(i).gameObject);
+        StopAllCoroutines();
         StartCoroutine(insert(R));
     }
     IEnumerator insert(GameObject R)

@@ -45,7 +45,7 @@ public class MyClubeNode : MonoBehaviour {
         {
             Title.Key = "text_ball";
             BallImage.sprite = ResourceCtrl.Ins.GetBallIcon(MainMenuCtrl.Ins.user.teamdata.ballid.ToString());
-            SelName.Key = "ball";
+            SelName.Key = BallImage.sprite.name;
             StadiumoImage.gameObject.SetActive(false);
             BallImage.gameObject.SetActive(true);
             LogoImage.gameObject.SetActive(false);

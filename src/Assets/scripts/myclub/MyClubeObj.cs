@@ -248,7 +248,7 @@ public class MyClubeObj : MonoBehaviour {
     {
         if (islock)
         {
-            if (MainMenuCtrl.Ins.user.gem <= item.cost)
+            if (MainMenuCtrl.Ins.user.gem < item.cost)
             {
                 WindowsCtrl.Ins.msgctrl.ShowMessage("neddeGEM", MeldarioMultiLanguage.INS.LanguageCenter.GetKey("msg_gem_nedded"), MsgBoxType.question, this.gameObject, true);
             }

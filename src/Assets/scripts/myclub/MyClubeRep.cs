@@ -35,7 +35,7 @@ public class MyClubeRep : MonoBehaviour {
     }
     public void Click()
     {
-        if (MainMenuCtrl.Ins.user.gem <= item.cost)
+        if (MainMenuCtrl.Ins.user.gem < item.cost)
         {
             WindowsCtrl.Ins.msgctrl.ShowMessage("neddeGEM", MeldarioMultiLanguage.INS.LanguageCenter.GetKey("msg_gem_nedded"), MsgBoxType.question, this.gameObject, true);
         }

@@ -26,7 +26,7 @@ public class LoadToMain : MonoBehaviour
             yield return null;
         }
 
-        yield return .5f;
+        yield return new WaitForSeconds(.5f);
 
         async = SceneManager.LoadSceneAsync("MvbGamePlay", LoadSceneMode.Additive);
 
@@ -36,7 +36,7 @@ public class LoadToMain : MonoBehaviour
             fill.fillAmount = 0.5f+ (async.progress)/2;
             yield return null;
         }
-        yield return .1f;
+        yield return new WaitForSeconds(.1f);
         yield return null;
         yield return null;
         Transform Root = GameObject.Find("AddedPrefabs").transform;

@@ -63,7 +63,7 @@ public class MsgCtrl : MonoBehaviour
     }
 	public void ShowMessage(String key, String desc ,MsgBoxType type , GameObject s , bool WithClose = true )
     {
-      
+       metadata = null;
        this.gameObject.SetActive(true);
        Closebtn.gameObject.SetActive(WithClose);
        this.desc.text = desc;
