@@ -232,6 +232,17 @@ public class PlayersTests
     }
 
     [Fact]
+    public void FourFieldPlayersAndEightLiberosLoadAndTheBestArangePutsLiberosInTheLastPosts()
+    {
+        var g = TestGame.SignedIn(TestGame.Profile(n => { foreach (var id in new[] { "b007", "b008", "b009", "b010", "b011", "b012", "b016" }) Player(n, id)["post"] = "L"; }));
+        Assert.Empty(g.Errors());
+        Assert.Contains("[screen] MenuRoot, HomeRoot", g.Show());
+        var a = MainMenuCtrl.Ins.user.BestArange();
+        Assert.Equal(new[] { "b001", "b002", "b003", "b005" }, new[] { a.s, a.lh, a.ch, a.rh });
+        Assert.Equal(3, new[] { a.oh, a.l, a.auotl }.Distinct().Count(id => MainMenuCtrl.Ins.user.teamdata.players.Exists(p => p.id == id && p.post == PlayerPost.L)));
+    }
+
+    [Fact]
     public void NewYearRetiresPlayersAged36AndBringsReplacements()
     {
         var g = TestGame.SignedIn(TestGame.Profile(n => { n["profile"]["dayofstart"] = 363; Player(n, "b010")["birth"] = 1983; }));

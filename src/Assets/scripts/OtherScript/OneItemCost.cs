@@ -759,6 +759,11 @@ public class profile
             }
         }
 
+        if (Myans.Count == 0 && Post != PlayerPost.L)
+        {
+            return GetBestPost(PlayerPost.L, P, ignoreList);
+        }
+
         return Myans[UnityEngine.Random.Range(0,Myans.Count)];
     }
 }
