@@ -75,8 +75,11 @@ public class MenuTests
         var g = Registered();
         g.Do("type Authorization.LoginUsername ali_1", "press Authorization.forgotpassword", "wait 1");
         Assert.Contains("[msg] برای دریافت کلمه عیور جدید", g.Show());
-        g.Do("press MsgCtrl.ok", "type Authorization.ChengPass_OldPass pass12", "type Authorization.ChengPass_NewPassword new12", "type Authorization.ChengPass_Re_Password new12", "press Authorization.ChengPass", "wait 1",
-            "press MsgCtrl.ok", "type Authorization.UpdateUserText ali@mail.com", "press Authorization.UpdtaeUser", "wait 1");
+        g.Do("press MsgCtrl.ok", "type Authorization.ChengPass_OldPass pass13", "type Authorization.ChengPass_NewPassword new12", "type Authorization.ChengPass_Re_Password new12", "press Authorization.ChengPass", "wait 1");
+        Assert.Contains("[msg] Wrong username or password", g.Show());
+        g.Do("press MsgCtrl.ok", "type Authorization.ChengPass_OldPass pass12", "press Authorization.ChengPass", "wait 1");
+        Assert.Contains("[msg] اطلاعات شما با موفقیت ثبت شد", g.Show());
+        g.Do("press MsgCtrl.ok", "type Authorization.UpdateUserText ali@mail.com", "press Authorization.UpdtaeUser", "wait 1");
         Assert.Contains("[msg] Your e-mail has been saved", g.Show());
         Assert.Equal("ali@mail.com", BacktoryUser.CurrentUser.Email);
         // the update switched the sign-in manager off; its login button still signs in, with the new password

@@ -440,15 +440,15 @@ public class Authorization : MonoBehaviour
                         {
                             if (changePassResponse.Successful)
                             {
-                                WindowsCtrl.Ins.msgctrl.ShowMessage(string.Empty, MeldarioMultiLanguage.INS.LanguageCenter.GetKey("msg_register_userexist"), MsgBoxType.warning, this.gameObject);
+                                WindowsCtrl.Ins.msgctrl.ShowMessage(string.Empty, "اطلاعات شما با موفقیت ثبت شد", MsgBoxType.info, this.gameObject);
                             }
                             else if (changePassResponse.Code == 403)
                             {
-                                WindowsCtrl.Ins.msgctrl.ShowMessage(string.Empty, MeldarioMultiLanguage.INS.LanguageCenter.GetKey("msg_register_userexist"), MsgBoxType.warning, this.gameObject);
+                                WindowsCtrl.Ins.msgctrl.ShowMessage(string.Empty, MeldarioMultiLanguage.INS.LanguageCenter.GetKey("msg_login_baduserlogin"), MsgBoxType.warning, this.gameObject);
                             }
                             else
                             {
-                                WindowsCtrl.Ins.msgctrl.ShowMessage(string.Empty, MeldarioMultiLanguage.INS.LanguageCenter.GetKey("msg_register_userexist"), MsgBoxType.warning, this.gameObject);
+                                WindowsCtrl.Ins.msgctrl.ShowMessage("retry", MeldarioMultiLanguage.INS.LanguageCenter.GetKey("msg_networkproblem"), MsgBoxType.warning, this.gameObject);
                             }
                         });
                     }
