@@ -454,19 +454,19 @@ public class Authorization : MonoBehaviour
                     }
                     else
                     {
-                        WindowsCtrl.Ins.msgctrl.ShowMessage(string.Empty, MeldarioMultiLanguage.INS.LanguageCenter.GetKey("msg_register_userexist"), MsgBoxType.warning, this.gameObject);
+                        WindowsCtrl.Ins.msgctrl.ShowMessage(string.Empty, "اطلاعات وارد شده مشکل دارد", MsgBoxType.warning, this.gameObject);
  
                     }
                 }
                 else
                 {
-                    WindowsCtrl.Ins.msgctrl.ShowMessage(string.Empty, MeldarioMultiLanguage.INS.LanguageCenter.GetKey("msg_register_userexist"), MsgBoxType.warning, this.gameObject);
+                    WindowsCtrl.Ins.msgctrl.ShowMessage(string.Empty, "اطلاعات را کامل وارد کنید", MsgBoxType.warning, this.gameObject);
  
                 }
             }
             else
             {
-                WindowsCtrl.Ins.msgctrl.ShowMessage(string.Empty, MeldarioMultiLanguage.INS.LanguageCenter.GetKey("msg_register_userexist"), MsgBoxType.warning, this.gameObject);
+                WindowsCtrl.Ins.msgctrl.ShowMessage(string.Empty, "اطلاعات را کامل وارد کنید", MsgBoxType.warning, this.gameObject);
  
             }
         }
