@@ -386,7 +386,7 @@ public class Authorization : MonoBehaviour
     {
         string newemail = UpdateUserText.text;
         BacktoryUser user = BacktoryUser.CurrentUser;
-        if (newemail!=string.Empty)
+        if (emailregex.IsMatch(newemail))
         {
             user.Email = newemail;
         }
