@@ -48,6 +48,8 @@ public class teamdata
 		logoid =T.logoid ;
 		homeshirt = T.homeshirt ;
 		awayshirt = T.awayshirt ;
+		stadiumid = T.stadiumid ;
+		ballid = T.ballid ;
 		slogan = T.slogan ;
 		capitan = T.capitan ;
         balleffect = T.balleffect;
