@@ -151,6 +151,8 @@ public class serverdata
     {
         PackDatas.Clear();
         tornomentdata.Clear();
+        levelupxp.Clear();
+        TopDayLeaderBoardGift.Clear();
         JSONNode mainnode = JSONNode.Parse(json);
 
         shopdata.Clear();
