@@ -484,6 +484,8 @@ public class profile
         postenergy.Clear();
         teamdata.players.Clear();
         giftcode.Clear();
+        My_DayMatch.Clear();
+        Buyed_One_Item.Clear();
         id = s["_id"].Value;
         userid = s["userid"].Value;
         username = s["username"].Value;
