@@ -1231,10 +1231,9 @@ public class PlayerCircluate
             {
                 int a = UnityEngine.Random.Range(0, FilterList.Count);
                 int b = UnityEngine.Random.Range(0, FilterList.Count);
-                player pl = new player();
-                pl.Clone(FilterList[a]);
-                FilterList[a].Clone(FilterList[b]);
-                FilterList[b].Clone(pl);
+                player pl = FilterList[a];
+                FilterList[a] = FilterList[b];
+                FilterList[b] = pl;
             }
 
 
@@ -1267,10 +1266,9 @@ public class PlayerCircluate
 			{
 				int a = UnityEngine.Random.Range(0, FilterList.Count);
 				int b = UnityEngine.Random.Range(0, FilterList.Count);
-				player pl = new player();
-				pl.Clone(FilterList[a]);
-				FilterList[a].Clone(FilterList[b]);
-				FilterList[b].Clone(pl);
+				player pl = FilterList[a];
+				FilterList[a] = FilterList[b];
+				FilterList[b] = pl;
 			}
 			
 			
