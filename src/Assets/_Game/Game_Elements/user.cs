@@ -328,7 +328,7 @@ public class teamdata
 			for (int i = 0 ; i < 4 ; i ++) goex.Add(UnityEngine.Random.Range(2, 5));
 			for (int i = 0 ; i < PnameEx.Count-4 ; i ++) goex.Add(UnityEngine.Random.Range(0, 1));	
 		}
-        for (int i = 0; i < 10; i++)
+        for (int i = 0; i < 10 && goex.Count > 0; i++)
         {
             int a = UnityEngine.Random.Range(0, goex.Count);
             int b = UnityEngine.Random.Range(0, goex.Count);
