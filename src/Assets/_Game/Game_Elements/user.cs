@@ -48,6 +48,8 @@ public class teamdata
 		logoid =T.logoid ;
 		homeshirt = T.homeshirt ;
 		awayshirt = T.awayshirt ;
+		stadiumid = T.stadiumid ;
+		ballid = T.ballid ;
 		slogan = T.slogan ;
 		capitan = T.capitan ;
         balleffect = T.balleffect;
@@ -326,7 +328,7 @@ public class teamdata
 			for (int i = 0 ; i < 4 ; i ++) goex.Add(UnityEngine.Random.Range(2, 5));
 			for (int i = 0 ; i < PnameEx.Count-4 ; i ++) goex.Add(UnityEngine.Random.Range(0, 1));	
 		}
-        for (int i = 0; i < 10; i++)
+        for (int i = 0; i < 10 && goex.Count > 0; i++)
         {
             int a = UnityEngine.Random.Range(0, goex.Count);
             int b = UnityEngine.Random.Range(0, goex.Count);
@@ -1229,10 +1231,9 @@ public class PlayerCircluate
             {
                 int a = UnityEngine.Random.Range(0, FilterList.Count);
                 int b = UnityEngine.Random.Range(0, FilterList.Count);
-                player pl = new player();
-                pl.Clone(FilterList[a]);
-                FilterList[a].Clone(FilterList[b]);
-                FilterList[b].Clone(pl);
+                player pl = FilterList[a];
+                FilterList[a] = FilterList[b];
+                FilterList[b] = pl;
             }
 
 
@@ -1265,10 +1266,9 @@ public class PlayerCircluate
 			{
 				int a = UnityEngine.Random.Range(0, FilterList.Count);
 				int b = UnityEngine.Random.Range(0, FilterList.Count);
-				player pl = new player();
-				pl.Clone(FilterList[a]);
-				FilterList[a].Clone(FilterList[b]);
-				FilterList[b].Clone(pl);
+				player pl = FilterList[a];
+				FilterList[a] = FilterList[b];
+				FilterList[b] = pl;
 			}
 			
 			

@@ -386,7 +386,7 @@ public class Authorization : MonoBehaviour
     {
         string newemail = UpdateUserText.text;
         BacktoryUser user = BacktoryUser.CurrentUser;
-        if (newemail!=string.Empty)
+        if (emailregex.IsMatch(newemail))
         {
             user.Email = newemail;
         }
@@ -440,33 +440,33 @@ public class Authorization : MonoBehaviour
                         {
                             if (changePassResponse.Successful)
                             {
-                                WindowsCtrl.Ins.msgctrl.ShowMessage(string.Empty, MeldarioMultiLanguage.INS.LanguageCenter.GetKey("msg_register_userexist"), MsgBoxType.warning, this.gameObject);
+                                WindowsCtrl.Ins.msgctrl.ShowMessage(string.Empty, "اطلاعات شما با موفقیت ثبت شد", MsgBoxType.info, this.gameObject);
                             }
                             else if (changePassResponse.Code == 403)
                             {
-                                WindowsCtrl.Ins.msgctrl.ShowMessage(string.Empty, MeldarioMultiLanguage.INS.LanguageCenter.GetKey("msg_register_userexist"), MsgBoxType.warning, this.gameObject);
+                                WindowsCtrl.Ins.msgctrl.ShowMessage(string.Empty, MeldarioMultiLanguage.INS.LanguageCenter.GetKey("msg_login_baduserlogin"), MsgBoxType.warning, this.gameObject);
                             }
                             else
                             {
-                                WindowsCtrl.Ins.msgctrl.ShowMessage(string.Empty, MeldarioMultiLanguage.INS.LanguageCenter.GetKey("msg_register_userexist"), MsgBoxType.warning, this.gameObject);
+                                WindowsCtrl.Ins.msgctrl.ShowMessage("retry", MeldarioMultiLanguage.INS.LanguageCenter.GetKey("msg_networkproblem"), MsgBoxType.warning, this.gameObject);
                             }
                         });
                     }
                     else
                     {
-                        WindowsCtrl.Ins.msgctrl.ShowMessage(string.Empty, MeldarioMultiLanguage.INS.LanguageCenter.GetKey("msg_register_userexist"), MsgBoxType.warning, this.gameObject);
+                        WindowsCtrl.Ins.msgctrl.ShowMessage(string.Empty, "اطلاعات وارد شده مشکل دارد", MsgBoxType.warning, this.gameObject);
  
                     }
                 }
                 else
                 {
-                    WindowsCtrl.Ins.msgctrl.ShowMessage(string.Empty, MeldarioMultiLanguage.INS.LanguageCenter.GetKey("msg_register_userexist"), MsgBoxType.warning, this.gameObject);
+                    WindowsCtrl.Ins.msgctrl.ShowMessage(string.Empty, "اطلاعات را کامل وارد کنید", MsgBoxType.warning, this.gameObject);
  
                 }
             }
             else
             {
-                WindowsCtrl.Ins.msgctrl.ShowMessage(string.Empty, MeldarioMultiLanguage.INS.LanguageCenter.GetKey("msg_register_userexist"), MsgBoxType.warning, this.gameObject);
+                WindowsCtrl.Ins.msgctrl.ShowMessage(string.Empty, "اطلاعات را کامل وارد کنید", MsgBoxType.warning, this.gameObject);
  
             }
         }

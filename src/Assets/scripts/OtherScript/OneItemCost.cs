@@ -151,6 +151,8 @@ public class serverdata
     {
         PackDatas.Clear();
         tornomentdata.Clear();
+        levelupxp.Clear();
+        TopDayLeaderBoardGift.Clear();
         JSONNode mainnode = JSONNode.Parse(json);
 
         shopdata.Clear();
@@ -482,6 +484,8 @@ public class profile
         postenergy.Clear();
         teamdata.players.Clear();
         giftcode.Clear();
+        My_DayMatch.Clear();
+        Buyed_One_Item.Clear();
         id = s["_id"].Value;
         userid = s["userid"].Value;
         username = s["username"].Value;
@@ -757,6 +761,11 @@ public class profile
                     Myans.Add(i);
                 }
             }
+        }
+
+        if (Myans.Count == 0 && Post != PlayerPost.L)
+        {
+            return GetBestPost(PlayerPost.L, P, ignoreList);
         }
 
         return Myans[UnityEngine.Random.Range(0,Myans.Count)];
