@@ -318,6 +318,17 @@ public class PlayersTests
     }
 
     [Fact]
+    public void AKitTheServerRefusesForWantOfGemsStaysLockedAndCostsNothing()
+    {
+        var g = TestGame.SignedIn(new() { ["Buyed_One_Item"] = "gemneeded" });
+        g.Do("press WindowsCtrl.Go_MyClubWine", "press Win_FcKit.Show", "press Win_FcKit.ChangeLogo", "wait 1");
+        string s = g.Show();
+        Assert.Contains("[msg] " + Key("msg_gem_nedded"), s);
+        Assert.Contains("Win_FcKit/Donebtn: 40", s);
+        Assert.Contains("MenuRoot/gemstxt: 40", s);
+    }
+
+    [Fact]
     public void LevelUpWithoutEnoughCoinIsRefused()
     {
         var g = TestGame.SignedIn(new() { ["levelup_player"] = "goldneded" });

@@ -268,7 +268,11 @@ public class Win_FcKit : MonoBehaviour {
         BacktoryCloudcode.RunInBackground<string>("Buyed_One_Item", pram, backtoryResponse =>
         {
             WindowsCtrl.Ins.loading.End();
-            if (backtoryResponse.Successful)
+            if (backtoryResponse.Successful && backtoryResponse.Body == "gemneeded")
+            {
+                WindowsCtrl.Ins.msgctrl.ShowMessage(string.Empty, MeldarioMultiLanguage.INS.LanguageCenter.GetKey("msg_gem_nedded"), MsgBoxType.warning, gameObject, true);
+            }
+            else if (backtoryResponse.Successful)
             {
                 One_Item_Buy b = new One_Item_Buy();
                 b.sku = item.sku;

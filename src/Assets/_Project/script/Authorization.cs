@@ -81,10 +81,14 @@ public class Authorization : MonoBehaviour
 
 
             }
-            else
+            else if (response.Code == 404)
             {
                 WindowsCtrl.Ins.msgctrl.ShowMessage(string.Empty, "کاربری با این نام کاربری پیدا نشد", MsgBoxType.warning, this.gameObject);
 
+            }
+            else
+            {
+                WindowsCtrl.Ins.msgctrl.ShowMessage(string.Empty, MeldarioMultiLanguage.INS.LanguageCenter.GetKey("msg_networkproblem"), MsgBoxType.warning, this.gameObject);
             }
         });
     }
