@@ -208,6 +208,21 @@ public class GameplayTests
         Assert.True(Ball.Ins.LastBallWay.fallpos.x < 0);
     }
 
+    // A wave serve: the first 30% of the bar sends the ball half the service board past the server, the other 70% the rest (1.5 m scatter).
+    [Fact]
+    public void AWaveServeGoesAsFarAsTheBarWasFilled()
+    {
+        var g = Friendly(TestGame.SignedIn());
+        Assert.True(Until(() => H.HomeTeam.MyTeam.ActionState == TeamState_Action.P_Servicing, 5));
+        float x = H.HomeTeam.MyTeam.TeamPlayer[0].transform.position.x, board = H.GamePlayBalanceCtrl.MaxServiceBoard;
+        g.Do("press ButtonHandler.Btn_Down 2");
+        Until(() => ButtonHandler.INS.Button2_press_rate >= 40, 1);
+        float rate = ButtonHandler.INS.Button2_press_rate;
+        g.Do("press ButtonHandler.Btn_Up 2");
+        Assert.True(Until(() => H.MatchSTRING.Contains("M-SRV"), 3));
+        Assert.InRange(Ball.Ins.LastBallWay.fallpos.x - x, board / 2 + board / 2 * (rate - 30) / 70 - 2, board / 2 + board / 2 * (rate - 30) / 70 + 2);
+    }
+
     // A set goes on past match point till one side leads by two; then the set's result shows and the next set swaps the courts.
     [Fact]
     public void ASetGoesOnPastMatchPointTillOneSideLeadsByTwo()

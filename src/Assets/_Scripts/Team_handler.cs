@@ -371,7 +371,7 @@ public class Team_handler : MonoBehaviour {
 			float BI = Game_handlr.Ins.GamePlayBalanceCtrl.MaxServiceBoard*0.5f;
 			float AI = Game_handlr.Ins.GamePlayBalanceCtrl.MaxServiceBoard*0.5f;
 			BI = BI * Mathf.Clamp(ButtonHandler.INS.Button2_press_rate,0,30)/30;
-			AI = AI * ((Mathf.Clamp(ButtonHandler.INS.Button2_press_rate,70,100)-30)/70);
+			AI = AI * ((Mathf.Clamp(ButtonHandler.INS.Button2_press_rate,30,100)-30)/70);
 			ServiceBoard  = BI+AI;
         }
         if(MyTeam.MyCourt == PlayCourt.CourtB) ServiceBoard *= -1;
