@@ -128,11 +128,11 @@ public class Scene
         return list;
     }
 
-    // The names of the files in a Resources folder, in the order the scene lists them.
+    // The names of the assets in a Resources folder (not the engine's .meta files beside them), in the order the scene lists them.
     public static IEnumerable<string> Files(string folder)
     {
         var dir = Path.Combine(Engine.ResourcesRoot, folder);
-        return (Directory.Exists(dir) ? Directory.GetFiles(dir) : new string[0]).Select(Path.GetFileNameWithoutExtension)
+        return (Directory.Exists(dir) ? Directory.GetFiles(dir) : new string[0]).Where(f => Path.GetExtension(f) != ".meta").Select(Path.GetFileNameWithoutExtension)
             .OrderBy(s => Tables.ArtOrder.TryGetValue(folder, out var order) ? order(s) : s, StringComparer.Ordinal);
     }
 

@@ -200,6 +200,25 @@ public class PlayersTests
         Assert.Empty(g.Errors());
     }
 
+    // The art as a versioned project keeps it, with the engine's .meta file beside each picture: the kit list still shows each kit once.
+    [Fact]
+    public void MyClubListsEachKitOnceWhereMetadataFilesLieBesideTheArt()
+    {
+        var g = TestGame.SignedIn();
+        string from = UnityEngine.Engine.ResourcesRoot, res = Path.Combine(g.Dir, "Resources");
+        foreach (var f in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+        {
+            string to = Path.Combine(res, Path.GetRelativePath(from, f));
+            Directory.CreateDirectory(Path.GetDirectoryName(to));
+            File.Copy(f, to);
+            File.WriteAllText(to + ".meta", "fileFormatVersion: 2\n");
+        }
+        UnityEngine.Engine.ResourcesRoot = res;
+        Game.Start();
+        g.Do("wait 3", "press WindowsCtrl.Go_MyClubWine", "press SubMenu_MuyClub.ShowKit");
+        Assert.Equal(31, Count(g.Show(), "MyClubeObj(Clone)/ItemName: "));
+    }
+
     [Fact]
     public void NewClubNamesTheTeamThenGetsASquadWithItsBestArange()
     {
