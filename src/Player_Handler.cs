@@ -357,7 +357,7 @@ public class Player_Handler : MonoBehaviour
         }
         Hud_handler.INS.Show_Target_Hiter(transform);
         Play_data.Current_Rotation_Mode = Player_Rotition_mode.lookForward;
-        RotationSync();
+        RotationSyncAttime();
         ButtonHandler.INS.Restart();
         Play_data.Physics_ctrl.DeActiveHand();
         Play_data.Physics_ctrl.DeActiveBlack();

@@ -187,6 +187,7 @@ public class ReportCtrl
 public class Reporter : MonoBehaviour
 {
     public ReportCtrl MyRep = new ReportCtrl();
+    Coroutine Speaking;
     IEnumerator PlayToSpick()
     {
         while (MyRep.Says.Count > 0)
@@ -213,7 +214,8 @@ public class Reporter : MonoBehaviour
 
                 if (!MyRep.AS.isPlaying)
                 {
-                    StartCoroutine(PlayToSpick());
+                    if (Speaking != null) StopCoroutine(Speaking);
+                    Speaking = StartCoroutine(PlayToSpick());
                 }
             }
         }

@@ -457,7 +457,6 @@ public class Game_handlr : MonoBehaviour
     }
     public void GoForNewPoint()
     {
-        MatchSTRING = string.Empty;
         Hud_handler.INS.Ball_Fall_Pos.gameObject.SetActive(false);
         if (MatchType == MatchType.training)
         {
@@ -496,6 +495,7 @@ public class Game_handlr : MonoBehaviour
                 AwayTeam.MyTeam.TeamPlayer[i].Dic_Global_Stamina();
             }
         }
+        MatchSTRING = string.Empty;
 
         if (MatchType == MatchType.training)
         {

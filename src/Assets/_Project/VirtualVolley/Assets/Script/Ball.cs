@@ -226,7 +226,7 @@ public class Ball : MonoBehaviour
     {
         GetComponent<Rigidbody>().isKinematic = false;
         transform.LookAt(tar);
-        transform.eulerAngles = new Vector3(alpha, transform.eulerAngles.y, transform.eulerAngles.z);
+        transform.eulerAngles = new Vector3(360 -alpha, transform.eulerAngles.y, transform.eulerAngles.z);
 
         Vector3 B = transform.position;
         Vector3 C = tar;

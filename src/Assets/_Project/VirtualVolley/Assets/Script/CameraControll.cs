@@ -101,7 +101,7 @@ public class CameraControll : MonoBehaviour
 
     public void FreeMoving(Vector3 TR)
     {
-        Tar = new Vector3(TR.x, Cam.transform.position.y, Cam.transform.position.x);
+        Tar = new Vector3(TR.x, Cam.transform.position.y, Cam.transform.position.z);
         MyPOS = CamPOS.Free;
 
     }
