@@ -26,10 +26,10 @@ public class OneSignalCtrl : MonoBehaviour
 
         string title = "والیبال 2018";
         string[] messages = new[] { "تیم آماده بازی کردنه", "یه دست والیبال بزن" };
-        string midast = messages[UnityEngine.Random.Range(0, messages.Length)];
-        LocalNotification.SendNotification(1, 1000 * 60 * 60 * 24, title, midast, new Color32(0xff, 0x44, 0x44, 255), true);
-        LocalNotification.SendNotification(2, 1000 * 60 * 60 * 48, title, midast, new Color32(0xff, 0x44, 0x44, 255), true);
-        LocalNotification.SendNotification(3, 1000 * 60 * 60 * 24 * 7, title, midast, new Color32(0xff, 0x44, 0x44, 255), true);
+        string message = messages[UnityEngine.Random.Range(0, messages.Length)];
+        LocalNotification.SendNotification(1, 1000 * 60 * 60 * 24, title, message, new Color32(0xff, 0x44, 0x44, 255), true);
+        LocalNotification.SendNotification(2, 1000 * 60 * 60 * 48, title, message, new Color32(0xff, 0x44, 0x44, 255), true);
+        LocalNotification.SendNotification(3, 1000 * 60 * 60 * 24 * 7, title, message, new Color32(0xff, 0x44, 0x44, 255), true);
     }
 
 
