@@ -21,7 +21,7 @@ public class Ball : MonoBehaviour
             if (Effect[i].name == nameeffect)
             {
 
-                tempefffect = (GameObject)Instantiate(Effect[i], transform.position, transform.rotation);
+                tempefffect = Instantiate(Effect[i], transform.position, transform.rotation);
                 tempefffect.transform.SetParent(transform);
             }
         }
@@ -106,11 +106,11 @@ public class Ball : MonoBehaviour
             float B = C;
             float C1 = (a0 + -y);
             var delta1 = (B * B - 4 * (A * C1));
-            float num = Mathf.Sqrt(delta1);
-            if (!float.IsNaN(num))
+            float sqrtDelta = Mathf.Sqrt(delta1);
+            if (!float.IsNaN(sqrtDelta))
             {
-                var x1 = (-B - num) / (2f * A);
-                var x2 = (-B + num) / (2f * A);
+                var x1 = (-B - sqrtDelta) / (2f * A);
+                var x2 = (-B + sqrtDelta) / (2f * A);
                 r.x = Startpos.x + x1 * Mathf.Sin(startRot.eulerAngles.y * (Mathf.PI / 180));
                 r.y = y;
                 r.z = Startpos.z + x1 * Mathf.Cos(startRot.eulerAngles.y * (Mathf.PI / 180));
@@ -283,7 +283,7 @@ public class Ball : MonoBehaviour
                 WhereIwantGo.z = 0;
                 WhereIwantGo.x = VVecFor;
                 WhereIwantGo.y = 0.1f;
-                Ball.BallWay ballwayx = Ins.SendToPos(WhereIwantGo, -5, Game_handlr.Ins.GamePlayBalanceCtrl.Gravity_ColidBlock);
+                Ins.SendToPos(WhereIwantGo, -5, Game_handlr.Ins.GamePlayBalanceCtrl.Gravity_ColidBlock);
 
                 if (Game_handlr.Ins.MatchType != MatchType.training)
                 {
