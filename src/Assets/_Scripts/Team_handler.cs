@@ -972,7 +972,7 @@ public class Team_handler : MonoBehaviour {
                 Ball.Ins.MyRig.isKinematic = true;
                 TargetHiter.Play_data.Physics_ctrl.DeActiveHand();
                 //-------
-                Ball.Ins.transform.eulerAngles = new Vector3(0,(float)ArangeCtrl.MyZone.forward,0);
+                Ball.Ins.transform.eulerAngles = new Vector3(0,ArangeCtrl.MyZone.forward,0);
                 Game_handlr.Ins.LastTouthBallTeam = MyTeam.MyTeamName;
                 //---------
                 SendBall_Spack();
@@ -1127,9 +1127,9 @@ public class Team_handler : MonoBehaviour {
 
                 Ball.BallWay V0  = new Ball.BallWay();
                 if(FastSpack){
-                    V0 = Ball.Ins.SendToPos(Vector3.Lerp(TargetPos + new Vector3(Random.Range(-2f, 2f), 0, 0), SafPlace, (float)(MSpeed * 100) / SpackSpeed / 100), Alpha, Gravi);
+                    V0 = Ball.Ins.SendToPos(Vector3.Lerp(TargetPos + new Vector3(Random.Range(-2f, 2f), 0, 0), SafPlace, MSpeed * 100 / SpackSpeed / 100), Alpha, Gravi);
                 }else{
-                    V0 = Ball.Ins.SendToPos(Vector3.Lerp(TargetPos + new Vector3(Random.Range(-2f, 2f), 0, 0), SafPlace, (float)(MSpeed * 100) / SpackSpeed / 100), AlphaRAD, GraviRAD);
+                    V0 = Ball.Ins.SendToPos(Vector3.Lerp(TargetPos + new Vector3(Random.Range(-2f, 2f), 0, 0), SafPlace, MSpeed * 100 / SpackSpeed / 100), AlphaRAD, GraviRAD);
                 }
 
                 // if Player Baz Kone

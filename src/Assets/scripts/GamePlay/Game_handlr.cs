@@ -329,7 +329,7 @@ public class Game_handlr : MonoBehaviour
         SuporterController.Suport_ScoreType SppType;
         if (ScoredTeam == TeamName.HomeTeam)
         {
-            if (PlayedMatch.sets[CurSetsOfMatch].homeScore > (int)((float)MaxPoint * 0.7f))
+            if (PlayedMatch.sets[CurSetsOfMatch].homeScore > (int)(MaxPoint * 0.7f))
             {
                 SppType = SuporterController.Suport_ScoreType.MyTeam_Final;
             }
@@ -340,7 +340,7 @@ public class Game_handlr : MonoBehaviour
         }
         else
         {
-            if (PlayedMatch.sets[CurSetsOfMatch].awayScore > (int)((float)MaxPoint * 0.7f))
+            if (PlayedMatch.sets[CurSetsOfMatch].awayScore > (int)(MaxPoint * 0.7f))
             {
                 SppType = SuporterController.Suport_ScoreType.OppTeam_Final;
             }
