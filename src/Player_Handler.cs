@@ -349,7 +349,7 @@ public class Player_Handler : MonoBehaviour
         }
       
 
-        bool V = true;
+        bool ActiveSpack = true;
         if (Myteam == Game_handlr.Ins.PlayerTeam)
         {
             Hud_handler.INS.Show_PgBar(transform, Myteam.MyTeam.MyCourt);
@@ -409,13 +409,13 @@ public class Player_Handler : MonoBehaviour
             {
               
                 Anim.NotSpack();
-                V = false;
+                ActiveSpack = false;
             }
         }
         else
-            V = false;
+            ActiveSpack = false;
 
-        return V;
+        return ActiveSpack;
 
     }
     public void RunAction()
