@@ -17,8 +17,7 @@ public class Word
     public string[] SplitWord()
     {
 
-        string[] A = WordText.Split(',');
-        return A;
+        return WordText.Split(',');
     }
 }
 [System.Serializable]
