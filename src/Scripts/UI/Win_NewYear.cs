@@ -33,10 +33,10 @@ public class Win_NewYear : MonoBehaviour
         }
         for (int i = 0; i < this.retired.Count; i++)
         {
-            GameObject obj2 = Instantiate<GameObject>(this.Obj, this.root.transform);
-            obj2.transform.SetParent(this.root.transform);
-            obj2.transform.localScale = new Vector3(1f, 1f, 1f);
-            obj2.GetComponent<PlayerCardDraw>().draw(this.retired[i], PlayerCardDraw.UsageType.ForCard, true);
+            GameObject retiredCard = Instantiate<GameObject>(this.Obj, this.root.transform);
+            retiredCard.transform.SetParent(this.root.transform);
+            retiredCard.transform.localScale = new Vector3(1f, 1f, 1f);
+            retiredCard.GetComponent<PlayerCardDraw>().draw(this.retired[i], PlayerCardDraw.UsageType.ForCard, true);
 
         }
         if (MainMenuCtrl.Ins.Player_Circulate.BacePlayerList.Count <= 0)
@@ -50,10 +50,10 @@ public class Win_NewYear : MonoBehaviour
             item.Clone(MainMenuCtrl.Ins.Player_Circulate.GetOnePlayer(exl_plr_id, PlayerPost.None));
             this.newplayer.Add(item);
             exl_plr_id.Add(item.id);
-            GameObject obj3 = Instantiate<GameObject>(this.Obj, this.root2.transform);
-            obj3.transform.SetParent(this.root2.transform);
-            obj3.transform.localScale = new Vector3(1f, 1f, 1f);
-            obj3.GetComponent<PlayerCardDraw>().draw(this.newplayer[j], PlayerCardDraw.UsageType.ForCard, true);
+            GameObject newCard = Instantiate<GameObject>(this.Obj, this.root2.transform);
+            newCard.transform.SetParent(this.root2.transform);
+            newCard.transform.localScale = new Vector3(1f, 1f, 1f);
+            newCard.GetComponent<PlayerCardDraw>().draw(this.newplayer[j], PlayerCardDraw.UsageType.ForCard, true);
         }
         base.gameObject.SetActive(true);
     }
@@ -63,28 +63,28 @@ public class Win_NewYear : MonoBehaviour
         base.gameObject.SetActive(true);
         WindowsCtrl.Ins.loading.StartLoading();
         JsonObject param = new JsonObject();
-        JsonArray array = new JsonArray();
+        JsonArray retiredIds = new JsonArray();
         for (int i = 0; i < this.retired.Count; i++)
         {
-            array.Add(this.retired[i].id);
+            retiredIds.Add(this.retired[i].id);
         }
-        JsonObject obj3 = new JsonObject();
-        obj3.Add("s", MainMenuCtrl.Ins.user.arange.s);
-        obj3.Add("lh", MainMenuCtrl.Ins.user.arange.lh);
-        obj3.Add("ch", MainMenuCtrl.Ins.user.arange.ch);
-        obj3.Add("rh", MainMenuCtrl.Ins.user.arange.rh);
-        obj3.Add("oh", MainMenuCtrl.Ins.user.arange.oh);
-        obj3.Add("l", MainMenuCtrl.Ins.user.arange.l);
-        obj3.Add("auotl", MainMenuCtrl.Ins.user.arange.auotl);
-        JsonArray array2 = new JsonArray();
+        JsonObject arange = new JsonObject();
+        arange.Add("s", MainMenuCtrl.Ins.user.arange.s);
+        arange.Add("lh", MainMenuCtrl.Ins.user.arange.lh);
+        arange.Add("ch", MainMenuCtrl.Ins.user.arange.ch);
+        arange.Add("rh", MainMenuCtrl.Ins.user.arange.rh);
+        arange.Add("oh", MainMenuCtrl.Ins.user.arange.oh);
+        arange.Add("l", MainMenuCtrl.Ins.user.arange.l);
+        arange.Add("auotl", MainMenuCtrl.Ins.user.arange.auotl);
+        JsonArray newPlayers = new JsonArray();
         for (int j = 0; j < this.newplayer.Count; j++)
         {
-            array2.Add(this.newplayer[j].ToJson());
+            newPlayers.Add(this.newplayer[j].ToJson());
         }
         param.Add("id", MainMenuCtrl.Ins.user.id);
-        param.Add("retired", array);
-        param.Add("newplayer", array2);
-        param.Add("arange", obj3);
+        param.Add("retired", retiredIds);
+        param.Add("newplayer", newPlayers);
+        param.Add("arange", arange);
         WindowsCtrl.Ins.loading.StartLoading();
         BacktoryCloudcode.RunInBackground<string>("retirement", param, delegate (IBacktoryResponse<string> backtoryResponse)
         {
