@@ -290,7 +290,7 @@ public class NationalLegue_Day : MonoBehaviour
         for (int i = 0; i < All_DAY_Match.Count; i++)
         {
 
-            GameObject DrawOBJ = (GameObject)Instantiate(ObjDraw, Root.position, Root.rotation);
+            GameObject DrawOBJ = Instantiate(ObjDraw, Root.position, Root.rotation);
             DrawOBJ.transform.SetParent(Root);
             DrawOBJ.transform.localScale = new Vector3(1, 1, 1);
             DrawOBJ.GetComponent<DayMatchObj>().Draw(All_DAY_Match[i]);

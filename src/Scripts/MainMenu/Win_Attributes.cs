@@ -391,7 +391,7 @@ public class Win_Attributes : MonoBehaviour {
 		if (!isnew) {
 			ApplayedLevelUpFill.fillAmount = (float)pdata.energy / MaxNeedEnergy;
 		}
-		NoApplayedLevelUpFill.fillAmount = (float)(pdata.energy + AddedEnergy) / (float)(MaxNeedEnergy);
+		NoApplayedLevelUpFill.fillAmount = (float)(pdata.energy + AddedEnergy) / MaxNeedEnergy;
 		ApplayTxt.text = (pdata.energy + AddedEnergy) + "/" + MaxNeedEnergy;
 	}
 	public void ApplayEnergy () {
