@@ -100,19 +100,17 @@ public class WinSetting : MonoBehaviour {
     }
     public void Telegram()
     {
-        string tt = "Sel_SettingBtn";
         var data = new Dictionary<string, object>();
         data.Add("type", "Telegram");
-        UnityEngine.Analytics.Analytics.CustomEvent(tt, data);
+        UnityEngine.Analytics.Analytics.CustomEvent("Sel_SettingBtn", data);
 
         Application.OpenURL("https://t.me/example_channel");
     }
     public void ourgame()
     {
-        string tt = "Sel_SettingBtn";
         var data = new Dictionary<string, object>();
         data.Add("type", "ourgame");
-        UnityEngine.Analytics.Analytics.CustomEvent(tt, data);
+        UnityEngine.Analytics.Analytics.CustomEvent("Sel_SettingBtn", data);
         caf.OpenDeveloperWeb("DEVELOPER_ID");
     }
     public void Cheng()
@@ -128,7 +126,7 @@ public class WinSetting : MonoBehaviour {
         if (QualitySettings.GetQualityLevel() != 0)
         {
             WindowsCtrl.Ins.loading.StartLoading();
-            StartCoroutine(T(0));
+            StartCoroutine(SetQuality(0));
         }
     }
     public void swighgrapic1()
@@ -139,7 +137,7 @@ public class WinSetting : MonoBehaviour {
         if (QualitySettings.GetQualityLevel() != 1)
         {
             WindowsCtrl.Ins.loading.StartLoading();
-            StartCoroutine(T(1));
+            StartCoroutine(SetQuality(1));
         }
     }
     public void swighgrapic2()
@@ -150,13 +148,13 @@ public class WinSetting : MonoBehaviour {
         if (QualitySettings.GetQualityLevel() != 2)
         {
             WindowsCtrl.Ins.loading.StartLoading();
-            StartCoroutine(T(2));
+            StartCoroutine(SetQuality(2));
         }
     }
-    IEnumerator T(int num)
+    IEnumerator SetQuality(int level)
     {
         yield return new WaitForSeconds(0.5f);
-        QualitySettings.SetQualityLevel(num);
+        QualitySettings.SetQualityLevel(level);
         yield return new WaitForSeconds(0.5f);
         WindowsCtrl.Ins.loading.End();
     }
