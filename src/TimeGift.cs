@@ -107,8 +107,7 @@ public class TimeGift : MonoBehaviour
                     JSONNode re = JSONNode.Parse(backtoryResponse.Body);
                     int coin_gift = re["coin_gift"].AsInt;
                     int gem_gift = re["gem_gift"].AsInt;
-                    int ML = re["timegiftlast"].AsInt;
-                    MainMenuCtrl.Ins.user.timegiftlast = ML;
+                    MainMenuCtrl.Ins.user.timegiftlast = re["timegiftlast"].AsInt;
                     MainMenuCtrl.Ins.AddTimingCoin(coin_gift);
                     MainMenuCtrl.Ins.AddTimingGEM(gem_gift);
 

@@ -20,11 +20,11 @@ public class MyTournamentObj : MonoBehaviour {
     // نمایش مشخات کلی یک تورنومنت
     public void Draw(tornoment s)
     {
-        var UserID = Tournament_Ctrl.Ins.tornoment_center.GetTeamDataForCreator(s.creatoruserid);
+        var creatorIndex = Tournament_Ctrl.Ins.tornoment_center.GetTeamDataForCreator(s.creatoruserid);
         T = s;
-        creator.text = Tournament_Ctrl.Ins.tornoment_center.Tornoment_Team_Data[UserID].username;
+        creator.text = Tournament_Ctrl.Ins.tornoment_center.Tornoment_Team_Data[creatorIndex].username;
 
-        Logo.sprite = ResourceCtrl.Ins.GetLogo(Tournament_Ctrl.Ins.tornoment_center.Tornoment_Team_Data[UserID].team.logoid.ToString());
+        Logo.sprite = ResourceCtrl.Ins.GetLogo(Tournament_Ctrl.Ins.tornoment_center.Tornoment_Team_Data[creatorIndex].team.logoid.ToString());
 
         tournamenttime.text = T.name;
         reward.text         = MainMenuCtrl.Ins.server.tornomentdata[s.rewardtype].st1.ToString();

@@ -432,9 +432,9 @@ public class NationalLegue_Tor : MonoBehaviour
             {
                 if (Level1.matchs[i].matchid == m.matchid)
                 {
-                    int a = Level1.matchs[i].torlevel;
+                    int level = Level1.matchs[i].torlevel;
                     Level1.matchs[i].Clone(m);
-                    Level1.matchs[i].torlevel = a;
+                    Level1.matchs[i].torlevel = level;
                 }
             }
             saveTor();
@@ -448,9 +448,9 @@ public class NationalLegue_Tor : MonoBehaviour
                 {
                     if (Level2_G1.matchs[i].matchid == m.matchid)
                     {
-                        int a = Level2_G1.matchs[i].torlevel;
+                        int level = Level2_G1.matchs[i].torlevel;
                         Level2_G1.matchs[i].Clone(m);
-                        Level2_G1.matchs[i].torlevel = a;
+                        Level2_G1.matchs[i].torlevel = level;
                     }
                 }
                 saveTorLevel2();
@@ -462,9 +462,9 @@ public class NationalLegue_Tor : MonoBehaviour
                 {
                     if (Level2_G2.matchs[i].matchid == m.matchid)
                     {
-                        int a = Level2_G2.matchs[i].torlevel;
+                        int level = Level2_G2.matchs[i].torlevel;
                         Level2_G2.matchs[i].Clone(m);
-                        Level2_G2.matchs[i].torlevel = a;
+                        Level2_G2.matchs[i].torlevel = level;
                     }
                 }
                 saveTorLevel2();
@@ -477,9 +477,9 @@ public class NationalLegue_Tor : MonoBehaviour
             {
                 if (zarbdari.matchs[i].matchid == m.matchid)
                 {
-                    int a = zarbdari.matchs[i].torlevel;
+                    int level = zarbdari.matchs[i].torlevel;
                     zarbdari.matchs[i].Clone(m);
-                    zarbdari.matchs[i].torlevel = a;
+                    zarbdari.matchs[i].torlevel = level;
                 }
             }
             saveZarbdari();

@@ -27,13 +27,13 @@ public class SubMenuNationalLeuge : MonoBehaviour {
     }
     public void FullTeam(string txt)
     {
-        JSONNode Teams1 = JSONNode.Parse(txt);
+        JSONNode teams = JSONNode.Parse(txt);
         AllTeam.Clear();
-        for (int i = 0; i < Teams1.Count; i++)
+        for (int i = 0; i < teams.Count; i++)
         {
 
             Local_teamdata loc_teamdata = new Local_teamdata();
-            loc_teamdata.init_with_player_with_json(Teams1[i]);
+            loc_teamdata.init_with_player_with_json(teams[i]);
 
             loc_teamdata.players = WindowsCtrl.Ins.subMenuTransfer.findplayer.Player_Circulate.FilterByNation(loc_teamdata.teamid);
             AllTeam.Add(loc_teamdata);

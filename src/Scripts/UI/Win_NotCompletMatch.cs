@@ -34,10 +34,10 @@ public class Win_NotCompletMatch : MonoBehaviour
 
     public void CheckLastGame()
     {
-        string d = PlayerPrefs.GetString("LastGameState", "NULL");
-        if (d != "NULL")
+        string lastGame = PlayerPrefs.GetString("LastGameState", "NULL");
+        if (lastGame != "NULL")
         {
-           JSONNode js = JSONNode.Parse(d);
+           JSONNode js = JSONNode.Parse(lastGame);
             mymatch=new Match();
             mymatch.FromJson(js["PlayedMatch"]);
             Typ = (MatchType)Enum.Parse(typeof(MatchType), js["MatchType"].Value);

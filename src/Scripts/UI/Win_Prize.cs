@@ -34,9 +34,9 @@ public class Win_Prize : MonoBehaviour
     {
         if (fortr)
         {
-            List<string> l = new List<string>();
-            l.Add("عالیه حالا مسابقات و شروع کن و پیروز شو");
-            WindowsCtrl.Ins.Coath_help.Show(l, CoathHelp.CoathHelpType.getlike);
+            List<string> pages = new List<string>();
+            pages.Add("عالیه حالا مسابقات و شروع کن و پیروز شو");
+            WindowsCtrl.Ins.Coath_help.Show(pages, CoathHelp.CoathHelpType.getlike);
         }
     }
 
