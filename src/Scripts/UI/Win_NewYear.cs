@@ -43,13 +43,13 @@ public class Win_NewYear : MonoBehaviour
         {
             MainMenuCtrl.Ins.Player_Circulate.Full_BacePlayerList(MainMenuCtrl.Ins.BacePlayer.text);
         }
-        List<string> exl_plr_id = new List<string>();
+        List<string> ignoredIds = new List<string>();
         for (int j = 0; j < this.retired.Count; j++)
         {
             player item = new player();
-            item.Clone(MainMenuCtrl.Ins.Player_Circulate.GetOnePlayer(exl_plr_id, PlayerPost.None));
+            item.Clone(MainMenuCtrl.Ins.Player_Circulate.GetOnePlayer(ignoredIds, PlayerPost.None));
             this.newplayer.Add(item);
-            exl_plr_id.Add(item.id);
+            ignoredIds.Add(item.id);
             GameObject newCard = Instantiate<GameObject>(this.Obj, this.root2.transform);
             newCard.transform.SetParent(this.root2.transform);
             newCard.transform.localScale = new Vector3(1f, 1f, 1f);
