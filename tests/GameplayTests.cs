@@ -1,4 +1,4 @@
-// Issue 5's jobs (the match, pause, an unfinished match, training drills, commentary) played as a player would, then the rules a point and a set rest on.
+// The match, pause, an unfinished match, training drills and commentary, played as a player would, then the rules a point and a set rest on.
 using System;
 using System.Collections.Generic;
 using System.Linq;

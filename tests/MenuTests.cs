@@ -1,4 +1,4 @@
-// Issue 3's jobs (menu core) played as a player would, then the mistakes their code checks for.
+// The menu core played as a player would, then the mistakes its code checks for.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -215,7 +215,7 @@ public class MenuTests
         Assert.True(Engine.QuitRequested);
     }
 
-    // The mistakes the jobs' code checks for.
+    // The mistakes the menu's code checks for.
 
     [Fact]
     public void WrongPasswordShowsTheMessageAndStaysOnLogin()

@@ -1,4 +1,4 @@
-// Issue 6's jobs (squad, attributes, level-up, craft, energy packs, transfers, young players, shop, my club, team name, new year, training)
+// Squad, attributes, level-up, craft, energy packs, transfers, young players, shop, my club, team name, new year and training,
 // played through the host as a player would, then the mistakes their code checks for.
 using System.IO;
 using System.Linq;

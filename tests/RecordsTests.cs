@@ -1,4 +1,4 @@
-// Issue 4's jobs (friendly, user tournaments, national league, daily league, leaderboards) played as a player would, then the rules they rest on.
+// Friendly matches, user tournaments, national league, daily league and leaderboards, played as a player would, then the rules they rest on.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
