@@ -10,10 +10,10 @@ namespace Core.Lib.Ahora
         public achievementvalue()
         {
         }
-        public achievementvalue(Achievementvar varuse, int v)
+        public achievementvalue(Achievementvar achievement, int amount)
         {
-            key = varuse;
-            value = v;
+            key = achievement;
+            value = amount;
         }
     }
 }
