@@ -198,37 +198,37 @@ public class Authorization : MonoBehaviour
     {
         if (RegisterUsername.text != string.Empty && RegisterPassword.text != string.Empty && RegisterRe_Password.text != string.Empty)
         {
-			System.Text.RegularExpressions.Match match1 = usernameregex.Match(RegisterUsername.text);
-			System.Text.RegularExpressions.Match match2 = emailregex.Match(RegisterEmail.text);
-			System.Text.RegularExpressions.Match match3 = passwordregex.Match(RegisterPassword.text);
+			System.Text.RegularExpressions.Match usernameMatch = usernameregex.Match(RegisterUsername.text);
+			System.Text.RegularExpressions.Match emailMatch = emailregex.Match(RegisterEmail.text);
+			System.Text.RegularExpressions.Match passwordMatch = passwordregex.Match(RegisterPassword.text);
 
-			Stars[0].SetActive(!match1.Success);
+			Stars[0].SetActive(!usernameMatch.Success);
 
 			if (RegisterEmail.text!=string.Empty)
 			{
-				Stars[1].SetActive(!match2.Success);
+				Stars[1].SetActive(!emailMatch.Success);
 			}
 
-			Stars[2].SetActive(!match3.Success);
+			Stars[2].SetActive(!passwordMatch.Success);
 			Stars[3].gameObject.SetActive(RegisterPassword.text != RegisterRe_Password.text);
 
-			if (match1.Success)
+			if (usernameMatch.Success)
 			{
-				if (RegisterEmail.text == string.Empty || match2.Success)
+				if (RegisterEmail.text == string.Empty || emailMatch.Success)
 				{
-					if (match3.Success && RegisterPassword.text == RegisterRe_Password.text)
+					if (passwordMatch.Success && RegisterPassword.text == RegisterRe_Password.text)
 					{
 						if (Check_En(RegisterUsername.text))
 						{
 							
-							BacktoryUser.GuestCompletionParam gp = new BacktoryUser.GuestCompletionParam();
-											gp.NewUsername = RegisterUsername.text;
+							BacktoryUser.GuestCompletionParam guestParam = new BacktoryUser.GuestCompletionParam();
+											guestParam.NewUsername = RegisterUsername.text;
 											if (RegisterEmail.text!=string.Empty)
 							{
-											gp.Email = RegisterEmail.text;
+											guestParam.Email = RegisterEmail.text;
 							}
-											gp.NewPassword = RegisterPassword.text;
-											BacktoryUser.CurrentUser.CompleteRegistrationInBackgrond(gp, completedUserResponse => {
+											guestParam.NewPassword = RegisterPassword.text;
+											BacktoryUser.CurrentUser.CompleteRegistrationInBackgrond(guestParam, completedUserResponse => {
 			if (completedUserResponse.Successful)
 			{
 					Analytics.SetUserId( BacktoryUser.CurrentUser.UserId);
@@ -290,25 +290,25 @@ public class Authorization : MonoBehaviour
 
         if (RegisterUsername.text != string.Empty && RegisterPassword.text != string.Empty && RegisterRe_Password.text != string.Empty)
         {
-            System.Text.RegularExpressions.Match match1 = usernameregex.Match(RegisterUsername.text);
-            System.Text.RegularExpressions.Match match2 = emailregex.Match(RegisterEmail.text);
-            System.Text.RegularExpressions.Match match3 = passwordregex.Match(RegisterPassword.text);
+            System.Text.RegularExpressions.Match usernameMatch = usernameregex.Match(RegisterUsername.text);
+            System.Text.RegularExpressions.Match emailMatch = emailregex.Match(RegisterEmail.text);
+            System.Text.RegularExpressions.Match passwordMatch = passwordregex.Match(RegisterPassword.text);
 
-            Stars[0].SetActive(!match1.Success);
+            Stars[0].SetActive(!usernameMatch.Success);
 
             if (RegisterEmail.text != string.Empty)
             {
-                Stars[1].SetActive(!match2.Success);
+                Stars[1].SetActive(!emailMatch.Success);
             }
 
-            Stars[2].SetActive(!match3.Success);
+            Stars[2].SetActive(!passwordMatch.Success);
             Stars[3].gameObject.SetActive(RegisterPassword.text != RegisterRe_Password.text);
 
-            if (match1.Success)
+            if (usernameMatch.Success)
             {
-                if (RegisterEmail.text == string.Empty  || match2.Success)
+                if (RegisterEmail.text == string.Empty  || emailMatch.Success)
                 {
-                    if (match3.Success && RegisterPassword.text == RegisterRe_Password.text)
+                    if (passwordMatch.Success && RegisterPassword.text == RegisterRe_Password.text)
                     {
 
                         if (Check_En(RegisterUsername.text))
@@ -394,8 +394,8 @@ public class Authorization : MonoBehaviour
         {
             user.Email = newemail;
         }
-        System.Text.RegularExpressions.Match match2 = emailregex.Match(newemail);
-        if (match2.Success)
+        System.Text.RegularExpressions.Match emailMatch = emailregex.Match(newemail);
+        if (emailMatch.Success)
         {
             WindowsCtrl.Ins.loading.StartLoading();
             user.UpdateUserInBackground(updatedUserResponse => {
