@@ -57,9 +57,9 @@ public class teamdata
 		players.Clear ();
 		for (int u = 0; u < T.players.Count; u++)
 		{
-			player UP = new player ();
-			UP.Clone(T.players[u]);
-			players.Add(UP);
+			player copy = new player ();
+			copy.Clone(T.players[u]);
+			players.Add(copy);
 		}
     }
 	
@@ -88,8 +88,7 @@ public class teamdata
 
     public int TeamRate()
     {
-        int teamrate = (int)((Abit.srv+ Abit.resive+ Abit.pass + Abit.spick + Abit.block ) / 5);
-        return teamrate;
+        return (int)((Abit.srv+ Abit.resive+ Abit.pass + Abit.spick + Abit.block ) / 5);
     }
 
 
@@ -268,12 +267,12 @@ public class teamdata
 
 	public bool PlayerInMyTeam(string id)
 	{
-		bool R = false;
+		bool found = false;
 		for (int i = 0; i < players.Count; i++)
 		{
-			if(players[i].id == id) R = true;
+			if(players[i].id == id) found = true;
 		}
-		return R ;
+		return found ;
 	}
 
 
@@ -283,58 +282,58 @@ public class teamdata
 		PnameEx.Clear ();
 		for (int i = 0; i < MainMenuCtrl.Ins.user.teamdata.players.Count; i++) 
 		{
-			bool isp = false ;
+			bool played = false ;
 			for (int l = 0; l < Pname.Count; l++) {
-				if(MainMenuCtrl.Ins.user.teamdata.players[i].id == Pname[l]) isp = true ;
+				if(MainMenuCtrl.Ins.user.teamdata.players[i].id == Pname[l]) played = true ;
 			}
-			if (isp == false) 
+			if (played == false) 
 			{
 				PnameEx.Add(MainMenuCtrl.Ins.user.teamdata.players[i].id);
 			}
 		}
-		List<int> go = new List<int> ();
-		go.Clear ();
+		List<int> newStatus = new List<int> ();
+		newStatus.Clear ();
 
 		if (setWIN > SetLoss) 
 		{
-		    for (int i = 0 ; i < 5 ; i ++) go.Add(UnityEngine.Random.Range(2, 5));
-			for (int i = 0 ; i < 2 ; i ++) go.Add(UnityEngine.Random.Range(0, 2));
+		    for (int i = 0 ; i < 5 ; i ++) newStatus.Add(UnityEngine.Random.Range(2, 5));
+			for (int i = 0 ; i < 2 ; i ++) newStatus.Add(UnityEngine.Random.Range(0, 2));
 		}
 		else 
 		{
-			for (int i = 0 ; i < 2 ; i ++) go.Add(UnityEngine.Random.Range(3, 5));
-			for (int i = 0 ; i < 5 ; i ++) go.Add(UnityEngine.Random.Range(0, 3));
+			for (int i = 0 ; i < 2 ; i ++) newStatus.Add(UnityEngine.Random.Range(3, 5));
+			for (int i = 0 ; i < 5 ; i ++) newStatus.Add(UnityEngine.Random.Range(0, 3));
 			
 		}
 
         for (int i = 0; i < 10; i++)
         {
-            int a = UnityEngine.Random.Range(0, go.Count);
-            int b = UnityEngine.Random.Range(0, go.Count);
-            int c = go[a];
-            go[a] = go[b];
-            go[b] = c;
+            int first = UnityEngine.Random.Range(0, newStatus.Count);
+            int second = UnityEngine.Random.Range(0, newStatus.Count);
+            int swap = newStatus[first];
+            newStatus[first] = newStatus[second];
+            newStatus[second] = swap;
         }
 
-        List<int> goex = new List<int> ();
-		goex.Clear ();
+        List<int> newStatusEx = new List<int> ();
+		newStatusEx.Clear ();
 		
 		if (PnameEx.Count <= 4) 
 		{
-			for (int i = 0 ; i < PnameEx.Count ; i ++) goex.Add(UnityEngine.Random.Range(2, 5));
+			for (int i = 0 ; i < PnameEx.Count ; i ++) newStatusEx.Add(UnityEngine.Random.Range(2, 5));
 		}
 		else 
 		{
-			for (int i = 0 ; i < 4 ; i ++) goex.Add(UnityEngine.Random.Range(2, 5));
-			for (int i = 0 ; i < PnameEx.Count-4 ; i ++) goex.Add(UnityEngine.Random.Range(0, 1));	
+			for (int i = 0 ; i < 4 ; i ++) newStatusEx.Add(UnityEngine.Random.Range(2, 5));
+			for (int i = 0 ; i < PnameEx.Count-4 ; i ++) newStatusEx.Add(UnityEngine.Random.Range(0, 1));	
 		}
-        for (int i = 0; i < 10 && goex.Count > 0; i++)
+        for (int i = 0; i < 10 && newStatusEx.Count > 0; i++)
         {
-            int a = UnityEngine.Random.Range(0, goex.Count);
-            int b = UnityEngine.Random.Range(0, goex.Count);
-            int c = goex[a];
-            goex[a] = goex[b];
-            goex[b] = c;
+            int first = UnityEngine.Random.Range(0, newStatusEx.Count);
+            int second = UnityEngine.Random.Range(0, newStatusEx.Count);
+            int swap = newStatusEx[first];
+            newStatusEx[first] = newStatusEx[second];
+            newStatusEx[second] = swap;
         }
 
         for (int i = 0; i < Pname.Count; i++) 
@@ -343,7 +342,7 @@ public class teamdata
 			{
 				if( MainMenuCtrl.Ins.user.teamdata.players[e].id == Pname[i] ) 
 				{
-					MainMenuCtrl.Ins.user.teamdata.players[e].ApplayStatus(Mathf.Clamp( go[i] , 0 , 4));
+					MainMenuCtrl.Ins.user.teamdata.players[e].ApplayStatus(Mathf.Clamp( newStatus[i] , 0 , 4));
 				}
 			}
 		}
@@ -354,7 +353,7 @@ public class teamdata
 			{
 				if( MainMenuCtrl.Ins.user.teamdata.players[e].id == PnameEx[i] ) 
 				{
-					MainMenuCtrl.Ins.user.teamdata.players[e].ApplayStatus(Mathf.Clamp( goex[i] , 0 , 4));
+					MainMenuCtrl.Ins.user.teamdata.players[e].ApplayStatus(Mathf.Clamp( newStatusEx[i] , 0 , 4));
 				}
 			}
 		}
@@ -363,23 +362,23 @@ public class teamdata
 
     public arange MakeArange()
     {
-       List<string> outs = new List<string>();
-        List<string> mids = new List<string>();
-        List<string> op = new List<string>();
-        List<string> Oths = new List<string>();
-        List<string> l = new List<string>();
+       List<string> setters = new List<string>();
+        List<string> wingSpikers = new List<string>();
+        List<string> middleBlockers = new List<string>();
+        List<string> opposites = new List<string>();
+        List<string> liberos = new List<string>();
 
         for (int i = 0; i < players.Count; i++)
         {
-            if (players[i].post == PlayerPost.S) outs.Add(players[i].id);
-            if (players[i].post == PlayerPost.WS) mids.Add(players[i].id);
-            if (players[i].post == PlayerPost.MB) op.Add(players[i].id);
-            if (players[i].post == PlayerPost.OS) Oths.Add(players[i].id);
-            if (players[i].post == PlayerPost.L) l.Add(players[i].id);
+            if (players[i].post == PlayerPost.S) setters.Add(players[i].id);
+            if (players[i].post == PlayerPost.WS) wingSpikers.Add(players[i].id);
+            if (players[i].post == PlayerPost.MB) middleBlockers.Add(players[i].id);
+            if (players[i].post == PlayerPost.OS) opposites.Add(players[i].id);
+            if (players[i].post == PlayerPost.L) liberos.Add(players[i].id);
         }
 
-        List<string> postmakedplayer = new List<string>();
-        List<string> postmakenotma = new List<string>();
+        List<string> placedIds = new List<string>();
+        List<string> unplacedIds = new List<string>();
 
         arange Arange = new arange();
 
@@ -391,91 +390,91 @@ public class teamdata
         Arange.l = string.Empty;
         Arange.auotl = string.Empty ;
 
-        if (outs.Count > 0)
+        if (setters.Count > 0)
         {
-            int p = UnityEngine.Random.Range(0, outs.Count);
-            Arange.s = outs[p];
-            postmakedplayer.Add(outs[p]); outs.RemoveAt(p);
+            int p = UnityEngine.Random.Range(0, setters.Count);
+            Arange.s = setters[p];
+            placedIds.Add(setters[p]); setters.RemoveAt(p);
         }
 
-        if (mids.Count > 1)
+        if (wingSpikers.Count > 1)
         {
-            int p = UnityEngine.Random.Range(0, mids.Count);
-            Arange.lh = mids[p];
-            postmakedplayer.Add(mids[p]); mids.RemoveAt(p);
+            int p = UnityEngine.Random.Range(0, wingSpikers.Count);
+            Arange.lh = wingSpikers[p];
+            placedIds.Add(wingSpikers[p]); wingSpikers.RemoveAt(p);
 
-            p = UnityEngine.Random.Range(0, mids.Count);
-            Arange.rh = mids[p];
-            postmakedplayer.Add(mids[p]); mids.RemoveAt(p);
+            p = UnityEngine.Random.Range(0, wingSpikers.Count);
+            Arange.rh = wingSpikers[p];
+            placedIds.Add(wingSpikers[p]); wingSpikers.RemoveAt(p);
         }
 
-        if (op.Count > 0)
+        if (middleBlockers.Count > 0)
         {
-            int p = UnityEngine.Random.Range(0, op.Count);
-            Arange.ch = op[p];
-            postmakedplayer.Add(op[p]); op.RemoveAt(p);
+            int p = UnityEngine.Random.Range(0, middleBlockers.Count);
+            Arange.ch = middleBlockers[p];
+            placedIds.Add(middleBlockers[p]); middleBlockers.RemoveAt(p);
         }
 
-        if (Oths.Count > 0)
+        if (opposites.Count > 0)
         {
-            int p = UnityEngine.Random.Range(0, Oths.Count);
-            Arange.oh = Oths[p];
-            postmakedplayer.Add(Oths[p]); Oths.RemoveAt(p);
+            int p = UnityEngine.Random.Range(0, opposites.Count);
+            Arange.oh = opposites[p];
+            placedIds.Add(opposites[p]); opposites.RemoveAt(p);
         }
 
-        if (l.Count > 0)
+        if (liberos.Count > 0)
         {
-            int p = UnityEngine.Random.Range(0, l.Count);
-            Arange.l = l[p];
-            postmakedplayer.Add(l[p]); l.RemoveAt(p);
+            int p = UnityEngine.Random.Range(0, liberos.Count);
+            Arange.l = liberos[p];
+            placedIds.Add(liberos[p]); liberos.RemoveAt(p);
         }
 
-        postmakenotma.Clear();
+        unplacedIds.Clear();
 
         for (int i = 0; i < players.Count; i++)
         {
-            bool op1 = false;
-            for (int j = 0; j < postmakedplayer.Count; j++) { if (players[i].id == postmakedplayer[j]) { op1 = true; } }
+            bool placed = false;
+            for (int j = 0; j < placedIds.Count; j++) { if (players[i].id == placedIds[j]) { placed = true; } }
 
-            if (!op1 && players[i].post != PlayerPost.L) { postmakenotma.Add(players[i].id); }
+            if (!placed && players[i].post != PlayerPost.L) { unplacedIds.Add(players[i].id); }
         }
 
-        int ppp = 0 ;
+        int nextUnplaced = 0 ;
 
         if (Arange.s == string.Empty)
         {
-            Arange.s = postmakenotma[ppp] ; ppp++;
+            Arange.s = unplacedIds[nextUnplaced] ; nextUnplaced++;
         }
 
         
         if (Arange.lh == string.Empty)
         {
-            Arange.lh = postmakenotma[ppp]; ppp++;
+            Arange.lh = unplacedIds[nextUnplaced]; nextUnplaced++;
         }
          
         if (Arange.rh == string.Empty)
         {
-            Arange.rh = postmakenotma[ppp] ; ppp++;
+            Arange.rh = unplacedIds[nextUnplaced] ; nextUnplaced++;
         }
          
         if (Arange.ch == string.Empty)
         {
-            Arange.ch = postmakenotma[ppp]; ppp++;
+            Arange.ch = unplacedIds[nextUnplaced]; nextUnplaced++;
         }
           
         if (Arange.oh == string.Empty)
         {
-            Arange.oh = postmakenotma[ppp]; ppp++;
+            Arange.oh = unplacedIds[nextUnplaced]; nextUnplaced++;
         }
 
         if (Arange.l == string.Empty)
         {
-            Arange.l = postmakenotma[ppp] ; ppp++;
+            Arange.l = unplacedIds[nextUnplaced] ; nextUnplaced++;
         }
 
         if (Arange.auotl == string.Empty)
         {
-            Arange.auotl = postmakenotma[ppp]; ppp++;
+            Arange.auotl = unplacedIds[nextUnplaced]; nextUnplaced++;
         }
 
         SyncWitchArange(Arange);
@@ -752,7 +751,7 @@ public class player
 
 	public int CalcValue()
 	{
-		int forward = MainMenuCtrl.Ins.CardUpCtrl.GetLevel (Rate).value ;
+		int baseValue = MainMenuCtrl.Ins.CardUpCtrl.GetLevel (Rate).value ;
 
 		int MinAge = 16 ;
 		int AgeRange = 26 ;
@@ -760,44 +759,42 @@ public class player
 
 		int Age = MainMenuCtrl.Ins.StartYear - Birth ;
 		float RatioForAge = (AgeRange - (Age - MinAge)) / (float)AgeRange ;
-		int finnaly  = (int)((forward * (BaseRate + (100 - BaseRate) * RatioForAge)) / 100f);
-		return finnaly ;
+		return (int)((baseValue * (BaseRate + (100 - BaseRate) * RatioForAge)) / 100f);
 	}
 
     public int CalcUpCost()
     {
-        int Cost = MainMenuCtrl.Ins.CardUpCtrl.GetLevel(Rate).upcoin;
-        return Cost;
+        return MainMenuCtrl.Ins.CardUpCtrl.GetLevel(Rate).upcoin;
     }
 
 	public player LevelUp( )
 	{
-		player Ar = new player ();
-		Ar.Clone (this);
+		player upgraded = new player ();
+		upgraded.Clone (this);
 		ClacRate ();
-		Ar.ClacRate ();
+		upgraded.ClacRate ();
 		int Bef = Rate;
-		int after = Ar.Rate ;
+		int after = upgraded.Rate ;
 
 		if (Bef < 99) 
 		{
 			do 
 			{
-				if (Ar.jump < 99)Ar.jump ++;
-				if (Ar.speed < 99)Ar.speed ++;
-				if (Ar.servicepower < 99)Ar.servicepower++;
-				if (Ar.serviceaccuracy < 99)Ar.serviceaccuracy ++ ;
-				if (Ar.resive < 99)Ar.resive ++ ;
-				if (Ar.pass < 99)Ar.pass ++ ;
-				if (Ar.spack < 99)Ar.spack ++;
-				if (Ar.block < 99)Ar.block ++ ;
-				Ar.ClacRate ();
-				after = Ar.Rate ;
-				Ar.stamina = Ar.Rate;
+				if (upgraded.jump < 99)upgraded.jump ++;
+				if (upgraded.speed < 99)upgraded.speed ++;
+				if (upgraded.servicepower < 99)upgraded.servicepower++;
+				if (upgraded.serviceaccuracy < 99)upgraded.serviceaccuracy ++ ;
+				if (upgraded.resive < 99)upgraded.resive ++ ;
+				if (upgraded.pass < 99)upgraded.pass ++ ;
+				if (upgraded.spack < 99)upgraded.spack ++;
+				if (upgraded.block < 99)upgraded.block ++ ;
+				upgraded.ClacRate ();
+				after = upgraded.Rate ;
+				upgraded.stamina = upgraded.Rate;
 			}
 			while (after <= Bef);
 		}
-        return Ar;
+        return upgraded;
     }
 }
 
@@ -1048,28 +1045,28 @@ public class CardLevelUpCtrl
 
 	public void Init(string txt)
 	{
-		JSONNode R = JSON.Parse(txt);
+		JSONNode rows = JSON.Parse(txt);
 		AllData.Clear ();
-		for (int i = 0; i < R.Count; i++)
+		for (int i = 0; i < rows.Count; i++)
 		{
-			CardLevelUpData g = new CardLevelUpData ();
-			g.Init(R[i]);
-			AllData.Add (g);
+			CardLevelUpData levelData = new CardLevelUpData ();
+			levelData.Init(rows[i]);
+			AllData.Add (levelData);
         }
 	}
 
-	public CardLevelUpData GetLevel(int x)
+	public CardLevelUpData GetLevel(int rate)
 	{
-		x = Mathf.Clamp (x, 51, 99);
-		CardLevelUpData R = null ;
+		rate = Mathf.Clamp (rate, 51, 99);
+		CardLevelUpData found = null ;
 		for (int i = 0; i < AllData.Count; i++) 
 		{
-			if ( AllData[i].level == x )
+			if ( AllData[i].level == rate )
 			{
-				R = AllData[i];
+				found = AllData[i];
 			}
 		}
-		return R ;
+		return found ;
 	}
 }
 
@@ -1118,11 +1115,11 @@ public class PlayerCircluate
 	public void Full_BacePlayerList (string txt)
 	{
 		BacePlayerList.Clear ();
-		JSONNode R = JSON.Parse(txt);
-		for (int i = 0; i < R.Count; i++)
+		JSONNode rows = JSON.Parse(txt);
+		for (int i = 0; i < rows.Count; i++)
 		{
             player pl = new player ();
-            pl.init_with_json(R[i]);
+            pl.init_with_json(rows[i]);
             BacePlayerList.Add (pl);
         }
 	}
@@ -1130,11 +1127,11 @@ public class PlayerCircluate
 
 	public void Add_BacePlayerList (string txt)
 	{
-		JSONNode R = JSON.Parse(txt);
-		for (int i = 0; i < R.Count; i++)
+		JSONNode rows = JSON.Parse(txt);
+		for (int i = 0; i < rows.Count; i++)
 		{
 			player pl = new player ();
-			pl.init_with_json(R[i]);
+			pl.init_with_json(rows[i]);
 			BacePlayerList.Add (pl);
 		}
 	}
@@ -1345,9 +1342,9 @@ public class match_history
 
         for (int i = 0; i < J["history"].Count; i++)
         {
-            match_history_List d = new match_history_List();
-            d.Init(J["history"][i]);
-            history.Add(d) ;
+            match_history_List entry = new match_history_List();
+            entry.Init(J["history"][i]);
+            history.Add(entry) ;
         }
     }
     public void AddRunTime(int w ,int l , match_history_List F)
