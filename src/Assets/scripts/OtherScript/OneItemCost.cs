@@ -47,16 +47,16 @@ public class ItemCostCtrl
 
     public OneItemCost FindItem(ShopSKU sku, string id)
     {
-        OneItemCost items = new OneItemCost();
+        OneItemCost item = new OneItemCost();
         for (int i = 0; i < allCost.Count; i++)
         {
             if (allCost[i].sku == sku && allCost[i].id == id)
             {
-                items = allCost[i];
+                item = allCost[i];
             }
         }
 
-        return items;
+        return item;
     }
 }
 
@@ -197,12 +197,12 @@ public class serverdata
         rewardvalue_tournament.init_with_json(mainnode["rewardvalue"]["tournament"]);
     }
 
-    public ShopData GetShopItemWithSKU(ShopSKU S)
+    public ShopData GetShopItemWithSKU(ShopSKU sku)
     {
         ShopData data = new ShopData();
         for (int i = 0; i < shopdata.Count; i++)
         {
-            if (shopdata[i].SKU == S.ToString())
+            if (shopdata[i].SKU == sku.ToString())
             {
                 data = shopdata[i];
             }
@@ -223,12 +223,12 @@ public class serverdata
 
         return data;
     }
-    public PackData GetPack(CardType T)
+    public PackData GetPack(CardType type)
     {
         PackData pack = new PackData();
         for (int i = 0; i < PackDatas.Count; i++)
         {
-            if (PackDatas[i].type == T)
+            if (PackDatas[i].type == type)
             {
                 pack = PackDatas[i];
             }
@@ -239,39 +239,39 @@ public class serverdata
 
     public LevelUpMinMax GetMinLevelUpCard(int rate, CardType Type)
     {
-        LevelUpMinMax l = new LevelUpMinMax();
-        l.min = 0;
-        l.max = 10;
+        LevelUpMinMax range = new LevelUpMinMax();
+        range.min = 0;
+        range.max = 10;
         if (Type == CardType.Bronze)
         { 
             if (rate < 51)
             {
-                l.min = rate;
+                range.min = rate;
             }
             else
             {
-                l.min = 51;
+                range.min = 51;
             }
             
-            l.max = 62;
+            range.max = 62;
         }
 
         if (Type == CardType.Silver)
         {
-            l.min = 63;
-            l.max = 73;
+            range.min = 63;
+            range.max = 73;
         }
         if (Type == CardType.Gold)
         {
-            l.min = 74;
-            l.max = 84;
+            range.min = 74;
+            range.max = 84;
         }
         if (Type == CardType.Elite)
         {
-            l.min = 85;
-            l.max = 98;
+            range.min = 85;
+            range.max = 98;
         }
-        return l;
+        return range;
     }
 }
 
@@ -359,12 +359,12 @@ public class My_Day_Match
         Revenge = s["Revenge"].AsBool;
         for (int i = 0; i < s["set"].Count; i++)
         {
-            Set ss = new Set();
-            ss.homeScore = s["set"][i]["homeScore"].AsInt;
-            ss.awayScore = s["set"][i]["awayScore"].AsInt;
-            ss.setNUM = s["set"][i]["setNUM"].AsInt;
+            Set setScore = new Set();
+            setScore.homeScore = s["set"][i]["homeScore"].AsInt;
+            setScore.awayScore = s["set"][i]["awayScore"].AsInt;
+            setScore.setNUM = s["set"][i]["setNUM"].AsInt;
             
-            set.Add(ss);
+            set.Add(setScore);
         }
     }
     
@@ -556,10 +556,10 @@ public class profile
 
         for (int i = 0; i < s["Buyed_One_Item"].Count; i++)
         {
-            One_Item_Buy k = new One_Item_Buy();
-            k.sku = (ShopSKU)Enum.Parse(typeof(ShopSKU), s["Buyed_One_Item"][i]["sku"].Value);
-            k.id = s["Buyed_One_Item"][i]["id"].Value;
-            Buyed_One_Item.Add(k);
+            One_Item_Buy bought = new One_Item_Buy();
+            bought.sku = (ShopSKU)Enum.Parse(typeof(ShopSKU), s["Buyed_One_Item"][i]["sku"].Value);
+            bought.id = s["Buyed_One_Item"][i]["id"].Value;
+            Buyed_One_Item.Add(bought);
         }
     } 
     
@@ -577,33 +577,33 @@ public class profile
         return res;
     }
 
-    public void SetPostEnergy(CardType S, int C)
+    public void SetPostEnergy(CardType type, int count)
     {
         bool alreadyExist = false;
         for (int i = 0; i < postenergy.Count; i++)
         {
-            if (postenergy[i].type == S)
+            if (postenergy[i].type == type)
             {
                 alreadyExist = true;
-                postenergy[i].energyCount = C;
+                postenergy[i].energyCount = count;
             }
         }
 
         if (!alreadyExist)
         {
             postenergy PE = new postenergy();
-            PE.type = S;
-            PE.energyCount = C;
+            PE.type = type;
+            PE.energyCount = count;
             postenergy.Add(PE);
         }
     }
 
-    public int GetPostEnergyCount(CardType S)
+    public int GetPostEnergyCount(CardType type)
     {
         int res = 0;
         for (int i = 0; i < postenergy.Count; i++)
         {
-            if (postenergy[i].type == S)
+            if (postenergy[i].type == type)
             {
                 res = postenergy[i].energyCount;
             }
@@ -679,47 +679,47 @@ public class profile
         }
 
         arange res = new arange();
-        var ress = new List<string>();
-        int indexres = GetBestPost(PlayerPost.S, MyPlayers, ress);
+        var chosenIds = new List<string>();
+        int indexres = GetBestPost(PlayerPost.S, MyPlayers, chosenIds);
         res.s = MyPlayers[indexres].id;
-        ress.Add(MyPlayers[indexres].id);
+        chosenIds.Add(MyPlayers[indexres].id);
         
-        indexres = GetBestPost(PlayerPost.WS, MyPlayers, ress);
+        indexres = GetBestPost(PlayerPost.WS, MyPlayers, chosenIds);
         res.lh = MyPlayers[indexres].id;
-        ress.Add(MyPlayers[indexres].id);
+        chosenIds.Add(MyPlayers[indexres].id);
         
-        indexres = GetBestPost(PlayerPost.MB, MyPlayers, ress);
+        indexres = GetBestPost(PlayerPost.MB, MyPlayers, chosenIds);
         res.ch = MyPlayers[indexres].id;
-        ress.Add(MyPlayers[indexres].id);
+        chosenIds.Add(MyPlayers[indexres].id);
         
-        indexres = GetBestPost(PlayerPost.WS, MyPlayers, ress);
+        indexres = GetBestPost(PlayerPost.WS, MyPlayers, chosenIds);
         res.rh = MyPlayers[indexres].id;
-        ress.Add(MyPlayers[indexres].id);
+        chosenIds.Add(MyPlayers[indexres].id);
         
-        indexres = GetBestPost(PlayerPost.OS, MyPlayers, ress);
+        indexres = GetBestPost(PlayerPost.OS, MyPlayers, chosenIds);
         res.oh = MyPlayers[indexres].id;
-        ress.Add(MyPlayers[indexres].id);
+        chosenIds.Add(MyPlayers[indexres].id);
         
-        indexres = GetBestPost(PlayerPost.L, MyPlayers, ress);
+        indexres = GetBestPost(PlayerPost.L, MyPlayers, chosenIds);
         res.l = MyPlayers[indexres].id;
-        ress.Add(MyPlayers[indexres].id);
+        chosenIds.Add(MyPlayers[indexres].id);
         
-        indexres = GetBestPost(PlayerPost.MB, MyPlayers, ress);
+        indexres = GetBestPost(PlayerPost.MB, MyPlayers, chosenIds);
         res.auotl = MyPlayers[indexres].id;
-        ress.Add(MyPlayers[indexres].id);
+        chosenIds.Add(MyPlayers[indexres].id);
 
         return res;
     }
-    public int GetBestPost(PlayerPost Post, List<player> P, List<string> ignoreList)
+    public int GetBestPost(PlayerPost Post, List<player> players, List<string> ignoreList)
     {
-        List<int> Myans = new();
+        List<int> candidates = new();
         int ans = -1;
-        for (int i = 0; i < P.Count; i++)
+        for (int i = 0; i < players.Count; i++)
         {
             bool ignore = false;
             for (int j = 0; j < ignoreList.Count; j++)
             {
-                if (ignoreList[j] == P[i].id)
+                if (ignoreList[j] == players[i].id)
                 {
                     ignore = true;
                 }
@@ -727,24 +727,24 @@ public class profile
 
             if (ignore == false)
             {
-                if (P[i].post == Post)
+                if (players[i].post == Post)
                 {
-                    Myans.Add(i);
+                    candidates.Add(i);
                 }
             }
         }
 
-        if (Myans.Count > 0)
+        if (candidates.Count > 0)
         {
-            return Myans[UnityEngine.Random.Range(0, Myans.Count)];
+            return candidates[UnityEngine.Random.Range(0, candidates.Count)];
         }
 
-        for (int i = 0; i < P.Count; i++)
+        for (int i = 0; i < players.Count; i++)
         {
             bool ignore = false;
             for (int j = 0; j < ignoreList.Count; j++)
             {
-                if (ignoreList[j] == P[i].id)
+                if (ignoreList[j] == players[i].id)
                 {
                     ignore = true;
                 }
@@ -752,23 +752,23 @@ public class profile
 
             if (ignore == false)
             {
-                if (Post != PlayerPost.L && P[i].post != PlayerPost.L)
+                if (Post != PlayerPost.L && players[i].post != PlayerPost.L)
                 {
-                    Myans.Add(i);
+                    candidates.Add(i);
                 }
                 else if (Post == PlayerPost.L)
                 {
-                    Myans.Add(i);
+                    candidates.Add(i);
                 }
             }
         }
 
-        if (Myans.Count == 0 && Post != PlayerPost.L)
+        if (candidates.Count == 0 && Post != PlayerPost.L)
         {
-            return GetBestPost(PlayerPost.L, P, ignoreList);
+            return GetBestPost(PlayerPost.L, players, ignoreList);
         }
 
-        return Myans[UnityEngine.Random.Range(0,Myans.Count)];
+        return candidates[UnityEngine.Random.Range(0,candidates.Count)];
     }
 }
 
