@@ -1226,11 +1226,11 @@ public class PlayerCircluate
 
             for (int i = 0; i < 40; i++)
             {
-                int a = UnityEngine.Random.Range(0, FilterList.Count);
-                int b = UnityEngine.Random.Range(0, FilterList.Count);
-                player pl = FilterList[a];
-                FilterList[a] = FilterList[b];
-                FilterList[b] = pl;
+                int first = UnityEngine.Random.Range(0, FilterList.Count);
+                int second = UnityEngine.Random.Range(0, FilterList.Count);
+                player pl = FilterList[first];
+                FilterList[first] = FilterList[second];
+                FilterList[second] = pl;
             }
 
 
@@ -1261,11 +1261,11 @@ public class PlayerCircluate
 			
 			for (int i = 0; i < 40; i++)
 			{
-				int a = UnityEngine.Random.Range(0, FilterList.Count);
-				int b = UnityEngine.Random.Range(0, FilterList.Count);
-				player pl = FilterList[a];
-				FilterList[a] = FilterList[b];
-				FilterList[b] = pl;
+				int first = UnityEngine.Random.Range(0, FilterList.Count);
+				int second = UnityEngine.Random.Range(0, FilterList.Count);
+				player pl = FilterList[first];
+				FilterList[first] = FilterList[second];
+				FilterList[second] = pl;
 			}
 			
 			
