@@ -99,9 +99,9 @@ public class BuyPlayerObj : MonoBehaviour {
                 }
                 else
                 {
-                    List<Send_Achievement> send_a = new List<Send_Achievement>();
-                    send_a.Add(new Send_Achievement(Achievementvar.buy_player, 1));
-                    MainMenuCtrl.Ins.applay_achievement(send_a);
+                    List<Send_Achievement> achievements = new List<Send_Achievement>();
+                    achievements.Add(new Send_Achievement(Achievementvar.buy_player, 1));
+                    MainMenuCtrl.Ins.applay_achievement(achievements);
 
                     MainMenuCtrl.Ins.user.teamdata.players.Clear();
                     JSONNode JRoot = SimpleJSON.JSONNode.Parse(backtoryResponse.Body);
