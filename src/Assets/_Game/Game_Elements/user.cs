@@ -905,24 +905,24 @@ public class ActionStruct
 
 	public float GetAngle(int Rate , float Stamina)
 	{
-		float ml = 59 ;
-		float R = 99 - Rate ;
-		float RR = 1 - (R / ml );
-		float rl = AngelHigh - AngelLow ;
-		float all = AngelLow + (rl * RR) ;
-		all = (all * 0.7f) + (all * ((0.3f) * (Stamina / 100f)) );
-		return all ;
+		float rateSpan = 59 ;
+		float rateGap = 99 - Rate ;
+		float rateShare = 1 - (rateGap / rateSpan );
+		float angleSpan = AngelHigh - AngelLow ;
+		float angle = AngelLow + (angleSpan * rateShare) ;
+		angle = (angle * 0.7f) + (angle * ((0.3f) * (Stamina / 100f)) );
+		return angle ;
 	}
 
 	public float GetGravity(int Rate , float Stamina)
 	{
-		float ml = 59 ;
-		float R = 99 - Rate ;
-		float RR = 1 - (R / ml );
-		float rl = GravityHigh - GravityLow ;
-		float all = GravityLow + (rl * RR) ;
-		all = (all * 0.7f) + (all * ((0.3f) * (Stamina / 100f)) );
-		return all ;
+		float rateSpan = 59 ;
+		float rateGap = 99 - Rate ;
+		float rateShare = 1 - (rateGap / rateSpan );
+		float gravitySpan = GravityHigh - GravityLow ;
+		float gravity = GravityLow + (gravitySpan * rateShare) ;
+		gravity = (gravity * 0.7f) + (gravity * ((0.3f) * (Stamina / 100f)) );
+		return gravity ;
 	}
 }
 
