@@ -205,12 +205,12 @@ public class MainMenuCtrl : MonoBehaviour
         this.coinstxt.text = user.coin != 0 ? user.coin.ToString("###,###,###,###,###") : "0";
         leveltxt.text = user.level.ToString();
         this.gamexp.text = server.levelupxp[user.level - 1]+ " / " + user.xp.ToString();
-        xpfill.fillAmount = (float)((float)user.xp / (float)server.levelupxp[user.level - 1]);
+        xpfill.fillAmount = (float)user.xp / server.levelupxp[user.level - 1];
 
         year.text = user.GetCurYear().ToString();
         int dayofyear = (user.dayofstart + 1) % 365;
         yearday.text = " 365 / " + dayofyear.ToString();
-        yearfill.fillAmount = (float)(dayofyear / 365.0f);
+        yearfill.fillAmount = dayofyear / 365.0f;
 
         TimeGift.Ins.init_gift();
     }
@@ -225,22 +225,22 @@ public class MainMenuCtrl : MonoBehaviour
         if(coin!=0)
         Coin_Anim.Play("coin ico");
     }
-    IEnumerator AddCoinCoro(int c,int zarib)
+    IEnumerator AddCoinCoro(int amount,int zarib)
     {
-        if (c > 0)
+        if (amount > 0)
         {
             int max = 10;
-            if (c < max)
+            if (amount < max)
             {
-                max = c;
+                max = amount;
             }
-            int unit = c / max;
-            int baghimande = c - (unit * max);
+            int unit = amount / max;
+            int baghimande = amount - (unit * max);
             for (int i = 0; i < max; i++)
             {
                 user.coin += unit * zarib;
                 coinstxt.text = user.coin != 0 ? user.coin.ToString("###,###,###,###,###") : "0";
-                c--;
+                amount--;
                 yield return new WaitForSeconds(0.1f);
             }
             user.coin += baghimande * zarib;
@@ -262,18 +262,18 @@ public class MainMenuCtrl : MonoBehaviour
             Gem_Anim.Play("gem pic");
 
     }
-    IEnumerator AddGEMCoro(int c , int zarib)
+    IEnumerator AddGEMCoro(int amount , int zarib)
     {
         
-        if (c> 0)
+        if (amount> 0)
         {
             int max = 10;
-            if (c < max)
+            if (amount < max)
             {
-                max = c;
+                max = amount;
             }
-            int unit = c / max;
-            int baghimande = c - (unit * max);
+            int unit = amount / max;
+            int baghimande = amount - (unit * max);
             for (int i = 0; i < max; i++)
             {
                 user.gem += unit * zarib;
@@ -296,34 +296,34 @@ public class MainMenuCtrl : MonoBehaviour
         XP_Partical.Play();
         XP_Partical2.Play();
     }
-    IEnumerator AddXPCoro(int c, int zarib)
+    IEnumerator AddXPCoro(int amount, int zarib)
     {
-        if (c > 0)
+        if (amount > 0)
         {
             int max = 10;
-            if (c < max)
+            if (amount < max)
             {
-                max = c;
+                max = amount;
             }
-            int unit = c / max;
-            int baghimande = c - (unit * max);
+            int unit = amount / max;
+            int baghimande = amount - (unit * max);
             for (int i = 0; i < max; i++)
             {
                 user.xp += unit * zarib;
                 gamexp.text = server.levelupxp[user.level - 1] + " / " + user.xp.ToString();
-                xpfill.fillAmount = (float)((float)user.xp / (float)server.levelupxp[user.level - 1]);
+                xpfill.fillAmount = (float)user.xp / server.levelupxp[user.level - 1];
                 yield return new WaitForSeconds(0.1f);
             }
             user.xp += baghimande * zarib;
             gamexp.text = server.levelupxp[user.level - 1] + " / " + user.xp.ToString();
-            xpfill.fillAmount = (float)((float)user.xp / (float)server.levelupxp[user.level - 1]);
+            xpfill.fillAmount = (float)user.xp / server.levelupxp[user.level - 1];
         }
     }
     public void SetXp (int xp)
     {
         user.xp = xp;
         gamexp.text = server.levelupxp[user.level - 1] + " / " + user.xp.ToString();
-        xpfill.fillAmount = (float)((float)user.xp / (float)server.levelupxp[user.level - 1]);
+        xpfill.fillAmount = (float)user.xp / server.levelupxp[user.level - 1];
     }
     public void AddTimingDay(int d)
     {
@@ -337,7 +337,7 @@ public class MainMenuCtrl : MonoBehaviour
         year.text = user.GetCurYear().ToString();
         int dayofyear = (user.dayofstart + 1) % 365;
         yearday.text = " 365 / " + dayofyear.ToString();
-        yearfill.fillAmount = (float)(dayofyear / 365.0f);
+        yearfill.fillAmount = dayofyear / 365.0f;
     }
     public void AddTimingFans(int f)
     {
@@ -355,17 +355,17 @@ public class MainMenuCtrl : MonoBehaviour
         StartCoroutine(AddFANCoro(Mathf.Abs(f), sign));
 
     }
-    IEnumerator AddFANCoro(int c, int zarib)
+    IEnumerator AddFANCoro(int amount, int zarib)
     {
-        if (c > 0)
+        if (amount > 0)
         {
             int max = 10;
-            if (c < max)
+            if (amount < max)
             {
-                max = c;
+                max = amount;
             }
-            int unit = c / max;
-            int baghimande = c - (unit * max);
+            int unit = amount / max;
+            int baghimande = amount - (unit * max);
             for (int i = 0; i < max; i++)
             {
                 user.fan += unit * zarib;
