@@ -25,11 +25,11 @@ public class Win_GameHistory : MonoBehaviour {
         }
             for (int i = 0; i < history.history.Count; i++)
             {
-                GameObject c = (GameObject)Instantiate(Obj, root.transform);
-                c.transform.SetParent(root.transform);
+                GameObject entry = Instantiate(Obj, root.transform);
+                entry.transform.SetParent(root.transform);
 
-                c.transform.localScale = new Vector3(1, 1, 1);
-                c.GetComponent<GameHistoryObj>().Draw(history.history[i]);
+                entry.transform.localScale = new Vector3(1, 1, 1);
+                entry.GetComponent<GameHistoryObj>().Draw(history.history[i]);
 
             }
             TotalWin.text = history.win.ToString();

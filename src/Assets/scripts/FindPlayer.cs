@@ -43,11 +43,11 @@ public class FindPlayer : MonoBehaviour
 
         for (int i = 0; i < Posible.Count; i++)
         {
-            GameObject tp = Instantiate(Obj, root.transform);
-            tp.transform.SetParent(root.transform);
-            tp.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
+            GameObject card = Instantiate(Obj, root.transform);
+            card.transform.SetParent(root.transform);
+            card.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
             int gemprice = MainMenuCtrl.Ins.CardUpCtrl.GetLevel(Posible[i].Rate).DirectByGem;
-            tp.GetComponent<BuyPlayerObj>().Draw(Posible[i],gemprice, BuyPlayerObj.EndBuyEffect.findplayer);
+            card.GetComponent<BuyPlayerObj>().Draw(Posible[i],gemprice, BuyPlayerObj.EndBuyEffect.findplayer);
         }
     }
     public void StartSearch(string natinal)
@@ -79,11 +79,11 @@ public class FindPlayer : MonoBehaviour
 
         for (int i = 0; i < Posible.Count; i++)
         {
-            GameObject tp = Instantiate(Obj, root.transform);
-            tp.transform.SetParent(root.transform);
-            tp.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
+            GameObject card = Instantiate(Obj, root.transform);
+            card.transform.SetParent(root.transform);
+            card.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
             int gemprice = MainMenuCtrl.Ins.CardUpCtrl.GetLevel(Posible[i].Rate).DirectByGem;
-            tp.GetComponent<BuyPlayerObj>().Draw(Posible[i], gemprice, BuyPlayerObj.EndBuyEffect.findplayer);
+            card.GetComponent<BuyPlayerObj>().Draw(Posible[i], gemprice, BuyPlayerObj.EndBuyEffect.findplayer);
         }
     }
 

@@ -30,35 +30,35 @@ public class LevelUpObjDraw : MonoBehaviour
         }
         for (int i = Output.min; i <= Output.max; i++)
         {
-            bool cio = true;
+            bool showArrow = true;
             if (i >= Output.max)
             {
-                cio = false;
+                showArrow = false;
             }
-            GameObject tp = Instantiate(Obj, root.transform);
-            tp.transform.SetParent(root.transform);
-            tp.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
+            GameObject levelObj = Instantiate(Obj, root.transform);
+            levelObj.transform.SetParent(root.transform);
+            levelObj.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
             if (i < cur)
             {
-                tp.GetComponent<Obj_LevelUp>().CompleteShow(i - Output.min + 1, cio, MainMenuCtrl.Ins.CardUpCtrl.GetLevel(i - 1).xp);
+                levelObj.GetComponent<Obj_LevelUp>().CompleteShow(i - Output.min + 1, showArrow, MainMenuCtrl.Ins.CardUpCtrl.GetLevel(i - 1).xp);
             }
             else if (i == cur)
             {
-                tp.GetComponent<Obj_LevelUp>().CurLevel(i - Output.min + 1, cio, MainMenuCtrl.Ins.CardUpCtrl.GetLevel(i - 1).xp);
+                levelObj.GetComponent<Obj_LevelUp>().CurLevel(i - Output.min + 1, showArrow, MainMenuCtrl.Ins.CardUpCtrl.GetLevel(i - 1).xp);
             }
             else
             {
-                tp.GetComponent<Obj_LevelUp>().NoCompleteShow(i - Output.min + 1, cio, MainMenuCtrl.Ins.CardUpCtrl.GetLevel(i - 1).xp);
+                levelObj.GetComponent<Obj_LevelUp>().NoCompleteShow(i - Output.min + 1, showArrow, MainMenuCtrl.Ins.CardUpCtrl.GetLevel(i - 1).xp);
             }
         }
         StartCoroutine(GoToView((float)(cur - Output.min) / (float)(Output.max - Output.min)));
     }
 
-    IEnumerator GoToView(float f)
+    IEnumerator GoToView(float position)
     {
        
         yield return new WaitForSeconds(0.1f);
-        S.horizontalNormalizedPosition=f+0.1f;
+        S.horizontalNormalizedPosition=position+0.1f;
     }
     // Update is called once per frame
     void Update()

@@ -70,10 +70,10 @@ public class SubMenu_Player : MonoBehaviour
             Destroy(Root.transform.GetChild(NN).gameObject);
         for (int NN = 0; NN < SecendTeam.Count; NN++)
         {
-            GameObject W = Instantiate(Obj, Root.transform);
-            W.transform.SetParent(Root.transform);
-            W.transform.localScale = new Vector3(1f, 1f, 1f);
-            ALLPlayerCardDraw.Add(W.GetComponent<PlayerCardDraw>());
+            GameObject card = Instantiate(Obj, Root.transform);
+            card.transform.SetParent(Root.transform);
+            card.transform.localScale = new Vector3(1f, 1f, 1f);
+            ALLPlayerCardDraw.Add(card.GetComponent<PlayerCardDraw>());
             ALLPlayerCardDraw[ALLPlayerCardDraw.Count - 1].draw(SecendTeam[NN], PlayerCardDraw.UsageType.ForSub, true);
         }
 

@@ -83,11 +83,11 @@ public class Win_ListTournament : MonoBehaviour {
         }
         for (int i = 0; i < tornomentList.Count; i++)
         {
-            GameObject c = (GameObject)Instantiate(Obj, root.transform);
-            c.transform.SetParent(root.transform);
+            GameObject entry = Instantiate(Obj, root.transform);
+            entry.transform.SetParent(root.transform);
 
-            c.transform.localScale = new Vector3(1, 1, 1);
-            c.GetComponent<TournamentListObj>().draw(tornomentList[i]);
+            entry.transform.localScale = new Vector3(1, 1, 1);
+            entry.GetComponent<TournamentListObj>().draw(tornomentList[i]);
 
 
         }

@@ -53,20 +53,20 @@ public class WinAddPlayer : MonoBehaviour
             p.status = Random.Range(2, 4);
             newplayer.Add(p);
             OwnID.Add(p.id);
-            GameObject Gj = Instantiate(Obj, root.transform) as GameObject;
-            Gj.transform.SetParent(root.transform);
-            Gj.transform.localScale = new Vector3(1f, 1f, 1f);
-            Gj.GetComponent<PlayerCardDraw>().draw(p, PlayerCardDraw.UsageType.ForCard);
+            GameObject card = Instantiate(Obj, root.transform);
+            card.transform.SetParent(root.transform);
+            card.transform.localScale = new Vector3(1f, 1f, 1f);
+            card.GetComponent<PlayerCardDraw>().draw(p, PlayerCardDraw.UsageType.ForCard);
 
             p = new player();
             p.Clone(Player_Circulate.GetOnePlayerWithtype(OwnID, CardType.Gold));
             p.status = Random.Range(2, 4);
             newplayer.Add(p);
             OwnID.Add(p.id);
-            Gj = Instantiate(Obj, root.transform) as GameObject;
-            Gj.transform.SetParent(root.transform);
-            Gj.transform.localScale = new Vector3(1f, 1f, 1f);
-            Gj.GetComponent<PlayerCardDraw>().draw(p, PlayerCardDraw.UsageType.ForCard);
+            card = Instantiate(Obj, root.transform);
+            card.transform.SetParent(root.transform);
+            card.transform.localScale = new Vector3(1f, 1f, 1f);
+            card.GetComponent<PlayerCardDraw>().draw(p, PlayerCardDraw.UsageType.ForCard);
             Count = Count - 2;
         }
         for (int i = 0; i < Count; i++)
@@ -76,28 +76,28 @@ public class WinAddPlayer : MonoBehaviour
             p.status = Random.Range(2, 4);
             newplayer.Add(p);
             OwnID.Add(p.id);
-            GameObject Gj = Instantiate(Obj, root.transform) as GameObject;
-            Gj.transform.SetParent(root.transform);
-            Gj.transform.localScale = new Vector3(1f, 1f, 1f);
-            Gj.GetComponent<PlayerCardDraw>().draw(p, PlayerCardDraw.UsageType.ForCard);
+            GameObject card = Instantiate(Obj, root.transform);
+            card.transform.SetParent(root.transform);
+            card.transform.localScale = new Vector3(1f, 1f, 1f);
+            card.GetComponent<PlayerCardDraw>().draw(p, PlayerCardDraw.UsageType.ForCard);
         }
 
         this.gameObject.SetActive(true);
     }
 
-    public void ShowPlayer(List<player> newp)
+    public void ShowPlayer(List<player> players)
     {
-        newplayer = newp;
+        newplayer = players;
         for (int i = 0; i < root.transform.childCount; i++)
         {
             Destroy(root.transform.GetChild(i).gameObject);
         }
         for (int i = 0; i < newplayer.Count; i++)
         {
-            GameObject Gj = Instantiate(Obj, root.transform) as GameObject;
-            Gj.transform.SetParent(root.transform);
-            Gj.transform.localScale = new Vector3(1f, 1f, 1f);
-            Gj.GetComponent<PlayerCardDraw>().draw(newplayer[i], PlayerCardDraw.UsageType.ForCard);
+            GameObject card = Instantiate(Obj, root.transform);
+            card.transform.SetParent(root.transform);
+            card.transform.localScale = new Vector3(1f, 1f, 1f);
+            card.GetComponent<PlayerCardDraw>().draw(newplayer[i], PlayerCardDraw.UsageType.ForCard);
         }
 
         this.gameObject.SetActive(true);
@@ -113,19 +113,19 @@ public class WinAddPlayer : MonoBehaviour
         }
         arange OldArange = MainMenuCtrl.Ins.user.arange;
         MainMenuCtrl.Ins.user.arange = MainMenuCtrl.Ins.user.BestArange();
-        RestSharp.JsonObject param2 = new RestSharp.JsonObject();
-        param2.Add("s", MainMenuCtrl.Ins.user.arange.s);
-        param2.Add("lh", MainMenuCtrl.Ins.user.arange.lh);
-        param2.Add("ch", MainMenuCtrl.Ins.user.arange.ch);
-        param2.Add("rh", MainMenuCtrl.Ins.user.arange.rh);
-        param2.Add("oh", MainMenuCtrl.Ins.user.arange.oh);
-        param2.Add("l", MainMenuCtrl.Ins.user.arange.l);
-        param2.Add("auotl", MainMenuCtrl.Ins.user.arange.auotl);
+        RestSharp.JsonObject arangeParam = new RestSharp.JsonObject();
+        arangeParam.Add("s", MainMenuCtrl.Ins.user.arange.s);
+        arangeParam.Add("lh", MainMenuCtrl.Ins.user.arange.lh);
+        arangeParam.Add("ch", MainMenuCtrl.Ins.user.arange.ch);
+        arangeParam.Add("rh", MainMenuCtrl.Ins.user.arange.rh);
+        arangeParam.Add("oh", MainMenuCtrl.Ins.user.arange.oh);
+        arangeParam.Add("l", MainMenuCtrl.Ins.user.arange.l);
+        arangeParam.Add("auotl", MainMenuCtrl.Ins.user.arange.auotl);
 
         RestSharp.JsonObject param = new RestSharp.JsonObject();
         param.Add("id", MainMenuCtrl.Ins.user.id);
         param.Add("players", arr);
-        param.Add("arange", param2);
+        param.Add("arange", arangeParam);
         WindowsCtrl.Ins.loading.StartLoading();
         BacktoryCloudcode.RunInBackground<string>("AddPlayer", param, (backtoryResponse) =>
         {
@@ -144,10 +144,10 @@ public class WinAddPlayer : MonoBehaviour
                 this.gameObject.SetActive(false);
                 if (ForFirst == true)
                 {
-                    List<string>sss = new List<string>();
-                    sss.Add("خوبه, تیمت آمادست");
-                    sss.Add("حالا باید تمرین کنی چندتا تمرین برات آماده کردم ");
-                    WindowsCtrl.Ins.Coath_help.Show(sss, CoathHelp.CoathHelpType.info);
+                    List<string>texts = new List<string>();
+                    texts.Add("خوبه, تیمت آمادست");
+                    texts.Add("حالا باید تمرین کنی چندتا تمرین برات آماده کردم ");
+                    WindowsCtrl.Ins.Coath_help.Show(texts, CoathHelp.CoathHelpType.info);
                 }
             }
             else

@@ -34,14 +34,14 @@ public class LeaderBoard_manager : MonoBehaviour
         Rank_List.Clear();
         WindowsCtrl.Ins.loading.StartLoading();
         int MyRank = 0;
-        GameLeaderBoard BR = new GameLeaderBoard();
-        BR.GetPlayerRankInBackground((IBacktoryResponse<LeaderBoardRank> rankResponse1) =>
+        GameLeaderBoard leaderBoard = new GameLeaderBoard();
+        leaderBoard.GetPlayerRankInBackground((IBacktoryResponse<LeaderBoardRank> myRankResponse) =>
        {
            WindowsCtrl.Ins.loading.End();
-           if (rankResponse1.Successful)
+           if (myRankResponse.Successful)
            {
-               MyRank = rankResponse1.Body.Rank;
-               BR.GetPlayersAroundMeInBackground(count, (IBacktoryResponse<LeaderBoardResponse> rankResponse) =>
+               MyRank = myRankResponse.Body.Rank;
+               leaderBoard.GetPlayersAroundMeInBackground(count, (IBacktoryResponse<LeaderBoardResponse> rankResponse) =>
                {
                    if (rankResponse.Successful)
                    {
@@ -95,9 +95,9 @@ public class LeaderBoard_manager : MonoBehaviour
         LastType = CurListType.Total;
         Rank_List.Clear();
         WindowsCtrl.Ins.loading.StartLoading();
-        GameLeaderBoard BR = new GameLeaderBoard();
+        GameLeaderBoard leaderBoard = new GameLeaderBoard();
 
-        BR.GetTopPlayersInBackground(count, (IBacktoryResponse<LeaderBoardResponse> rankResponse) =>
+        leaderBoard.GetTopPlayersInBackground(count, (IBacktoryResponse<LeaderBoardResponse> rankResponse) =>
             {
                 WindowsCtrl.Ins.loading.End();
                 if (rankResponse.Successful)
@@ -212,21 +212,20 @@ public class LeaderBoard_manager : MonoBehaviour
              }
          });
     }
-    public void draw(GameObject R)
+    public void draw(GameObject listRoot)
     {
-        for (int i = 0; i < R.transform.childCount; i++)
-            Destroy(R.transform.GetChild(i).gameObject);
+        for (int i = 0; i < listRoot.transform.childCount; i++)
+            Destroy(listRoot.transform.GetChild(i).gameObject);
         StopAllCoroutines();
-        StartCoroutine(insert(R));
+        StartCoroutine(insert(listRoot));
     }
-    IEnumerator insert(GameObject R)
+    IEnumerator insert(GameObject listRoot)
     {
-        string my = MainMenuCtrl.Ins.user.username;
 
 
         for (int i = 0; i < Rank_List.Count; i++)
         {
-            GameObject obj = (GameObject)Instantiate(list, R.transform);
+            GameObject obj = Instantiate(list, listRoot.transform);
             obj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0, 0, 0);
             obj.GetComponent<RankObjDraw>().Draw(Rank_List[i],0);
             yield return new WaitForSeconds(0.05f);
@@ -244,7 +243,7 @@ public class LeaderBoard_manager : MonoBehaviour
             R.userid = J[i]["userid"].Value;
             R.username = J[i]["userName"].Value;
             R.score = J[i]["Point"].AsInt;
-            GameObject obj = (GameObject)Instantiate(list, root.transform);
+            GameObject obj = Instantiate(list, root.transform);
             obj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0, 0, 0);
             obj.GetComponent<RankObjDraw>().Draw(R, J[i]["Gift"].AsInt);
             yield return new WaitForSeconds(0.05f);

@@ -22,10 +22,10 @@ public class Tournament_ResultsCtrl : MonoBehaviour
         {
             int Hindex = GetIndex(T.matchs[i].home);
             int Aindex = GetIndex(T.matchs[i].away);
-            GameObject guj = Instantiate(objDraw, root.position, root.rotation) as GameObject;
-            guj.transform.SetParent(root);
-            guj.transform.localScale = new Vector3(1f, 1f, 1f);
-            guj.GetComponent<ResultsObj>().Draw(T.matchs[i], AllTeamData[Hindex], AllTeamData[Aindex]);
+            GameObject row = Instantiate(objDraw, root.position, root.rotation);
+            row.transform.SetParent(root);
+            row.transform.localScale = new Vector3(1f, 1f, 1f);
+            row.GetComponent<ResultsObj>().Draw(T.matchs[i], AllTeamData[Hindex], AllTeamData[Aindex]);
 
         }
         this.gameObject.SetActive(true);
