@@ -12,21 +12,21 @@ public class TornomentCenter
     {
     }
 
-    public void Init(JSONNode s)
+    public void Init(JSONNode json)
     {
         All_Tornoment.Clear();
         Tornoment_Team_Data.Clear();
-        for (int i = 0; i < s["tordata"].Count; i++)
+        for (int i = 0; i < json["tordata"].Count; i++)
         {
             tornoment t = new tornoment();
-            t.init_with_json(s["tordata"][i]);
+            t.init_with_json(json["tordata"][i]);
             All_Tornoment.Add(t);
         }
-        for (int i = 0; i < s["teamdata"].Count; i++)
+        for (int i = 0; i < json["teamdata"].Count; i++)
         {
-            TornomentTeamData d = new TornomentTeamData();
-            d.InitJson(s["teamdata"][i]);
-            Tornoment_Team_Data.Add(d);
+            TornomentTeamData teamData = new TornomentTeamData();
+            teamData.InitJson(json["teamdata"][i]);
+            Tornoment_Team_Data.Add(teamData);
         }
     }
 

@@ -14,12 +14,12 @@ public class TornomentTeamData
     {
     }
 
-    public void InitJson(JSONNode s)
+    public void InitJson(JSONNode json)
     {
-        id = s["_id"].Value;
-        userid = s["userid"].Value;
-        username = s["username"].Value;
-        onesignal_userid = s["onesignal_userid"].Value;
-        team.init_with_json(s["teamdata"]);
+        id = json["_id"].Value;
+        userid = json["userid"].Value;
+        username = json["username"].Value;
+        onesignal_userid = json["onesignal_userid"].Value;
+        team.init_with_json(json["teamdata"]);
     }
 }

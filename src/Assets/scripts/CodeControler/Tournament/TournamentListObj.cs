@@ -11,7 +11,7 @@ public class TournamentListObj : MonoBehaviour
     public Text name;
     public Text capacity;
     public Text coin;
-    tornoment tt = new tornoment();
+    tornoment tournament = new tornoment();
 
     // Use this for initialization
     void Start()
@@ -21,7 +21,7 @@ public class TournamentListObj : MonoBehaviour
 
     public void draw(tornoment t)
     {
-        tt = t;
+        tournament = t;
         name.text = t.name;
         capacity.text = t.joineduserid.Count.ToString() + "/" + (t.capcity).ToString();
         coin.text = MainMenuCtrl.Ins.server.tornomentdata[t.rewardtype].join.ToString();
@@ -38,9 +38,9 @@ public class TournamentListObj : MonoBehaviour
     {
         WindowsCtrl.Ins.loading.StartLoading();
         RestSharp.JsonArray arr = new RestSharp.JsonArray();
-        for (int i = 0; i < tt.joineduserid.Count; i++)
+        for (int i = 0; i < tournament.joineduserid.Count; i++)
         {
-            arr.Add(tt.joineduserid[i]);
+            arr.Add(tournament.joineduserid[i]);
         }
         RestSharp.JsonObject param = new RestSharp.JsonObject();
         param.Add("ids", arr);
@@ -49,7 +49,6 @@ public class TournamentListObj : MonoBehaviour
             WindowsCtrl.Ins.loading.End();
             if (backtoryResponse.Successful)
             {
-                tornoment t = new tornoment();
                 List<TornomentTeamData> Players = new List<TornomentTeamData>();
                 JSONNode output = JSON.Parse(backtoryResponse.Body);
                 for (int i = 0; i < output.Count; i++)
@@ -58,7 +57,7 @@ public class TournamentListObj : MonoBehaviour
                     tem.InitJson(output[i]);
                     Players.Add(tem);
                 }
-                WindowsCtrl.Ins.tournomentinf.draw(tt, Players, true);
+                WindowsCtrl.Ins.tournomentinf.draw(tournament, Players, true);
             }
             else
             {
@@ -77,10 +76,10 @@ public class TournamentListObj : MonoBehaviour
     }
     public void onJoinClick()
     {
-        if (MainMenuCtrl.Ins.user.gem >= MainMenuCtrl.Ins.server.tornomentdata[tt.rewardtype].join)
+        if (MainMenuCtrl.Ins.user.gem >= MainMenuCtrl.Ins.server.tornomentdata[tournament.rewardtype].join)
         {
             WindowsCtrl.Ins.ButtonSound.PlaySound1();
-            Tournament_Ctrl.Ins.join_tornoment(tt.id, tt.rewardtype);
+            Tournament_Ctrl.Ins.join_tornoment(tournament.id, tournament.rewardtype);
         }
         else
         {

@@ -66,13 +66,13 @@ public class Tournament_Ctrl : MonoBehaviour
         LastForLeave = ForLeave;
         MatchResult mr = m.MatchResultState();
         MainMenuCtrl.Ins.user.teamdata.SyncNewStatus(mr.HomeSetWins, mr.AwaySetWins, Pname);
-        RestSharp.JsonArray arr = new RestSharp.JsonArray();
+        RestSharp.JsonArray playerStatus = new RestSharp.JsonArray();
         for (int i = 0; i < MainMenuCtrl.Ins.user.teamdata.players.Count; i++)
         {
             RestSharp.JsonObject node = new RestSharp.JsonObject();
             node.Add("id", MainMenuCtrl.Ins.user.teamdata.players[i].id);
             node.Add("status", MainMenuCtrl.Ins.user.teamdata.players[i].status);
-            arr.Add(node);
+            playerStatus.Add(node);
         }
         LastPname = Pname;
         Last_m = new Match();
@@ -83,13 +83,13 @@ public class Tournament_Ctrl : MonoBehaviour
         param.Add("id", tor_id);
         param.Add("idprofile", MainMenuCtrl.Ins.user.id);
         param.Add("match", m.ToJson());
-        RestSharp.JsonArray ary = new RestSharp.JsonArray();
+        RestSharp.JsonArray playedPlayers = new RestSharp.JsonArray();
         for (int i = 0; i < Pname.Count; i++)
         {
-            ary.Add(Pname[i]);
+            playedPlayers.Add(Pname[i]);
         }
-        param.Add("playedplayer", ary);
-        param.Add("playerStatus", arr);
+        param.Add("playedplayer", playedPlayers);
+        param.Add("playerStatus", playerStatus);
         MatchResult resultstate = m.MatchResultState();
         param.Add("setWIN", resultstate.HomeSetWins);
         param.Add("setLoss", resultstate.AwaySetWins);
@@ -164,9 +164,9 @@ public class Tournament_Ctrl : MonoBehaviour
                     { "type",rewardtype}
                 });
                     JSONNode output = JSON.Parse(backtoryResponse.Body);
-                    tornoment n = new tornoment();
-                    n.init_with_json(output["newtor"]);
-                    Ins.tornoment_center.All_Tornoment.Add(n);
+                    tornoment newtor = new tornoment();
+                    newtor.init_with_json(output["newtor"]);
+                    Ins.tornoment_center.All_Tornoment.Add(newtor);
 
                     List<TornomentTeamData> AllPlayers = new List<TornomentTeamData>();
                     List<string> notif_players_id = new List<string>();
@@ -177,7 +177,7 @@ public class Tournament_Ctrl : MonoBehaviour
                         notif_players_id.Add(tem.onesignal_userid);
                         Ins.tornoment_center.Tornoment_Team_Data.Add(tem);
                     }
-                    if (n.matchs.Count > 0)
+                    if (newtor.matchs.Count > 0)
                     {
                         Analytics.CustomEvent("FullTornoment");
                         OneSignalCtrl.INS.SendNotificationToUsers(notif_players_id, "تورنومنت شروع شد");

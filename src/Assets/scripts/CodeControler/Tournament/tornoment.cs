@@ -20,52 +20,52 @@ public class tornoment
     {
     }
 
-    public void init_with_json(JSONNode s)
+    public void init_with_json(JSONNode json)
     {
-        id = s["_id"].Value;
-        name = s["name"].Value;
-        creatoruserid = s["creatoruserid"].Value;
-        capcity = s["capcity"].AsInt;
-        rewardtype = s["rewardtype"].AsInt;
-        len = s["len"].AsInt;
-        tornomentstartunix = s["tornomentstartunix"].AsInt;
+        id = json["_id"].Value;
+        name = json["name"].Value;
+        creatoruserid = json["creatoruserid"].Value;
+        capcity = json["capcity"].AsInt;
+        rewardtype = json["rewardtype"].AsInt;
+        len = json["len"].AsInt;
+        tornomentstartunix = json["tornomentstartunix"].AsInt;
         joineduserid.Clear();
-        for (int i = 0; i < s["joineduserid"].Count; i++)
+        for (int i = 0; i < json["joineduserid"].Count; i++)
         {
-            joineduserid.Add(s["joineduserid"][i].Value);
+            joineduserid.Add(json["joineduserid"][i].Value);
         }
         matchs.Clear();
-        for (int i = 0; i < s["matchs"].Count; i++)
+        for (int i = 0; i < json["matchs"].Count; i++)
         {
             Match m = new Match();
-            m.FromJson(s["matchs"][i]);
+            m.FromJson(json["matchs"][i]);
             matchs.Add(m);
         }
     }
 
     public JsonObject ToJson()
     {
-        JsonObject x = new JsonObject();
-        x.Add("_id", id);
-        x.Add("name", name);
-        x.Add("creatoruserid", creatoruserid);
-        x.Add("capcity", capcity);
-        x.Add("rewardtype", rewardtype);
-        x.Add("len", len);
-        x.Add("tornomentstartunix", tornomentstartunix);
+        JsonObject json = new JsonObject();
+        json.Add("_id", id);
+        json.Add("name", name);
+        json.Add("creatoruserid", creatoruserid);
+        json.Add("capcity", capcity);
+        json.Add("rewardtype", rewardtype);
+        json.Add("len", len);
+        json.Add("tornomentstartunix", tornomentstartunix);
         JsonArray users = new JsonArray();
         for (int i = 0; i < joineduserid.Count; i++)
         {
             users.Add(joineduserid[i]);
         }
-        x.Add("joineduserid", users);
+        json.Add("joineduserid", users);
         JsonArray arr = new JsonArray();
         for (int i = 0; i < matchs.Count; i++)
         {
             arr.Add(matchs[i].ToJson());
         }
-        x.Add("matchs", arr);
-        return x;
+        json.Add("matchs", arr);
+        return json;
     }
 
     public void Clone(tornoment t)
