@@ -27,16 +27,16 @@ public class WinFindYoungPlayer : MonoBehaviour
     }
     public void SaveOffer()
     {
-        JsonObject s = new JsonObject();
-        JsonArray ss = new JsonArray();
+        JsonObject offer = new JsonObject();
+        JsonArray lastOffer = new JsonArray();
         for (int i = 0; i < State.lastOffer.Count; i++)
         {
-            ss.Add(State.lastOffer[i]);
+            lastOffer.Add(State.lastOffer[i]);
         }
-        s.Add("findTargetUnix", State.findTargetUnix);
-        s.Add("activeNextOffer", State.activeNextOffer);
-        s.Add("lastOffer", ss);
-        PlayerPrefs.SetString("YuungPlayerOffer", s.ToString());
+        offer.Add("findTargetUnix", State.findTargetUnix);
+        offer.Add("activeNextOffer", State.activeNextOffer);
+        offer.Add("lastOffer", lastOffer);
+        PlayerPrefs.SetString("YuungPlayerOffer", offer.ToString());
     }
     public void GetOffer()
     {
@@ -185,13 +185,13 @@ public class WinFindYoungPlayer : MonoBehaviour
             if (!MainMenuCtrl.Ins.user.teamdata.PlayerInMyTeam(State.lastOffer[i]))
             {
                 T.Clone(Player_Circulate.Find(State.lastOffer[i]));
-                GameObject obj = Instantiate(Obj, root.transform);
-                obj.transform.SetParent(root.transform);
-                obj.transform.localScale = new Vector3(1, 1, 1);
+                GameObject card = Instantiate(Obj, root.transform);
+                card.transform.SetParent(root.transform);
+                card.transform.localScale = new Vector3(1, 1, 1);
 
                 T.ClacRate();
                 int cost = MainMenuCtrl.Ins.CardUpCtrl.GetLevel(T.Rate).DirectByGem;
-                obj.GetComponent<BuyPlayerObj>().Draw(T, Mathf.Clamp(cost, 3, 200000), BuyPlayerObj.EndBuyEffect.youngfind);
+                card.GetComponent<BuyPlayerObj>().Draw(T, Mathf.Clamp(cost, 3, 200000), BuyPlayerObj.EndBuyEffect.youngfind);
             }
         }
         NullActive.gameObject.SetActive(false);

@@ -10,7 +10,7 @@ public class Win_Club : MonoBehaviour {
     public InputField Sologan;
     public Image Logo;
     public Image back2;
-    int f= 0;
+    int openedFrom= 0;
 
 
     public void Show_Logo() 
@@ -20,7 +20,7 @@ public class Win_Club : MonoBehaviour {
     }
     public void Show(int from ) 
     {
-        f = from;
+        openedFrom = from;
         if (from == 1)
         {
             back2.gameObject.SetActive(true);
@@ -51,7 +51,7 @@ public class Win_Club : MonoBehaviour {
             {
                 MainMenuCtrl.Ins.user.teamdata.teamname = TeamName.text;
                 MainMenuCtrl.Ins.user.teamdata.slogan = Sologan.text;
-                if (f == 1)
+                if (openedFrom == 1)
                 {
                     gameObject.SetActive(false);
                     WindowsCtrl.Ins.EndEnterData();
@@ -69,7 +69,7 @@ public class Win_Club : MonoBehaviour {
     }
     public void CheckClose() 
     {
-        if (f == 1)
+        if (openedFrom == 1)
         {
             gameObject.SetActive(false);
             WindowsCtrl.Ins.EndEnterData();

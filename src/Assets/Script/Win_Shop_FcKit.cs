@@ -201,60 +201,60 @@ public class Win_FcKit : MonoBehaviour {
     }
     public bool IsNationKit(string n) 
     {
-        bool a = false;
+        bool isNation = false;
         if (n == "ARG_H")
         {
-            a = true;
+            isNation = true;
         }
         else if (n == "ARG_H")
         {
-            a = true;
+            isNation = true;
         }
         else if (n == "AUS_H")
         {
-            a = true;
+            isNation = true;
         }
         else if (n == "BRZ_H")
         {
-            a = true;
+            isNation = true;
         }
         else if (n == "CAN_H")
         {
-            a = true;
+            isNation = true;
         }
         else if (n == "FRN_H")
         {
-            a = true;
+            isNation = true;
         }
         else if (n == "GER_H")
         {
-            a = true;
+            isNation = true;
         }
         else if (n == "IRI_H")
         {
-            a = true;
+            isNation = true;
         }
         else if (n == "ITA_H")
         {
-            a = true;
+            isNation = true;
         }
         else if (n == "POL_H")
         {
-            a = true;
+            isNation = true;
         }
         else if (n == "RUS_H")
         {
-            a = true;
+            isNation = true;
         }
         else if (n == "SER_H")
         {
-            a = true;
+            isNation = true;
         }
         else if (n == "USA_H")
         {
-            a = true;
+            isNation = true;
         }
-        return a;
+        return isNation;
     }
     public void GOBuy()
     {

@@ -144,8 +144,7 @@ public class ResourceCtrl : MonoBehaviour
     }
     public Texture2D GetKit(string kitname)
     {
-        Texture2D text = Resources.Load("Kit/"+kitname, (typeof(Texture2D))) as Texture2D;
-        return text;
+        return Resources.Load("Kit/"+kitname, (typeof(Texture2D))) as Texture2D;
     }
 
     public Texture2D GetShose()

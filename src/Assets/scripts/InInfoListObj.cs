@@ -6,9 +6,9 @@ public class InInfoListObj : MonoBehaviour
     public Image Pic;
     public Text Nametxt;
     public string ID;
-    public void Draw(string i,string name,Sprite logo)
+    public void Draw(string id,string name,Sprite logo)
     {
-        ID = i;
+        ID = id;
         Nametxt.text = name;
         Pic.sprite = logo;
     }

@@ -5,9 +5,9 @@ public class Send_Achievement
     public Achievementvar myvar;
     public int val;
 
-    public Send_Achievement(Achievementvar v, int value)
+    public Send_Achievement(Achievementvar key, int value)
     {
-        myvar = v;
+        myvar = key;
         val = value;
     }
 

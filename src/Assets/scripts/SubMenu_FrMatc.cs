@@ -38,22 +38,22 @@ public class SubMenu_FrMatc : MonoBehaviour
         loss_fanmin.text = ((MainMenuCtrl.Ins.server.rewardvalue_frendly.fan.setwin * 2) + (MainMenuCtrl.Ins.server.rewardvalue_frendly.fan.setloss * 3)).ToString();
         loss_fanmax.text = (MainMenuCtrl.Ins.server.rewardvalue_frendly.fan.setloss * 3).ToString();
 
-        int ll = Mathf.Clamp(MainMenuCtrl.Ins.user.level - 1, 0, MainMenuCtrl.Ins.server.rewardvalue_frendly.Coin.Count - 1);
-        win_coinmax.text = MainMenuCtrl.Ins.server.rewardvalue_frendly.Coin[ll].ToString();
-        win_coinmin.text = Mathf.RoundToInt(MainMenuCtrl.Ins.server.rewardvalue_frendly.Coin[ll] * 0.3f).ToString();
+        int levelIndex = Mathf.Clamp(MainMenuCtrl.Ins.user.level - 1, 0, MainMenuCtrl.Ins.server.rewardvalue_frendly.Coin.Count - 1);
+        win_coinmax.text = MainMenuCtrl.Ins.server.rewardvalue_frendly.Coin[levelIndex].ToString();
+        win_coinmin.text = Mathf.RoundToInt(MainMenuCtrl.Ins.server.rewardvalue_frendly.Coin[levelIndex] * 0.3f).ToString();
     }
     public void Click()
     {
         UnityEngine.Analytics.Analytics.CustomEvent("RequestFrendlyMatch");
 
-        checkarange_res W = MainMenuCtrl.Ins.user.Checkarange();
-        if (W == checkarange_res.ok)
+        checkarange_res check = MainMenuCtrl.Ins.user.Checkarange();
+        if (check == checkarange_res.ok)
             findTeam();
-        else if (W == checkarange_res.retiredplayer)
+        else if (check == checkarange_res.retiredplayer)
             WindowsCtrl.Ins.msgctrl.ShowMessage("GetData", MeldarioMultiLanguage.INS.LanguageCenter.GetKey("checkarange_retiredplayer"), MsgBoxType.warning, this.gameObject, true);
-        else if (W == checkarange_res.stamina)
+        else if (check == checkarange_res.stamina)
             WindowsCtrl.Ins.msgctrl.ShowMessage("GetData", MeldarioMultiLanguage.INS.LanguageCenter.GetKey("checkarange_stamina"), MsgBoxType.warning, this.gameObject, true);
-        else if (W == checkarange_res.libropos)
+        else if (check == checkarange_res.libropos)
             WindowsCtrl.Ins.msgctrl.ShowMessage("GetData", MeldarioMultiLanguage.INS.LanguageCenter.GetKey("checkarange_libropos"), MsgBoxType.warning, this.gameObject, true);
 
     }

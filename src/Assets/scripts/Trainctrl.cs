@@ -22,17 +22,17 @@ public class Trainctrl : MonoBehaviour
         INS = this;
     }
 
-    public int GetTrKeyLevel(TrainLevelKey s)
+    public int GetTrKeyLevel(TrainLevelKey key)
     {
-        int r = -1;
+        int level = -1;
         for (int i = 0; i < TrLevelSort.Count; i++)
         {
-            if (TrLevelSort[i] == s)
+            if (TrLevelSort[i] == key)
             {
-                r = i;
+                level = i;
             }
         }
-        return r;
+        return level;
     }
     public void SaveTrState()
     {
@@ -159,9 +159,9 @@ public class Trainctrl : MonoBehaviour
     public void GetReward()
     {
         WindowsCtrl.Ins.loading.StartLoading();
-        JsonObject b = new JsonObject();
-        b.Add("id", MainMenuCtrl.Ins.user.id);
-        BacktoryCloudcode.RunInBackground<string>("end_training", b, backtoryResponse =>
+        JsonObject param = new JsonObject();
+        param.Add("id", MainMenuCtrl.Ins.user.id);
+        BacktoryCloudcode.RunInBackground<string>("end_training", param, backtoryResponse =>
         {
             WindowsCtrl.Ins.loading.End();
             gameObject.SetActive(true);
@@ -171,11 +171,11 @@ public class Trainctrl : MonoBehaviour
                 CompleteLevel(TrainLevelKey.END_TRAINING);
                 if (backtoryResponse.Body != "notvalid")
                 {
-                    int c = Data["coin"].AsInt;
-                    int g = Data["gem"].AsInt;
-                    MainMenuCtrl.Ins.AddTimingCoin(c);
-                    MainMenuCtrl.Ins.AddTimingGEM(g);
-                    WindowsCtrl.Ins.Prize.show(c, g, true);
+                    int coin = Data["coin"].AsInt;
+                    int gem = Data["gem"].AsInt;
+                    MainMenuCtrl.Ins.AddTimingCoin(coin);
+                    MainMenuCtrl.Ins.AddTimingGEM(gem);
+                    WindowsCtrl.Ins.Prize.show(coin, gem, true);
                     WindowsCtrl.Ins.GoHome();
                 }
                 else

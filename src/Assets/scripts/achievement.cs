@@ -31,27 +31,27 @@ public class achievement
         TakeGift = J["takegift"].AsInt;
     }
 
-    int Get(Achievementvar v)
+    int Get(Achievementvar key)
     {
         for (int i = 0; i < Values.Count; i++)
         {
-            if (Values[i].key == v)
+            if (Values[i].key == key)
                 return Values[i].value;
         }
         return 0;
     }
 
-    public void add(Achievementvar v, int val)
+    public void add(Achievementvar key, int val)
     {
         for (int i = 0; i < Values.Count; i++)
         {
-            if (Values[i].key == v)
+            if (Values[i].key == key)
             {
                 Values[i].value += val;
                 return;
             }
         }
-        Values.Add(new achievementvalue(v, val));
+        Values.Add(new achievementvalue(key, val));
     }
 
     public AchievementStatus check()

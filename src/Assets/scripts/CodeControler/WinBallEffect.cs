@@ -101,10 +101,10 @@ public class WinBallEffect : MonoBehaviour
 
             ButtonSound.PlaySound1();
             WindowsCtrl.Ins.loading.StartLoading();
-            RestSharp.JsonObject obj = new RestSharp.JsonObject();
-            obj.Add("id", MainMenuCtrl.Ins.user.id);
-            obj.Add("balleffect", EffectList[index].name);
-            BacktoryCloudcode.RunInBackground<string>("set_team_data", obj, (backtoryResponse) =>
+            RestSharp.JsonObject param = new RestSharp.JsonObject();
+            param.Add("id", MainMenuCtrl.Ins.user.id);
+            param.Add("balleffect", EffectList[index].name);
+            BacktoryCloudcode.RunInBackground<string>("set_team_data", param, (backtoryResponse) =>
             {
                 WindowsCtrl.Ins.loading.End();
                 if (backtoryResponse.Successful)

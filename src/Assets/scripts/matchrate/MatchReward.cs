@@ -47,13 +47,13 @@ public class MatchReward : MonoBehaviour {
         LastForLeave = ForLeave;
         MainMenuCtrl.Ins.user.teamdata.SyncNewStatus(setWIN, SetLoss,Pname) ;
         
-        JsonArray array = new JsonArray();
+        JsonArray playerStatus = new JsonArray();
         for(int i=0;i< MainMenuCtrl.Ins.user.teamdata.players.Count;i++)
         {
-            JsonObject obj = new JsonObject();
-            obj.Add("id", MainMenuCtrl.Ins.user.teamdata.players[i].id);
-            obj.Add("status", MainMenuCtrl.Ins.user.teamdata.players[i].status);
-            array.Add(obj);
+            JsonObject node = new JsonObject();
+            node.Add("id", MainMenuCtrl.Ins.user.teamdata.players[i].id);
+            node.Add("status", MainMenuCtrl.Ins.user.teamdata.players[i].status);
+            playerStatus.Add(node);
         }
 
 
@@ -73,7 +73,7 @@ public class MatchReward : MonoBehaviour {
         Params.Add("opplogoid", WindowsCtrl.Ins.SubMenuFrMatc.T.logoid.ToString());
         Params.Add("oppuserid", WindowsCtrl.Ins.SubMenuFrMatc.userid);
         Params.Add("oppteamname", WindowsCtrl.Ins.SubMenuFrMatc.T.teamname);
-        Params.Add("playerStatus", array);
+        Params.Add("playerStatus", playerStatus);
 
         BacktoryCloudcode.RunInBackground<string>("endmatch_V2", Params, (IBacktoryResponse<string> backtoryResponse) =>
         {
