@@ -27,9 +27,9 @@ public class BackGroundActivityCtrl : MonoBehaviour
         Draw();
     }
 
-    public void AddPoint(int p)
+    public void AddPoint(int points)
     {
-        point += p;
+        point += points;
         PlayerPrefs.SetInt("ActivityPoint", point);
         Draw();
     }
@@ -43,12 +43,12 @@ public class BackGroundActivityCtrl : MonoBehaviour
 
     void Draw()
     {
-        int l = 0;
-        while (l < Levels.Count && point >= Levels[l])
+        int level = 0;
+        while (level < Levels.Count && point >= Levels[level])
         {
-            l++;
+            level++;
         }
-        LevelTxt.text = l.ToString();
-        Fill.fillAmount = l < Levels.Count ? (float)point / Levels[l] : 1f;
+        LevelTxt.text = level.ToString();
+        Fill.fillAmount = level < Levels.Count ? (float)point / Levels[level] : 1f;
     }
 }

@@ -10,9 +10,9 @@ public class DayMatchGift : MonoBehaviour
     {
         public int cur; // matches left to the gift
 
-        public void AddStar(int s)
+        public void AddStar(int stars)
         {
-            cur -= s;
+            cur -= stars;
         }
     }
 

@@ -7,13 +7,13 @@ public class GameHistoryObj : MonoBehaviour
     public Text Result;
     public Text State;
     public Image OppLogo;
-	public void Draw(match_history_List F)
+	public void Draw(match_history_List entry)
     {
-        OppTeamname.text = F.teamname;
-        OppLogo.sprite= ResourceCtrl.Ins.GetLogo(F.logoid.ToString());
-        State.text = F.setwin <= F.setloss ? "LOSS" : "WIN";
-        State.color = F.setwin <= F.setloss ? Color.red : Color.blue;
-        this.Result.text = F.setwin+"-"+ F.setloss.ToString();
+        OppTeamname.text = entry.teamname;
+        OppLogo.sprite= ResourceCtrl.Ins.GetLogo(entry.logoid.ToString());
+        State.text = entry.setwin <= entry.setloss ? "LOSS" : "WIN";
+        State.color = entry.setwin <= entry.setloss ? Color.red : Color.blue;
+        this.Result.text = entry.setwin+"-"+ entry.setloss.ToString();
         
     }
     void Start()

@@ -325,10 +325,10 @@ public class MainMenuCtrl : MonoBehaviour
         gamexp.text = server.levelupxp[user.level - 1] + " / " + user.xp.ToString();
         xpfill.fillAmount = (float)user.xp / server.levelupxp[user.level - 1];
     }
-    public void AddTimingDay(int d)
+    public void AddTimingDay(int days)
     {
         int curyear = user.GetCurYear();
-        user.dayofstart += d;
+        user.dayofstart += days;
         int newyear = user.GetCurYear();
         if (newyear > curyear)
         {
@@ -339,20 +339,20 @@ public class MainMenuCtrl : MonoBehaviour
         yearday.text = " 365 / " + dayofyear.ToString();
         yearfill.fillAmount = dayofyear / 365.0f;
     }
-    public void AddTimingFans(int f)
+    public void AddTimingFans(int fans)
     {
-        if (f > 0)
+        if (fans > 0)
         {
             this.Fans_Anim.Play("P");
         }
         Fans_Parti1.Play();
         Fans_Parti2.Play();
         int sign = 1;
-        if (f < 0)
+        if (fans < 0)
         {
             sign = -1;
         }
-        StartCoroutine(AddFANCoro(Mathf.Abs(f), sign));
+        StartCoroutine(AddFANCoro(Mathf.Abs(fans), sign));
 
     }
     IEnumerator AddFANCoro(int amount, int zarib)

@@ -9,11 +9,11 @@ public class RankObjDraw : MonoBehaviour
     public Text Coin;
     public Image rank;
     public Sprite[] rankback;
-    public void Draw(Ranking R,int C)
+    public void Draw(Ranking ranking,int gift)
     {
-        rank.sprite = rankback[Mathf.Clamp( R.Num,1,4)-1];
-        Coin.text = C.ToString();
-        if (C == 0)
+        rank.sprite = rankback[Mathf.Clamp( ranking.Num,1,4)-1];
+        Coin.text = gift.ToString();
+        if (gift == 0)
         {
             CoinIco.gameObject.SetActive(false);
             Coin.gameObject.SetActive(false);
@@ -23,7 +23,7 @@ public class RankObjDraw : MonoBehaviour
             CoinIco.gameObject.SetActive(true);
             Coin.gameObject.SetActive(true);
         }
-        MyRank = R;
+        MyRank = ranking;
         Rank.text = MyRank.Num.ToString();
         UserName.text = MyRank.username;
         Score.text = WindowsCtrl.Ins.FanConvert( MyRank.score);

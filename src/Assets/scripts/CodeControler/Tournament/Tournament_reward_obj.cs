@@ -14,13 +14,13 @@ public class Tournament_reward_obj : MonoBehaviour
     public Text reward;
     int myRank;
 
-    public void Draw(int R, string id, string UserName, int logo, int p, float sr, float pr, int rw)
+    public void Draw(int rankIndex, string id, string UserName, int logo, int points, float setRatio, float pointRatio, int rewardValue)
     {
-        point.text = p.ToString();
-        setraet.text = sr.ToString();
-        pointreate.text = pr.ToString();
-        reward.text = rw.ToString();
-        myRank = R + 1;
+        point.text = points.ToString();
+        setraet.text = setRatio.ToString();
+        pointreate.text = pointRatio.ToString();
+        reward.text = rewardValue.ToString();
+        myRank = rankIndex + 1;
         Username.text = UserName;
         Rank.text = myRank.ToString();
         Logo.sprite = ResourceCtrl.Ins.GetLogo(logo.ToString());
